@@ -1,0 +1,18 @@
+using System;
+
+[Serializable]
+public class AchievementPlatform_iOS : AchievementPlatform_Base
+{
+    /// <summary>
+    /// Never reports available, so AchievementManager never reaches SetProgress here.
+    /// </summary>
+    public override bool IsAvailable { get { return false; } }
+
+    public override void SetProgress(AchievementDefinition definition, float progress)
+    {
+    }
+
+    public override void Shutdown()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// No geolocation on IOS.
+/// </summary>
+public class Geolocation_IOS : Geolocation_Dummy
+{
+
+}

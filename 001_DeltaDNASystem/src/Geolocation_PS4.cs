@@ -1,0 +1,7 @@
+/// <summary>
+/// No geolocation on PS4
+/// </summary>
+public class Geolocation_PS4 : Geolocation_Dummy
+{
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// No geolocation on Steam.
+/// </summary>
+public class Geolocation_Steam : Geolocation_Dummy
+{
+
+}

@@ -1,0 +1,12 @@
+#region
+
+
+#endregion
+
+/// <summary>
+/// No geolocation on XBox ONE.
+/// </summary>
+public class Geolocation_XBO : Geolocation_Dummy
+{
+
+}

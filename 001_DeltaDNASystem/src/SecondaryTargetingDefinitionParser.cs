@@ -1,0 +1,26 @@
+public static class SecondaryTargetingDefinitionParser
+{
+	private const string PreferedTarget = "SecondaryPreferedTarget";
+	private const string AgroRange = "SecondaryAgroRange";
+	private const string LinkedToPrimary = "SecondaryLinkedToPrimary";
+	
+	/// <summary>
+	/// Returns null without SecondaryPreferedTarget. When the key is present, the target type falls
+	/// back to Buildings.
+	/// </summary>
+	public static SecondaryTargetingDefinition Parse( GameDataLoader loader )
+	{
+		SecondaryTargetingDefinition _definition = null;
+		
+		if ( loader.HasValue( PreferedTarget ) )
+		{
+			_definition = new SecondaryTargetingDefinition();
+			_definition.PreferedTarget = loader.GetEnum<TargetingDefinition.TargetType>( PreferedTarget, TargetingDefinition.TargetType.Buildings );
+			_definition.AgroRange = loader.GetFixedFloat( AgroRange );
+			
+			_definition.LinkedToPrimaryFire = loader.GetBool(LinkedToPrimary);
+		}
+		
+		return _definition;
+	}
+}
