@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Loads the registered data tables from Resources/Data, in the order that they register.
+/// </summary>
+public class GameDataManager : Singleton<GameDataManager>
+{
+	public void Register(GameDataLoader table)
+	{
+		TextAsset data = Resources.Load("Data/" + table.TableId()) as TextAsset;
+		if( data == null )
+		{
+			Debug.LogError("Missing data table " + table.TableId());
+			return;
+		}
+		table.Load(data.text);
+	}
+}

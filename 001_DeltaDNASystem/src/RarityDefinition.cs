@@ -1,0 +1,13 @@
+/// <summary>
+/// A card's rarity. The values run from 0 without gaps, in the column order of the data tables.
+/// </summary>
+public class RarityDefinition
+{
+	public enum RarityType
+	{
+		Common = 0,
+		Rare,
+		Epic,
+		Legendary
+	}
+}

@@ -1,0 +1,49 @@
+using PlayerIOClient;
+
+/// <summary>
+/// A record loaded from BigDB by table and key. A record that isn't stored yet loads as an empty
+/// one, which the first commit stores.
+/// </summary>
+public class StorageCache
+{
+	ServerAPI_Storage.State _state = ServerAPI_Storage.State.Loading;
+	DatabaseObject _databaseObject;
+	string _lastError;
+
+	public StorageCache(string table, string key)
+	{
+		ServerAPI_Connection.DefaultConnection.PlayerIOClient.BigDB.LoadOrCreate(table, key, Loaded, Failed);
+	}
+
+	public StorageCache(string table, string key, DatabaseObject data)
+	{
+		ServerAPI_Connection.DefaultConnection.PlayerIOClient.BigDB.CreateObject(table, key, data, Loaded, Failed);
+	}
+
+	void Loaded(DatabaseObject databaseObject)
+	{
+		_databaseObject = databaseObject;
+		_state = ServerAPI_Storage.State.Loaded;
+	}
+
+	void Failed(PlayerIOError error)
+	{
+		_lastError = error.Message;
+		_state = ServerAPI_Storage.State.Error;
+	}
+
+	public ServerAPI_Storage.State State
+	{
+		get { return _state; }
+	}
+
+	public DatabaseObject DatabaseObject
+	{
+		get { return _databaseObject; }
+	}
+
+	public string LastError
+	{
+		get { return _lastError; }
+	}
+}

@@ -1,0 +1,60 @@
+// Stand-in for the PlayerIO SDK's BigDB record: named properties, which may hold other records.
+// It remembers the table and key that it belongs to, and whether it is stored yet.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace PlayerIOClient
+{
+	public class DatabaseObject : IEnumerable<KeyValuePair<string, object>>
+	{
+		readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
+
+		public string Table { get; internal set; }
+		public string Key { get; internal set; }
+		public bool ExistsInDatabase { get; internal set; }
+
+		public DatabaseObject Set(string property, object value)
+		{
+			_properties[property] = value;
+			return this;
+		}
+
+		public bool Contains(string property)
+		{
+			return _properties.ContainsKey(property);
+		}
+
+		public int GetInt(string property)
+		{
+			return Convert.ToInt32(_properties[property], CultureInfo.InvariantCulture);
+		}
+
+		public int GetInt(string property, int defaultValue)
+		{
+			return Contains(property) ? GetInt(property) : defaultValue;
+		}
+
+		internal DatabaseObject Copy()
+		{
+			DatabaseObject copy = new DatabaseObject { Table = Table, Key = Key, ExistsInDatabase = ExistsInDatabase };
+			foreach (KeyValuePair<string, object> property in _properties)
+			{
+				DatabaseObject child = property.Value as DatabaseObject;
+				copy._properties[property.Key] = child != null ? child.Copy() : property.Value;
+			}
+			return copy;
+		}
+
+		public IEnumerator<KeyValuePair<string, object>> GetEnumerator()
+		{
+			return _properties.GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
+		}
+	}
+}
