@@ -1,7 +1,7 @@
 /// <summary>
 /// A card's rarity. The values run from 0 without gaps, in the column order of the data tables.
 /// </summary>
-public class RarityDefinition
+public class RarityDefinition : EntityPluginDefinition< RarityDefinition >
 {
 	public enum RarityType
 	{
@@ -10,4 +10,6 @@ public class RarityDefinition
 		Epic,
 		Legendary
 	}
+
+	public RarityType Rarity;
 }

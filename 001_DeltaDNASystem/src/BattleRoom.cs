@@ -1,0 +1,125 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// One battle between side 0 and side 1: the simulation, the world, the command points of each
+/// side and the state of the battle. Start places both sides' towers; a card is deployed at a
+/// point for its cost, clamped into the side's deploy area.
+/// </summary>
+public class BattleRoom
+{
+	public enum GameType
+	{
+		Multiplayer,
+		MultiplayerRanked,
+		SinglePlayerRanked
+	}
+
+	private readonly BattleCommandPoints[] _commandPoints;
+	private readonly int[] _sideLevels;
+
+	public readonly GameSimulation Simulation;
+	public readonly World World;
+	public readonly BattleState BattleState;
+	public int LocalPlayerIndex;
+	public int LocalPlayerSide;
+	public bool Replay;
+
+	public BattleRoom( DateTime startTime, int localPlayerSide, int side0Level, int side1Level )
+	{
+		LocalPlayerSide = localPlayerSide;
+		LocalPlayerIndex = localPlayerSide;
+		_sideLevels = new int[] { side0Level, side1Level };
+
+		GameData_BattleParameters parameters = GameData<GameData_BattleParameters>.Instance;
+		BattleState.MinimumDeploymentTime = parameters.MinimumDeploymentTime;
+
+		Simulation = new GameSimulation( startTime );
+		World = new World();
+		BattleState = new BattleState( startTime, parameters.BattleDuration );
+		_commandPoints = new BattleCommandPoints[] { new BattleCommandPoints( Simulation, FixedFloat.One ), new BattleCommandPoints( Simulation, FixedFloat.One ) };
+		Simulation.UpdateSimulation += World.Update;
+		Simulation.UpdateSimulation += UpdateBattleState;
+	}
+
+	/// <summary>
+	/// Places the towers of both sides; the room must be the battle manager's current game.
+	/// </summary>
+	public void Start()
+	{
+		Singleton<ArenaLogicManager>.Instance.ArenaLogic.SpawnTowers( _sideLevels[0], _sideLevels[1] );
+	}
+
+	public BattleCommandPoints GetCommandPoints( int side )
+	{
+		return _commandPoints[side];
+	}
+
+	public BattleCommandPoints LocalPlayerCommandPoints
+	{
+		get { return _commandPoints[LocalPlayerSide]; }
+	}
+
+	/// <summary>
+	/// Refused, with false, when the battle is over or the side can't afford the card. The point
+	/// is clamped into the side's open deploy area, or anywhere on the field for a card that may
+	/// go anywhere. Support cards come in from their side's support location and drop around the
+	/// point.
+	/// </summary>
+	public bool DeployCard( int side, EntityDefinition card, int level, FixedVector2 point )
+	{
+		int cost = card.CostDefinition != null ? card.CostDefinition.Cost : 0;
+		if( BattleState.Ended || !_commandPoints[side].CanAfford( cost ) )
+		{
+			Debug.Log( "Side " + side + " can't deploy " + card.Id + " now" );
+			return false;
+		}
+
+		FixedVector2 size = card.BaseplateDefinition != null ? card.BaseplateDefinition.Size : FixedVector2.Zero;
+		FixedRect area = new FixedRect();
+		area.min = point - size * FixedFloat.Half;
+		area.max = area.min + size;
+		ArenaLogic arena = Singleton<ArenaLogicManager>.Instance.ArenaLogic;
+		FixedVector2 position = arena.ClampSpawnPosition( side, area, card.DeployDefinition.DeployableAnywhere );
+
+		FixedFloat delay;
+		_commandPoints[side].Spend( cost, out delay );
+
+		FixedFloat rotation = arena.GetRotation( side ) * FixedFloat.Deg2Rad;
+		if( card.PayloadDefinition != null )
+		{
+			Entity support = World.DeployEntity( card, side, side, level, arena.GetSupportLocation( side ), rotation, delay );
+			support.Payload.PayloadPoint = position;
+		}
+		else
+		{
+			int count = Math.Max( card.DeployDefinition.DeployCount, 1 );
+			for( int i = 0; i < count; i++ )
+			{
+				FixedVector2 offset = i < card.DeployDefinition.DeployOffsets.Length ? card.DeployDefinition.DeployOffsets[i] : FixedVector2.Zero;
+				World.DeployEntity( card, side, side, level, position + World.GetRotatedOffset( side, offset ), rotation, delay );
+			}
+		}
+		return true;
+	}
+
+	public void OnUpdate( float elapsedTime )
+	{
+		if( !BattleState.Ended )
+		{
+			Simulation.Update( elapsedTime );
+		}
+	}
+
+	private void UpdateBattleState( FixedFloat elapsedTime )
+	{
+		if( !BattleState.Ended )
+		{
+			BattleState.Update();
+			if( BattleState.Ended )
+			{
+				World.OnBattleEnded( BattleState.Winner );
+			}
+		}
+	}
+}

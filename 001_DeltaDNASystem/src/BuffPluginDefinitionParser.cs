@@ -1,0 +1,17 @@
+public static class BuffPluginDefinitionParser
+{
+    /// <summary>
+    /// Returns null when the data has no BuffType.
+    /// </summary>
+    public static BuffPluginDefinition Parse( GameDataLoader loader )
+    {
+        BuffPluginDefinition definition = null;
+        if( loader.HasValue( "BuffType" ) )
+        {
+            definition = new BuffPluginDefinition();
+            definition.ControllerType = loader.GetEnum< BuffControllerLibrary.BuffType >( "BuffType", BuffControllerLibrary.BuffType.Damage );
+            definition.Duration = loader.GetFixedFloat( "BuffDuration" );
+        }
+        return definition;
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The entity starts hidden in camo.
+/// </summary>
+public class CamoDefinition : EntityPluginDefinition< CamoDefinition >
+{
+}

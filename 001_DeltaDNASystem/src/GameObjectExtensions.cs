@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// Lookups and settings that apply to a GameObject and everything under it.
+/// </summary>
+public static class GameObjectExtensions
+{
+	/// <summary>
+	/// The first object under this one, at any depth, with the given name; null if there is none.
+	/// </summary>
+	public static GameObject FindInChildren( this GameObject gameObject, string name )
+	{
+		foreach( Transform child in gameObject.transform )
+		{
+			if( child.name == name )
+			{
+				return child.gameObject;
+			}
+			GameObject found = child.gameObject.FindInChildren( name );
+			if( found != null )
+			{
+				return found;
+			}
+		}
+		return null;
+	}
+
+	public static T FindInChildren< T >( this GameObject gameObject ) where T : class
+	{
+		return gameObject.GetComponentInChildren< T >();
+	}
+
+	public static void SetLayer( this GameObject gameObject, int layer )
+	{
+		gameObject.layer = layer;
+		foreach( Transform child in gameObject.transform )
+		{
+			child.gameObject.SetLayer( layer );
+		}
+	}
+}

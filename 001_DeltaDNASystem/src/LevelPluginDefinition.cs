@@ -1,0 +1,6 @@
+/// <summary>
+/// Every entity has a level, given when it spawns.
+/// </summary>
+public class LevelPluginDefinition : EntityPluginDefinition< LevelPluginDefinition >
+{
+}

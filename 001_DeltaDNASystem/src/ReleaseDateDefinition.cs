@@ -1,0 +1,6 @@
+/// <summary>
+/// The card is not released yet.
+/// </summary>
+public class ReleaseDateDefinition : EntityPluginDefinition< ReleaseDateDefinition >
+{
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// A sound from the SoundDefinitions table. The engine's audio is not here, so playing it only
+/// counts the plays.
+/// </summary>
+public class SoundDefinition
+{
+	public string Id;
+	public int PlayCount;
+
+	public void PlayFromBattle( float volume = 1.0f, bool loop = false )
+	{
+		PlayCount++;
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The stats that the card information screen shows.
+/// </summary>
+public class StatsDisplayDefinition : EntityPluginDefinition< StatsDisplayDefinition >
+{
+}
