@@ -103,6 +103,15 @@ public class BattleRoom
 		return true;
 	}
 
+	/// <summary>
+	/// Ends the room for good: its entities are shut down and its simulation stops.
+	/// </summary>
+	public void Shutdown()
+	{
+		World.Shutdown();
+		Simulation.Shutdown();
+	}
+
 	public void OnUpdate( float elapsedTime )
 	{
 		if( !BattleState.Ended )

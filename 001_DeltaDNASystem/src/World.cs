@@ -122,4 +122,21 @@ public class World
 			}
 		}
 	}
+
+	/// <summary>
+	/// Shuts every entity down, so nothing of this battle is left registered anywhere.
+	/// </summary>
+	public void Shutdown()
+	{
+		foreach( Entity entity in _entities.ToArray() )
+		{
+			entity.Shutdown();
+		}
+		foreach( Entity entity in _dying.ToArray() )
+		{
+			entity.Shutdown();
+		}
+		_entities.Clear();
+		_dying.Clear();
+	}
 }

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Sets up what a battle needs, as the game's start does: the managers, the plugins, the tables
+/// and the arena. Then a room with both sides at level 1 is the current game.
+/// </summary>
+public static class Battle
+{
+	public static BattleRoom Start()
+	{
+		Singleton<GameDataManager>.Create();
+		Singleton<EffectManager>.Create();
+		Singleton<ProjectileManager>.Create();
+		Singleton<BattleManager>.Create();
+		Singleton<ArenaLogicManager>.Create();
+		Singleton<BattleEnvironmentManager>.Create();
+		EntityPluginDefinition<WorldPositionDefinition>.Register<WorldPosition>("WorldPosition");
+		EntityPluginDefinition<AIAgentDefinition>.Register<AIAgent>("AIAgent");
+		EntityPluginDefinition<BaseplateDefinition>.Register<Baseplate>("Baseplate");
+		EntityPluginDefinition<BuffPluginDefinition>.Register<BuffPlugin>("BuffPlugin");
+		EntityPluginDefinition<CamoDefinition>.Register<Camo>("Camo");
+		EntityPluginDefinition<CommandPointGeneratorDefinition>.Register<CommandPointGenerator>("CommandPointGenerator");
+		EntityPluginDefinition<DamageDefinition>.Register<Damage>("Damage");
+		EntityPluginDefinition<DeathDamageDefinition>.Register<DeathDamage>("DeathDamage");
+		EntityPluginDefinition<DeployDefinition>.Register<Deploy>("Deploy");
+		EntityPluginDefinition<ExclusionRegionDefinition>.Register<ExclusionRegion>("ExclusionRegion");
+		EntityPluginDefinition<FortifyDefinition>.Register<Fortify>("Fortify");
+		EntityPluginDefinition<GUIDisplayDefinition>.Register<GUIDisplay>("GUIDisplay");
+		EntityPluginDefinition<HealthDefinition>.Register<Health>("Health");
+		EntityPluginDefinition<ModelDefinition>.Register<Model>("Model");
+		EntityPluginDefinition<MovementDefinition>.Register<Movement>("Movement");
+		EntityPluginDefinition<PanjandrumDefinition>.Register<Panjandrum>("Panjandrum");
+		EntityPluginDefinition<PayloadDefinition>.Register<Payload>("Payload");
+		EntityPluginDefinition<SecondaryDamageDefinition>.Register<SecondaryDamage>("SecondaryDamage");
+		EntityPluginDefinition<SecondaryShooterDefinition>.Register<SecondaryShooter>("SecondaryShooter");
+		EntityPluginDefinition<SecondaryTargetingDefinition>.Register<SecondaryTargeting>("SecondaryTargeting");
+		EntityPluginDefinition<ShooterDefinition>.Register<Shooter>("Shooter");
+		EntityPluginDefinition<SpawnerDefinition>.Register<Spawner>("Spawner");
+		EntityPluginDefinition<TargetingDefinition>.Register<Targeting>("Targeting");
+		GameData<GameData_SoundDefinitions>.Register();
+		GameData<GameData_BattleParameters>.Register();
+		GameData<GameData_Cards>.Register();
+		GameData<GameData_Towers>.Register();
+		if (Singleton<BattleManager>.Instance.CurrentGame != null)
+		{
+			Singleton<BattleManager>.Instance.CurrentGame.Shutdown();
+		}
+		Singleton<BattleEnvironmentManager>.Instance.SetArena(1, true);
+
+		BattleRoom room = new BattleRoom(new DateTime(2026, 1, 1), 0, 1, 1);
+		Singleton<BattleManager>.Instance.CurrentGame = room;
+		room.Start();
+		return room;
+	}
+
+	public static EntityDefinition Card(string id)
+	{
+		return GameData<GameData_Cards>.Instance.GetCard(id);
+	}
+
+	public static FixedVector2 At(float x, float y)
+	{
+		return new FixedVector2(FixedFloat.FromFloat(x), FixedFloat.FromFloat(y));
+	}
+
+	/// <summary>
+	/// Plays a card with enough command points for it.
+	/// </summary>
+	public static void Play(BattleRoom room, int side, string card, float x, float y)
+	{
+		room.GetCommandPoints(side).CommandPoints = BattleCommandPoints.MaxCommandPoints;
+		if (!room.DeployCard(side, Card(card), 1, At(x, y)))
+		{
+			throw new InvalidOperationException(card + " was refused");
+		}
+	}
+
+	public static void Run(BattleRoom room, float seconds)
+	{
+		for (float time = 0; time < seconds && !room.BattleState.Ended; time += 0.05f)
+		{
+			Time.Advance(0.05f);
+			Singleton<BattleManager>.Instance.OnUpdate(0.05f);
+		}
+	}
+
+	public static Entity Find(BattleRoom room, int side, string id)
+	{
+		return room.World.GetEntities(side).Find(entity => entity.Definition.Id == id);
+	}
+}
