@@ -90,4 +90,28 @@ public static class Battle
 	{
 		return room.World.GetEntities(side).Find(entity => entity.Definition.Id == id);
 	}
+
+	/// <summary>
+	/// Knocks down both sides' two outer towers, so that only the crown towers, at the ends of the
+	/// arena, still shoot.
+	/// </summary>
+	public static void ClearOuterTowers(BattleRoom room)
+	{
+		ArenaLogic arena = Singleton<ArenaLogicManager>.Instance.ArenaLogic;
+		foreach (int side in new[] { 0, 1 })
+		{
+			arena.GetTower(side, "Tower1").Entity.Health.TakeDamage(FixedFloat.FromIntValue(10000));
+			arena.GetTower(side, "Tower2").Entity.Health.TakeDamage(FixedFloat.FromIntValue(10000));
+		}
+		Run(room, 0.1f);
+	}
+
+	/// <summary>
+	/// Puts a unit of the card straight onto the field at a point, facing its side's way.
+	/// </summary>
+	public static Entity Place(BattleRoom room, int side, string card, float x, float y)
+	{
+		FixedFloat rotation = Singleton<ArenaLogicManager>.Instance.ArenaLogic.GetRotation(side) * FixedFloat.Deg2Rad;
+		return room.World.DeployEntity(Card(card), side, side, 1, At(x, y), rotation, FixedFloat.Zero);
+	}
 }
