@@ -73,6 +73,7 @@ public class Entity
 	public DeathDamage DeathDamage { get { return Get<DeathDamage>( "DeathDamage" ); } }
 	public Deploy Deploy { get { return Get<Deploy>( "Deploy" ); } }
 	public ExclusionRegion ExclusionRegion { get { return Get<ExclusionRegion>( "ExclusionRegion" ); } }
+	public Fortify Fortify { get { return Get<Fortify>( "Fortify" ); } }
 	public GUIDisplay GUIDisplay { get { return Get<GUIDisplay>( "GUIDisplay" ); } }
 	public Health Health { get { return Get<Health>( "Health" ); } }
 	public Model Model { get { return Get<Model>( "Model" ); } }

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Picks what the unit attacks: the nearest targetable enemy of the preferred kind within
-/// AgroRange, else the nearest standing enemy tower. An entity without a weapon picks nothing.
-/// Air and sea support are never picked.
+/// Picks what the unit attacks: the nearest targetable enemy of the preferred kind between the
+/// weapon's RangeMin and AgroRange, else the nearest standing enemy tower. An entity without a
+/// weapon picks nothing. Air and sea support are never picked.
 /// </summary>
 public class Targeting : EntityPlugin< TargetingDefinition >
 {
@@ -24,7 +24,7 @@ public class Targeting : EntityPlugin< TargetingDefinition >
 			if( CanTarget( enemy ) && ( Definition.PreferedTarget != TargetingDefinition.TargetType.Buildings || enemy.Baseplate != null ) )
 			{
 				FixedFloat distance = DistanceBetweenEntities( _entity, enemy );
-				if( distance <= Definition.AgroRange && ( Target == null || distance < targetDistance ) )
+				if( distance <= Definition.AgroRange && distance >= _entity.Shooter.Definition.RangeMin && ( Target == null || distance < targetDistance ) )
 				{
 					Target = enemy;
 					targetDistance = distance;
