@@ -4,7 +4,8 @@ using UnityEngine;
 /// The arena that battles are fought in. SetArena builds the arena's layout objects from the
 /// ArenaLayout table (tower and support positions, unit facing, cursor area, then one Levels
 /// entry per region or lane) under "BattleEnvironment/ArenaLogic", and has the arena logic read
-/// them.
+/// them. The battle view's cameras, its world labels' root "WorldUI/HudText" and the four spawn
+/// area highlights under "PlayerVisualOrientation/SpawnArea" are made once.
 /// </summary>
 public class BattleEnvironmentManager : Singleton<BattleEnvironmentManager>
 {
@@ -85,6 +86,17 @@ public class BattleEnvironmentManager : Singleton<BattleEnvironmentManager>
 	public override void Init()
 	{
 		BattleCamera = new GameObject( "BattleCamera" ).AddComponent<Camera>();
+		new GameObject( "UICamera" ).AddComponent<Camera>();
+		new GameObject( "HudText" ).transform.SetParent( new GameObject( "WorldUI" ).transform, false );
+		GameObject spawnArea = new GameObject( "SpawnArea" );
+		spawnArea.transform.SetParent( new GameObject( "PlayerVisualOrientation" ).transform, false );
+		for( int i = 1; i <= 4; i++ )
+		{
+			GameObject highlight = (GameObject)GameObject.Instantiate( ResourceUtil.Load( "3D/Models/Props/SpawnArea_0" + i ) );
+			highlight.name = "SpawnArea_0" + i;
+			highlight.SetActive( false );
+			highlight.transform.SetParent( spawnArea.transform, false );
+		}
 	}
 
 	/// <summary>

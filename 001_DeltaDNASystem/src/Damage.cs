@@ -57,8 +57,6 @@ public class Damage : EntityPlugin< DamageDefinition >
 	{
 		BattleRoom room = Singleton<BattleManager>.Instance.CurrentGame;
 		FixedVector2 point = FixedVector2.FromVector3( position );
-		FixedVector2 forward = FixedVector2.RotationVector( angle );
-		FixedVector2 across = new FixedVector2( forward.y, -forward.x );
 
 		List<Entity> victims = new List<Entity>();
 		if( impactType == DamageDefinition.DamageImpactType.Single )
@@ -72,7 +70,7 @@ public class Damage : EntityPlugin< DamageDefinition >
 		{
 			foreach( Entity enemy in room.World.GetEnemies( side ) )
 			{
-				if( enemy.IsTargetable && ( enemy.Domain & domain ) != 0 && InsideImpact( point, enemy, impactType, scale, scale2, coneAngle, angle, forward, across ) )
+				if( enemy.IsTargetable && ( enemy.Domain & domain ) != 0 && InsideImpact( point, enemy, impactType, scale, scale2, coneAngle, angle ) )
 				{
 					victims.Add( enemy );
 				}
@@ -95,9 +93,14 @@ public class Damage : EntityPlugin< DamageDefinition >
 		}
 	}
 
-	private static bool InsideImpact( FixedVector2 point, Entity enemy, DamageDefinition.DamageImpactType impactType, FixedFloat scale, FixedFloat scale2,
-		FixedFloat coneAngle, FixedFloat angle, FixedVector2 forward, FixedVector2 across )
+	/// <summary>
+	/// Whether an impact of the type at the point, aimed along angle, reaches the entity.
+	/// </summary>
+	public static bool InsideImpact( FixedVector2 point, Entity enemy, DamageDefinition.DamageImpactType impactType, FixedFloat scale, FixedFloat scale2,
+		FixedFloat coneAngle, FixedFloat angle )
 	{
+		FixedVector2 forward = FixedVector2.RotationVector( angle );
+		FixedVector2 across = new FixedVector2( forward.y, -forward.x );
 		switch( impactType )
 		{
 		case DamageDefinition.DamageImpactType.Radius:

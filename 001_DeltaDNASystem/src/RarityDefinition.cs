@@ -12,4 +12,5 @@ public class RarityDefinition : EntityPluginDefinition< RarityDefinition >
 	}
 
 	public RarityType Rarity;
+	public RarityUpgradeDefinition RarityUpgradeDefinition = new RarityUpgradeDefinition();
 }

@@ -26,6 +26,17 @@ namespace PlayerIOClient
 			return _properties.ContainsKey(property);
 		}
 
+		public string GetString(string property)
+		{
+			return (string)_properties[property];
+		}
+
+		public DatabaseObject GetObject(string property)
+		{
+			object value;
+			return _properties.TryGetValue(property, out value) ? value as DatabaseObject : null;
+		}
+
 		public int GetInt(string property)
 		{
 			return Convert.ToInt32(_properties[property], CultureInfo.InvariantCulture);
