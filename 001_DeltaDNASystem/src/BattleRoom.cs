@@ -24,6 +24,9 @@ public class BattleRoom
 	public int LocalPlayerIndex;
 	public int LocalPlayerSide;
 	public bool Replay;
+	public string MatchId;
+	public GameType MatchType;
+	public Player EnemyPlayer;
 	public BattleCards LocalPlayerBattleCards = new BattleCards( new Card[0] );
 
 	public BattleRoom( DateTime startTime, int localPlayerSide, int side0Level, int side1Level )

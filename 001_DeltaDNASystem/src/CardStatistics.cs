@@ -1,7 +1,8 @@
 using PlayerIOClient;
 
 /// <summary>
-/// How many copies of a card the player has received, by source, and given away, by reason.
+/// How many copies of a card the player has received, by source, and given away, by reason, and
+/// how often it was played in matches.
 /// </summary>
 public class CardStatistics
 {
@@ -21,6 +22,8 @@ public class CardStatistics
 
 	private int[] _received = new int[4];
 	private int[] _given = new int[2];
+	private int _matchesPlayed;
+	private int _timesPlayed;
 
 	public void Recieved( int count, CardSource source )
 	{
@@ -30,6 +33,19 @@ public class CardStatistics
 	public void Used( int count, CardGiven reason )
 	{
 		_given[(int)reason] += count;
+	}
+
+	/// <summary>
+	/// Counts a match in which the card was played count times; a match where it wasn't played
+	/// is not counted.
+	/// </summary>
+	public void ApplyMatchUsage( int count )
+	{
+		if( count > 0 )
+		{
+			_matchesPlayed++;
+			_timesPlayed += count;
+		}
 	}
 
 	public int RecievedFromChests
@@ -47,6 +63,8 @@ public class CardStatistics
 		{
 			_given[(int)reason] = data.GetInt( "Given" + reason, 0 );
 		}
+		_matchesPlayed = data.GetInt( "MatchesPlayed", 0 );
+		_timesPlayed = data.GetInt( "TimesPlayed", 0 );
 	}
 
 	public void Save( DatabaseObject data )
@@ -59,5 +77,7 @@ public class CardStatistics
 		{
 			data.Set( "Given" + reason, _given[(int)reason] );
 		}
+		data.Set( "MatchesPlayed", _matchesPlayed );
+		data.Set( "TimesPlayed", _timesPlayed );
 	}
 }

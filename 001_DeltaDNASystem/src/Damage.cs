@@ -59,7 +59,7 @@ public class Damage : EntityPlugin< DamageDefinition >
 		FixedVector2 point = FixedVector2.FromVector3( position );
 
 		List<Entity> victims = new List<Entity>();
-		if( impactType == DamageDefinition.DamageImpactType.Single )
+		if( impactType == DamageDefinition.DamageImpactType.Single || impactType == DamageDefinition.DamageImpactType.Project )
 		{
 			if( target != null && target.IsAlive && target.Health != null )
 			{

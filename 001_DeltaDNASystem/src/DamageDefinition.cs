@@ -1,7 +1,7 @@
 /// <summary>
 /// What an impact does. ImpactScale is a radius (Radius, Cone), a half-size (Square) or a
 /// half-width (Rectangle, Wave, with ImpactScale2 the half-depth); ImpactAngle is the half-angle
-/// of a cone, in radians.
+/// of a cone, in radians. A Project impact, like a Single one, hits only its target.
 /// </summary>
 public class DamageDefinition : EntityPluginDefinition< DamageDefinition >
 {
@@ -12,7 +12,8 @@ public class DamageDefinition : EntityPluginDefinition< DamageDefinition >
 		Square,
 		Rectangle,
 		Wave,
-		Cone
+		Cone,
+		Project
 	}
 
 	public FixedFloat Damage;

@@ -1,7 +1,7 @@
 using PlayerIOClient;
 
 /// <summary>
-/// Reading and writing nested records of a BigDB record.
+/// Nested records and copies of a BigDB record.
 /// </summary>
 public static class DatabaseObjectExtensions
 {
@@ -25,5 +25,28 @@ public static class DatabaseObjectExtensions
 	public static DatabaseObject GetObjectOrEmpty( this DatabaseObject data, string property )
 	{
 		return data.GetObject( property ) ?? new DatabaseObject();
+	}
+
+	/// <summary>
+	/// A deep copy, not stored anywhere.
+	/// </summary>
+	public static DatabaseObject Clone( this DatabaseObject data )
+	{
+		DatabaseObject copy = new DatabaseObject();
+		copy.Store( data );
+		return copy;
+	}
+
+	/// <summary>
+	/// Replaces this record's properties with deep copies of the source's.
+	/// </summary>
+	public static void Store( this DatabaseObject data, DatabaseObject source )
+	{
+		data.Clear();
+		foreach( System.Collections.Generic.KeyValuePair<string, object> property in source )
+		{
+			DatabaseObject child = property.Value as DatabaseObject;
+			data.Set( property.Key, child != null ? child.Clone() : property.Value );
+		}
 	}
 }

@@ -47,6 +47,14 @@ public class EntityDefinition
 	public WorldPositionDefinition WorldPositionDefinition;
 
 	/// <summary>
+	/// Not released yet.
+	/// </summary>
+	public bool IsTimeLocked
+	{
+		get { return ReleaseDateDefinition != null && ReleaseDateDefinition.Countdown > 0; }
+	}
+
+	/// <summary>
 	/// In the order that the entity makes its plugins: position and owner first, AI last.
 	/// </summary>
 	public EntityPluginDefinition[] PluginDefinitions

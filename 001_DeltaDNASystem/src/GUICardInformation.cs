@@ -202,7 +202,7 @@ public class GUICardInformation : UIMappings
                     {
                         result = GUIString.GetString(_sDamageTypeNone);
                     }
-                    else if (entityDef.DamageDefinition.ImpactType == DamageDefinition.ImpactTypes.Project)
+                    else if (entityDef.DamageDefinition.ImpactType == DamageDefinition.DamageImpactType.Project)
                     {
                         ProjectileManager.ProjectileType projType = Singleton<ProjectileManager>.Instance.GetProjectileType(entityDef.ShooterDefinition.Projectile);
 

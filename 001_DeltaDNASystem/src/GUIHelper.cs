@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -5,6 +6,24 @@ using UnityEngine;
 /// </summary>
 public static class GUIHelper
 {
+	private static readonly HashSet<string> _visible = new HashSet<string>();
+
+	/// <summary>
+	/// Whether the named screen or popup is showing.
+	/// </summary>
+	public static bool IsUIVisble( string name )
+	{
+		return _visible.Contains( name );
+	}
+
+	public static void SetUIVisible( string name, bool visible )
+	{
+		if( visible ? _visible.Add( name ) : _visible.Remove( name ) )
+		{
+			Debug.Log( "UI " + name + ( visible ? " shown" : " hidden" ) );
+		}
+	}
+
 	/// <summary>
 	/// Keeps a normalised animation time within [0, 0.999], so a clip held at its end doesn't wrap
 	/// back to its start.

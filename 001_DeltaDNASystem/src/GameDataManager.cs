@@ -5,6 +5,16 @@ using UnityEngine;
 /// </summary>
 public class GameDataManager : Singleton<GameDataManager>
 {
+	private int _dataVersion;
+
+	/// <summary>
+	/// The checksums of all the tables loaded, combined.
+	/// </summary>
+	public string DataVersion
+	{
+		get { return _dataVersion.ToString("X8"); }
+	}
+
 	public void Register(GameDataLoader table)
 	{
 		TextAsset data = Resources.Load("Data/" + table.TableId()) as TextAsset;
@@ -14,5 +24,6 @@ public class GameDataManager : Singleton<GameDataManager>
 			return;
 		}
 		table.Load(data.text);
+		_dataVersion ^= table.DataCRC;
 	}
 }

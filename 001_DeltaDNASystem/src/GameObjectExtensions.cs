@@ -38,4 +38,33 @@ public static class GameObjectExtensions
 			child.gameObject.SetLayer( layer );
 		}
 	}
+
+	/// <summary>
+	/// The component on this object or the nearest of its parents that has one.
+	/// </summary>
+	public static T FindInParents< T >( this GameObject gameObject ) where T : class
+	{
+		for( Transform node = gameObject.transform; node != null; node = node.parent )
+		{
+			T found = node.gameObject.GetComponent< T >();
+			if( found != null )
+			{
+				return found;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The names from the root down to this object, such as "/Hub/Deck/Card".
+	/// </summary>
+	public static string GetPath( this GameObject gameObject )
+	{
+		string path = string.Empty;
+		for( Transform node = gameObject.transform; node != null; node = node.parent )
+		{
+			path = "/" + node.name + path;
+		}
+		return path;
+	}
 }

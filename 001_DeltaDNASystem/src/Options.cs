@@ -1,7 +1,21 @@
 /// <summary>
-/// The player's settings.
+/// The player's settings: the defaults, and the player's own once their profile has loaded.
 /// </summary>
 public static class Options
 {
 	public static bool HUDTextEnabled = true;
+
+	public const float DefaultSFXVolume = 1.0f;
+	public const float DefaultVOVolume = 1.0f;
+	public const float DefaultMusicVolume = 0.8f;
+	public const float DefaultCursorSpeed = 1.0f;
+	public const float DefaultGraphicsSafeFrame = 1.0f;
+	public const int DefaultGraphicsQuality = 2;
+
+	public static PlayerOptionsData PlayerData;
+
+	public static void SetPlayerData( PlayerOptionsData playerData )
+	{
+		PlayerData = playerData;
+	}
 }

@@ -1,8 +1,18 @@
+using PlayerIOClient;
+
 /// <summary>
-/// The timer settings of the Promo crates, read from the CrateRewardParameters table.
+/// The promotion crates: one every TimeBetweenCrates seconds, up to MaxNumberOfCrates waiting. Both are
+/// read from the CrateRewardParameters table.
 /// </summary>
-public class PromoReward
+public class PromoReward : TimedCrateReward
 {
 	public static int TimeBetweenCrates;
 	public static int MaxNumberOfCrates;
+
+	public PromoReward( DatabaseObject data ) : base( data )
+	{
+	}
+
+	protected override int SecondsBetweenCrates { get { return TimeBetweenCrates; } }
+	protected override int MostCrates { get { return MaxNumberOfCrates; } }
 }

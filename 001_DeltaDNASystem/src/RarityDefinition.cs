@@ -11,6 +11,11 @@ public class RarityDefinition : EntityPluginDefinition< RarityDefinition >
 		Legendary
 	}
 
+	/// <summary>
+	/// The rarities' names, indexed by RarityType.
+	/// </summary>
+	public static readonly string[] RarityStrings = { "Common", "Rare", "Epic", "Legendary" };
+
 	public RarityType Rarity;
 	public RarityUpgradeDefinition RarityUpgradeDefinition = new RarityUpgradeDefinition();
 }

@@ -5,6 +5,14 @@ public static class ReleaseDateDefinitionParser
     /// </summary>
     public static ReleaseDateDefinition Parse( GameDataLoader loader )
     {
-        return loader.HasValue( "ReleaseDate" ) ? new ReleaseDateDefinition() : null;
+        ReleaseDateDefinition definition = null;
+        if( loader.HasValue( "ReleaseDate" ) )
+        {
+            definition = new ReleaseDateDefinition();
+            definition.ReleaseDate = System.DateTime.Parse( loader.GetString( "ReleaseDate" ), System.Globalization.CultureInfo.InvariantCulture );
+            definition.ReleaseDateAnnounced = loader.GetBool( "ReleaseDateAnnounced" );
+            definition.DateUnknownOnPurpose = loader.GetBool( "DateUnknownOnPurpose" );
+        }
+        return definition;
     }
 }

@@ -5,6 +5,16 @@ public static class RevealDefinitionParser
     /// </summary>
     public static RevealDefinition Parse( GameDataLoader loader )
     {
-        return loader.GetBool( "Reveal" ) ? new RevealDefinition() : null;
+        RevealDefinition definition = null;
+        if( loader.GetBool( "Reveal" ) )
+        {
+            definition = new RevealDefinition();
+            string sound = loader.GetString( "RevealSound" );
+            if( string.IsNullOrEmpty( sound ) == false )
+            {
+                definition.RevealSound = GameData< GameData_SoundDefinitions >.Instance.GetDefinition( sound );
+            }
+        }
+        return definition;
     }
 }

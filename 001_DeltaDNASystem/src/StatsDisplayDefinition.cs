@@ -3,4 +3,5 @@
 /// </summary>
 public class StatsDisplayDefinition : EntityPluginDefinition< StatsDisplayDefinition >
 {
+	public CardStatDisplay StatsDisplay;
 }

@@ -6,7 +6,10 @@ using PlayerIOClient;
 /// </summary>
 public class StorageCache
 {
+	static readonly System.TimeSpan CacheTime = System.TimeSpan.FromMinutes( 5 );
+
 	ServerAPI_Storage.State _state = ServerAPI_Storage.State.Loading;
+	System.DateTime _loadedAt;
 	DatabaseObject _databaseObject;
 	string _lastError;
 
@@ -24,12 +27,30 @@ public class StorageCache
 	{
 		_databaseObject = databaseObject;
 		_state = ServerAPI_Storage.State.Loaded;
+		_loadedAt = System.DateTime.UtcNow;
 	}
 
 	void Failed(PlayerIOError error)
 	{
 		_lastError = error.Message;
 		_state = ServerAPI_Storage.State.Error;
+	}
+
+	/// <summary>
+	/// Drops the loaded record; a new load is needed to read it again.
+	/// </summary>
+	public void Clear()
+	{
+		_databaseObject = null;
+		_state = ServerAPI_Storage.State.Loading;
+	}
+
+	/// <summary>
+	/// True once the record was loaded more than five minutes ago.
+	/// </summary>
+	public bool HasCacheTimeExpired
+	{
+		get { return System.DateTime.UtcNow - _loadedAt > CacheTime; }
 	}
 
 	public ServerAPI_Storage.State State

@@ -1,7 +1,7 @@
 using System.Text;
 
 /// <summary>
-/// Ids made from strings: the CRC-32 of the string's UTF-8 bytes.
+/// Ids made from strings, the CRC-32 of the string's UTF-8 bytes, and CRC-32s built from values.
 /// </summary>
 public static class StringUID
 {
@@ -9,12 +9,38 @@ public static class StringUID
 
 	public static int GenerateUID( string text )
 	{
-		uint crc = 0xFFFFFFFF;
+		uint crc = 0;
+		InitiliseCRCGeneration( ref crc );
 		foreach( byte b in Encoding.UTF8.GetBytes( text ?? string.Empty ) )
 		{
 			crc = AddByte( b, crc );
 		}
-		return (int)( crc ^ 0xFFFFFFFF );
+		FinaliseCRCGeneration( ref crc );
+		return (int)crc;
+	}
+
+	/// <summary>
+	/// Starts a CRC-32 that values are then added to, one at a time, before it is finalised.
+	/// </summary>
+	public static void InitiliseCRCGeneration( ref uint crc )
+	{
+		crc = 0xFFFFFFFF;
+	}
+
+	/// <summary>
+	/// Adds the four bytes of the value, lowest first.
+	/// </summary>
+	public static void CRCGenerationAddInt( int value, ref uint crc )
+	{
+		for( int shift = 0; shift < 32; shift += 8 )
+		{
+			crc = AddByte( (byte)( value >> shift ), crc );
+		}
+	}
+
+	public static void FinaliseCRCGeneration( ref uint crc )
+	{
+		crc ^= 0xFFFFFFFF;
 	}
 
 	private static uint AddByte( byte b, uint crc )

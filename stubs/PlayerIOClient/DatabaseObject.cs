@@ -31,6 +31,37 @@ namespace PlayerIOClient
 			return (string)_properties[property];
 		}
 
+		public string GetString(string property, string defaultValue)
+		{
+			return Contains(property) ? GetString(property) : defaultValue;
+		}
+
+		public bool GetBool(string property, bool defaultValue)
+		{
+			return Contains(property) ? (bool)_properties[property] : defaultValue;
+		}
+
+		public float GetFloat(string property, float defaultValue)
+		{
+			return Contains(property) ? Convert.ToSingle(_properties[property], CultureInfo.InvariantCulture) : defaultValue;
+		}
+
+		public long GetLong(string property, long defaultValue)
+		{
+			return Contains(property) ? Convert.ToInt64(_properties[property], CultureInfo.InvariantCulture) : defaultValue;
+		}
+
+		public DatabaseObject Remove(string property)
+		{
+			_properties.Remove(property);
+			return this;
+		}
+
+		public void Clear()
+		{
+			_properties.Clear();
+		}
+
 		public DatabaseObject GetObject(string property)
 		{
 			object value;

@@ -1,0 +1,6 @@
+/// <summary>
+/// The clan creation screen.
+/// </summary>
+public class GUIClanCreation : UIMappings
+{
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// One of the tutorials, named by its id.
+/// </summary>
+public class TutorialDefinition
+{
+	public readonly string Id;
+
+	public TutorialDefinition( string id )
+	{
+		Id = id;
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Something that the screens can bind to, such as a mapping or an entry of a list.
+/// </summary>
+public class UIObjectInterface
+{
+}
