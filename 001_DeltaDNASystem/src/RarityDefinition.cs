@@ -17,5 +17,5 @@ public class RarityDefinition : EntityPluginDefinition< RarityDefinition >
 	public static readonly string[] RarityStrings = { "Common", "Rare", "Epic", "Legendary" };
 
 	public RarityType Rarity;
-	public RarityUpgradeDefinition RarityUpgradeDefinition = new RarityUpgradeDefinition();
+	public RarityUpgradeDefinition RarityUpgradeDefinition;
 }
