@@ -10,12 +10,22 @@ public static class Battle
 {
 	public static BattleRoom Start()
 	{
-		Singleton<GameDataManager>.Create();
-		Singleton<EffectManager>.Create();
-		Singleton<ProjectileManager>.Create();
-		Singleton<BattleManager>.Create();
-		Singleton<ArenaLogicManager>.Create();
-		Singleton<BattleEnvironmentManager>.Create();
+		RegisterPlugins();
+		TestGame.Start("battle");
+		if (Singleton<BattleManager>.Instance.CurrentGame != null)
+		{
+			Singleton<BattleManager>.Instance.CurrentGame.Shutdown();
+		}
+		Singleton<BattleEnvironmentManager>.Instance.SetArena(1, true);
+
+		BattleRoom room = new BattleRoom(new DateTime(2026, 1, 1), 0, 1, 1);
+		Singleton<BattleManager>.Instance.CurrentGame = room;
+		room.Start();
+		return room;
+	}
+
+	static void RegisterPlugins()
+	{
 		EntityPluginDefinition<WorldPositionDefinition>.Register<WorldPosition>("WorldPosition");
 		EntityPluginDefinition<AIAgentDefinition>.Register<AIAgent>("AIAgent");
 		EntityPluginDefinition<BaseplateDefinition>.Register<Baseplate>("Baseplate");
@@ -39,20 +49,6 @@ public static class Battle
 		EntityPluginDefinition<ShooterDefinition>.Register<Shooter>("Shooter");
 		EntityPluginDefinition<SpawnerDefinition>.Register<Spawner>("Spawner");
 		EntityPluginDefinition<TargetingDefinition>.Register<Targeting>("Targeting");
-		GameData<GameData_SoundDefinitions>.Register();
-		GameData<GameData_BattleParameters>.Register();
-		GameData<GameData_Cards>.Register();
-		GameData<GameData_Towers>.Register();
-		if (Singleton<BattleManager>.Instance.CurrentGame != null)
-		{
-			Singleton<BattleManager>.Instance.CurrentGame.Shutdown();
-		}
-		Singleton<BattleEnvironmentManager>.Instance.SetArena(1, true);
-
-		BattleRoom room = new BattleRoom(new DateTime(2026, 1, 1), 0, 1, 1);
-		Singleton<BattleManager>.Instance.CurrentGame = room;
-		room.Start();
-		return room;
 	}
 
 	public static EntityDefinition Card(string id)
