@@ -28,10 +28,11 @@ public class GameData_PlayerXP : GameData<GameData_PlayerXP>
 	}
 
 	/// <summary>
-	/// The XP of the 1-based level at which the next level is reached.
+	/// The XP at which a player reaches the next level, for the 0-based index of their level:
+	/// index 0 is level 1.
 	/// </summary>
-	public int GetMaxXP(int level)
+	public int GetMaxXP(int levelIndex)
 	{
-		return _maxXP[level - 1];
+		return _maxXP[levelIndex];
 	}
 }
