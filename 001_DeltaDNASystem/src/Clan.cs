@@ -55,7 +55,8 @@ public class Clan
 		internal Clan _clan;
 
 		/// <summary>
-		/// Asks the clan for up to count copies of the card, as a ClanDonations record.
+		/// Asks the clan for up to count copies of the card, as the player's ClanDonations record
+		/// in this clan, keyed by the clan and player ids.
 		/// </summary>
 		public void CreateDonation( string cardId, int count )
 		{
@@ -66,7 +67,7 @@ public class Clan
 			request.Set( "Count", count );
 			request.Set( "Received", 0 );
 			request.Set( "Time", ServerAPI_Time.Now.Ticks );
-			ServerAPI_Storage.CreateData( "ClanDonations", null, request );
+			ServerAPI_Storage.CreateData( "ClanDonations", _clan.Information.Id + "-" + Singleton<PlayerManager>.Instance.DefaultPlayer.Id, request );
 		}
 	}
 

@@ -28,8 +28,10 @@ public static class TestGame
 		Singleton<ValueTickerManager>.Create();
 		Singleton<RewardAnimationManager>.Create();
 		Singleton<GUIParticleController>.Create();
+		Singleton<AchievementManager>.Create();
 
 		GameData<GameData_SoundDefinitions>.Register();
+		GameData<GameData_Achievements>.Register();
 		GameData<GameData_CardStatDisplay>.Register();
 		GameData<GameData_BattleParameters>.Register();
 		GameData<GameData_Rarity>.Register();
@@ -52,6 +54,7 @@ public static class TestGame
 		GameData<GameData_Arena>.Register();
 		GameData<GameData_StartingParameters>.Register();
 		GameData<GameData_ConfigurationParameters>.Register();
+		UIVariableMappingManager.RegisterInterfaceMapping("CardInformation", GUICardInformation.Instance = new GUICardInformation());
 	}
 
 	/// <summary>

@@ -1,0 +1,79 @@
+using System;
+using Xunit;
+
+public class CardTests
+{
+	[Fact]
+	public void CardsAreAddedDonatedUpgradedAndCappedInFriendlies()
+	{
+		Player player = TestGame.LoadPlayer("cards-" + Guid.NewGuid().ToString("N"));
+
+		// A new card is discovered, and its source is counted.
+		player.AddCards("Bunker", 2, CardStatistics.CardSource.Chest);
+		Card bunker = player.GetOwnedCard("Bunker");
+		Assert.Same(bunker, GUICardDiscoveryManager.Instance.LastDiscovered);
+		Assert.True(GUIHelper.IsUIVisble("CardUnlock"));
+		Assert.Equal(2, bunker.Statistics.RecievedFromChests);
+
+		// A common at level 1 holds 4 + 10 + 20 + 50 = 84 copies; the rest come back as extra.
+		Card infantry = player.GetOwnedCard("Infantry");
+		Assert.Equal(19, player.AddCards("Infantry", 100, CardStatistics.CardSource.Chest));
+		Assert.Equal(84, infantry.NumberOfCards);
+
+		player.DonatedCards("Infantry", 4);
+		Assert.Equal(80, infantry.NumberOfCards);
+
+		// Upgrading from the card's tile spends its cards and supplies and gives XP.
+		GUICard tile = new GUICard { Card = infantry };
+		tile.ExecuteFunction("UpgradeCard");
+		Assert.Equal(2, infantry.Level);
+		Assert.Equal(76, infantry.NumberOfCards);
+		Assert.Equal(480, player.Currency.Supplies);
+		Assert.Equal(5, player.PlayerInfo.XP);
+
+		infantry.Level = 12;
+		Singleton<BattleManager>.Instance.FriendlyMatch = true;
+		Assert.Equal(9, infantry.Level);
+		Singleton<BattleManager>.Instance.FriendlyMatch = false;
+		Assert.Equal(12, infantry.Level);
+	}
+
+	[Fact]
+	public void TheCardTileAndInformationShowTheCard()
+	{
+		string id = "tile-" + Guid.NewGuid().ToString("N");
+		TestGame.Start(id);
+		StorageCache membership = ServerAPI_Storage.LoadData("PlayerClans", id);
+		membership.DatabaseObject.Set("ClanId", "clan-" + id);
+		ServerAPI_Storage.CommitChanges(membership);
+		StorageCache clan = ServerAPI_Storage.LoadData("Clans", "clan-" + id);
+		clan.DatabaseObject.Set("Name", "Raiders").Set("Members", new PlayerIOClient.DatabaseObject().Set(id, "Leader"));
+		ServerAPI_Storage.CommitChanges(clan);
+		Player player = TestGame.LoadPlayer(id);
+		GUICard tile = new GUICard { Card = player.GetOwnedCard("Tank") };
+		Assert.Equal("Tank", tile.GetLabel("Name"));
+		Assert.Equal("Rare", tile.GetState("Rarity"));
+		Assert.Equal("Disabled", tile.GetState("CanUpgrade"));
+		Assert.Equal(0.25f, tile.GetValue("CardCountProgress"));
+
+		tile.ExecuteFunction("SelectCard");
+		Assert.Same(tile, GUIPlayerDeck.Instance.SelectedCard);
+
+		tile.ExecuteFunction("ShowInfo");
+		GUICardInformation information = GUICardInformation.Instance;
+		Assert.Same(tile, information.GetObject("SelectedCard", 0));
+		Assert.Equal("Armoured", information.GetLabel("Armoured"));
+		Assert.Equal(5f, information.GetValue("UnitStat"));
+		GUICardStat health = (GUICardStat)information.GetObject("UnitStat", 0);
+		Assert.Equal("Health", health.GetLabel("Name"));
+		Assert.Equal("600", health.GetLabel("Value"));
+
+		// A donation request asks the clan for as many copies as the arena allows.
+		Assert.Equal("Raiders", player.Clan.Information.Name);
+		Assert.Equal(ClanMember.Rank.Leader, player.ClanMemberInfo.MemberRank);
+		tile.ExecuteFunction("RequestDonation");
+		PlayerIOClient.DatabaseObject request = ServerAPI_Storage.LoadData("ClanDonations", "clan-" + id + "-" + id).DatabaseObject;
+		Assert.Equal("Tank", request.GetString("CardId"));
+		Assert.Equal(1, request.GetInt("Count"));
+	}
+}
