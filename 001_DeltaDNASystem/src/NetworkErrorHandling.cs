@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the player that the connection to the server has a problem, until it is dismissed.
+/// Shows the player that the connection to the server has a problem, and reports it.
 /// </summary>
 public class NetworkErrorHandling : Singleton<NetworkErrorHandling>
 {
@@ -11,6 +11,7 @@ public class NetworkErrorHandling : Singleton<NetworkErrorHandling>
 	{
 		IsDisplayingError = true;
 		Debug.LogError( "Connection issue " + issue + ": " + message );
+		DeltaDNASystem.PlayerErrorEvent.Send( issue, message );
 	}
 
 	public enum ConnectionIssue
