@@ -1,0 +1,70 @@
+using System;
+using Xunit;
+
+public class ShopTests
+{
+	[Fact]
+	public void TheCardShopRotatesOffersAndRaisesThePrice()
+	{
+		Player player = TestGame.LoadPlayer("shop-" + Guid.NewGuid().ToString("N"));
+		PurchasableCardManager shop = Singleton<PurchasableCardManager>.Instance;
+		shop.Update();
+		int epoch = GameData<GameData_PurchasableCardEpochs>.Instance.GetCurrentEpoch();
+		Assert.Equal(epoch, shop.PlayerData.CurrentEpoch);
+		Assert.Equal(3, shop.PlayerData.NumCards);
+
+		// The first slot only offers commons: 20 supplies, then 20 + 2.5 truncated to 22.
+		PurchaseableCard offer = shop.PlayerData.GetCard(0);
+		Assert.Equal(RarityDefinition.RarityType.Common, offer.CardDefinition.RarityDefinition.Rarity);
+		int owned = offer.NumberOfCards;
+		GUICard tile = new GUICard { Card = offer };
+		tile.ExecuteFunction("PurchaseCard");
+		Assert.Equal(480, player.Currency.Supplies);
+		Assert.Equal(owned + 1, player.GetOwnedCard(offer.Id).NumberOfCards);
+		Assert.Equal(22, offer.GetPurchaseCost());
+		Assert.Equal(9, offer.AvaiableCards);
+
+		ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddDays(1));
+		shop.Update();
+		ServerAPI_Time.SetServerTime(DateTime.UtcNow);
+		Assert.Equal(epoch + 1, shop.PlayerData.CurrentEpoch);
+		Assert.Equal(0, shop.PlayerData.GetCard(0).GetPurchaseCost() - 20);
+
+		// Supplies bought with premium.
+		GUISuppliesIAP supplies = new GUISuppliesIAP { IAP = GameData<GameData_IAPs>.Instance.GetSupplyIAP(0) };
+		supplies.ExecuteFunction("Purchase");
+		Assert.Equal(40, player.Currency.Premium);
+		Assert.Equal(1480, player.Currency.Supplies);
+	}
+
+	[Fact]
+	public void AStorePurchaseIsRefusedUnlessTheStorePays()
+	{
+		Player player = TestGame.LoadPlayer("store-" + Guid.NewGuid().ToString("N"));
+		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
+		GameData_IAPs.LoadIAPsInStore();
+		GUIIAP premium = GUIIAPManager.Instance.GetIAP(GameData<GameData_IAPs>.Instance.GetPremiumIAP(0));
+
+		premium.ExecuteFunction("Purchase");
+		Assert.True(GUIHelper.IsUIVisble("StorePurchaseError"));
+		Assert.Equal(100, player.Currency.Premium);
+
+		PlatformStore.Pays = true;
+		try
+		{
+			premium.ExecuteFunction("Purchase");
+			Assert.Equal(180, player.Currency.Premium);
+			Assert.Same(premium, GUIStorePurchase.Purchased);
+			string log = Log.During(() => Store.Instance.Update());
+			Assert.Contains("DDNA event transaction", log);
+			Assert.Contains("transactionName=purchase_gold", log);
+			Assert.Equal(string.Empty, Log.During(() => Store.Instance.Update()));
+			Assert.Equal(180, player.Currency.Premium);
+			Assert.Equal(80, player.PlayerStats.PremiumPurchased);
+		}
+		finally
+		{
+			PlatformStore.Pays = false;
+		}
+	}
+}
