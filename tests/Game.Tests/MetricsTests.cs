@@ -1,0 +1,34 @@
+using System;
+using Xunit;
+
+public class MetricsTests
+{
+	[Fact]
+	public void ANewDayIsCountedBackedUpAndRetained()
+	{
+		string id = "metrics-" + Guid.NewGuid().ToString("N");
+		Player player = TestGame.LoadPlayer(id);
+		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
+		DateTime start = new DateTime(2026, 3, 1, 12, 0, 0);
+		ServerAPI_Time.SetServerTime(start);
+		PlayerMetrics.HomeStateUpdate();
+		Assert.Equal(1, player.PlayerStats.TotalUniqueDaysPlayed);
+		Assert.Equal(start.Date, player.PlayerStats.FirstLogin.Date);
+
+		player.PlayerStats.DailyWins = 2;
+		ServerAPI_Time.SetServerTime(start.AddHours(2));
+		PlayerMetrics.HomeStateUpdate();
+		Assert.Equal(2, player.PlayerStats.DailyWins);
+
+		ServerAPI_Time.SetServerTime(start.AddDays(3).AddMinutes(1));
+		PlayerMetrics.HomeStateUpdate();
+		ServerAPI_Time.SetServerTime(DateTime.UtcNow);
+		Assert.Equal(0, player.PlayerStats.DailyWins);
+		Assert.Equal(2, player.PlayerStats.TotalUniqueDaysPlayed);
+		Assert.Equal(3, PlayerMetrics.CalculateRetentionDays());
+		Assert.Equal(start.Date, player.PlayerStats.FirstLogin.Date);
+
+		// Eight starting cards at level 1, out of 52 levels in all: 15 percent.
+		Assert.Equal(15f, PlayerProgress.CalculateProgress(player));
+	}
+}
