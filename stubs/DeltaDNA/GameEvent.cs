@@ -37,17 +37,25 @@ namespace DeltaDNA
 
 		static string Format(object value)
 		{
-			IDictionary<string, object> map = value as IDictionary<string, object>;
-			if (map == null)
-			{
-				return System.Convert.ToString(value, CultureInfo.InvariantCulture);
-			}
 			List<string> entries = new List<string>();
-			foreach (KeyValuePair<string, object> entry in map)
+			IDictionary<string, object> map = value as IDictionary<string, object>;
+			if (map != null)
 			{
-				entries.Add(entry.Key + ":" + Format(entry.Value));
+				foreach (KeyValuePair<string, object> entry in map)
+				{
+					entries.Add(entry.Key + ":" + Format(entry.Value));
+				}
+				return "{" + string.Join(",", entries) + "}";
 			}
-			return "{" + string.Join(",", entries) + "}";
+			if (value is System.Collections.IEnumerable && !(value is string))
+			{
+				foreach (object item in (System.Collections.IEnumerable)value)
+				{
+					entries.Add(Format(item));
+				}
+				return "[" + string.Join(",", entries) + "]";
+			}
+			return System.Convert.ToString(value, CultureInfo.InvariantCulture);
 		}
 	}
 }

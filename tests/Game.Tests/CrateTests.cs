@@ -40,7 +40,16 @@ public class CrateTests
 		Assert.True(player.Currency.Supplies >= supplies + 20);
 		Assert.True(TotalCards(player) > cards);
 		Assert.True(GUIHelper.IsUIVisble("CrateReveal"));
+		int commons = 0;
+		foreach (CrateReward reward in crates.CurrentReward)
+		{
+			if (reward.Card != null && reward.Card.CardDefinition.RarityDefinition.Rarity == RarityDefinition.RarityType.Common)
+			{
+				commons += reward.NumberOfCards;
+			}
+		}
 		Assert.Contains("DDNA event openCrate", log);
+		Assert.Contains("productID=SilverCrate commonLooted=" + commons + " ", log);
 	}
 
 	static int TotalCards(Player player)

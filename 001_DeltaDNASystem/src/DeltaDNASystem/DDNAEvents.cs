@@ -265,13 +265,13 @@ namespace DeltaDNASystem
                     switch (reward.Card.CardDefinition.RarityDefinition.Rarity)
                     {
                         case RarityDefinition.RarityType.Common:
-                            commonCards += reward.Card.NumberOfCards;
+                            commonCards += reward.NumberOfCards;
                             break;
                         case RarityDefinition.RarityType.Rare:
-                            rareCards += reward.Card.NumberOfCards;
+                            rareCards += reward.NumberOfCards;
                             break;
                         case RarityDefinition.RarityType.Epic:
-                            epicCards += reward.Card.NumberOfCards;
+                            epicCards += reward.NumberOfCards;
                             break;
                     }
                 }
