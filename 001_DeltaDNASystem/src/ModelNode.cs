@@ -42,14 +42,6 @@ public class ModelNode
 
 	private FixedFloat TurnTo( FixedFloat angle, FixedFloat elapsedTime, FixedFloat speed )
 	{
-		FixedFloat difference = Movement.WrapAngle( angle - WorldRotation );
-		FixedFloat maxTurn = speed * elapsedTime;
-		if( FixedFloat.Abs( difference ) <= maxTurn )
-		{
-			WorldRotation = angle;
-			return FixedFloat.Zero;
-		}
-		WorldRotation = WorldRotation + ( difference > FixedFloat.Zero ? maxTurn : -maxTurn );
-		return FixedFloat.Abs( difference ) - maxTurn;
+		return Movement.TurnStep( ref WorldRotation, angle, speed * elapsedTime );
 	}
 }

@@ -68,18 +68,25 @@ public class Movement : EntityPlugin< MovementDefinition >
 	/// </summary>
 	public void TurnTowards( FixedVector2 direction, FixedFloat elapsedTime, out FixedFloat remainingAngle )
 	{
-		FixedFloat difference = WrapAngle( FixedVector2.AngleFromDirection( direction ) - _entity.Rotation );
-		FixedFloat maxTurn = Definition.TurnSpeed * elapsedTime;
+		FixedFloat rotation = _entity.Rotation;
+		remainingAngle = TurnStep( ref rotation, FixedVector2.AngleFromDirection( direction ), Definition.TurnSpeed * elapsedTime );
+		_entity.Rotation = rotation;
+	}
+
+	/// <summary>
+	/// Turns rotation the short way toward target by at most maxTurn, and gives the angle still
+	/// to turn.
+	/// </summary>
+	public static FixedFloat TurnStep( ref FixedFloat rotation, FixedFloat target, FixedFloat maxTurn )
+	{
+		FixedFloat difference = WrapAngle( target - rotation );
 		if( FixedFloat.Abs( difference ) <= maxTurn )
 		{
-			_entity.Rotation = _entity.Rotation + difference;
-			remainingAngle = FixedFloat.Zero;
+			rotation = rotation + difference;
+			return FixedFloat.Zero;
 		}
-		else
-		{
-			_entity.Rotation = _entity.Rotation + ( difference > FixedFloat.Zero ? maxTurn : -maxTurn );
-			remainingAngle = FixedFloat.Abs( difference ) - maxTurn;
-		}
+		rotation = rotation + ( difference > FixedFloat.Zero ? maxTurn : -maxTurn );
+		return FixedFloat.Abs( difference ) - maxTurn;
 	}
 
 	/// <summary>
