@@ -12,11 +12,6 @@ public class AIAgent : EntityPlugin< AIAgentDefinition >
 		_controller = AIControllerLibrary.CreateController( Definition.AIControllerType, _entity );
 	}
 
-	public AIControllerBase Controller
-	{
-		get { return _controller; }
-	}
-
 	public void UpdateAgent( FixedFloat elapsedTime )
 	{
 		if( !_deployed )

@@ -10,8 +10,6 @@ public class BattleInputManager : Singleton<BattleInputManager>
 	private SpawnPreviewer _previewer;
 	private SpawnRegionExcludePreview _regionPreview;
 
-	public bool CursorHidden;
-
 	public void UpdateCursor( FixedVector2 position )
 	{
 		if( _previewer == null )
@@ -31,7 +29,7 @@ public class BattleInputManager : Singleton<BattleInputManager>
 	/// </summary>
 	public void HideStateUpdated()
 	{
-		CursorHidden = _previewer != null && _previewer.HideCursor;
+		Cursor.visible = _previewer == null || !_previewer.HideCursor;
 	}
 
 	/// <summary>

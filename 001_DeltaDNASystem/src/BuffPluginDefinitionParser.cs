@@ -11,6 +11,12 @@ public static class BuffPluginDefinitionParser
             definition = new BuffPluginDefinition();
             definition.ControllerType = loader.GetEnum< BuffControllerLibrary.BuffType >( "BuffType", BuffControllerLibrary.BuffType.Damage );
             definition.Duration = loader.GetFixedFloat( "BuffDuration" );
+
+            string loopSFX = loader.GetString( "BuffLoopSFX" );
+            if( string.IsNullOrEmpty( loopSFX ) == false )
+            {
+                definition.LoopSound = LoopingSoundDefinition.Parse( loopSFX );
+            }
         }
         return definition;
     }

@@ -67,9 +67,15 @@ public class CrateDefinition
 	}
 
 	/// <summary>
-	/// Call once the costs are loaded.
+	/// Call once the costs are loaded. After that, ValidateCRC fails if the open duration or a
+	/// purchase cost changes.
 	/// </summary>
 	public void InitialiseCRC()
+	{
+		_crc = CalculateCRC();
+	}
+
+	private int CalculateCRC()
 	{
 		uint crc = 0;
 		StringUID.InitiliseCRCGeneration( ref crc );
@@ -79,6 +85,11 @@ public class CrateDefinition
 			StringUID.CRCGenerationAddInt( data.PurchaseCost, ref crc );
 		}
 		StringUID.FinaliseCRCGeneration( ref crc );
-		_crc = (int)crc;
+		return (int)crc;
+	}
+
+	public bool ValidateCRC()
+	{
+		return _crc == CalculateCRC();
 	}
 }

@@ -1,6 +1,5 @@
 /// <summary>
-/// The platform layer's haptics. No device is attached here, so a haptic only counts its
-/// triggers.
+/// The platform layer's haptics. No device is attached here, so a haptic does nothing.
 /// </summary>
 public class DrHaptics
 {
@@ -10,11 +9,8 @@ public class DrHaptics
 
 	public class HapticDefinition
 	{
-		public int TriggerCount;
-
 		public void Trigger()
 		{
-			TriggerCount++;
 		}
 	}
 }

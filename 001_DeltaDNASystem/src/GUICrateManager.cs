@@ -1,23 +1,43 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The crates screen: the player's crate slots, an empty slot showing no crate.
+/// The crates screen: the player's crate slots, an empty slot showing no crate; the crates that
+/// the shop sells at the player's arena; and the free crates waiting, collected one at a time.
 /// </summary>
 public class GUICrateManager : UIMappings
 {
 	public static GUICrateManager Instance = new GUICrateManager();
 
 	private readonly List<GUICrate> _slots = new List<GUICrate>();
+	private readonly List<GUICrate> _shop = new List<GUICrate>();
 
 	private enum Lists
 	{
-		CrateSlots
+		CrateSlots,
+		ShopCrates
+	}
+
+	private enum Values
+	{
+		FreeCrates
+	}
+
+	private enum Function
+	{
+		CollectFreeCrate
 	}
 
 	public GUICrateManager()
 	{
-		AddValues( typeof( Lists ), list => _slots.Count );
-		AddObjects( typeof( Lists ), ( list, index ) => index >= 0 && index < _slots.Count ? _slots[index] : null );
+		AddValues( typeof( Lists ), list => GetList( list ).Count );
+		AddObjects( typeof( Lists ), ( list, index ) => index >= 0 && index < GetList( list ).Count ? GetList( list )[index] : null );
+		AddValues( typeof( Values ), value => Singleton<CrateManager>.Instance.PlayerData.FreeReward.NumberOfCrates );
+		AddFunctions( typeof( Function ), function => CollectFreeCrate() );
+	}
+
+	private List<GUICrate> GetList( int list )
+	{
+		return (Lists)list == Lists.CrateSlots ? _slots : _shop;
 	}
 
 	public void SyncCrates()
@@ -26,6 +46,28 @@ public class GUICrateManager : UIMappings
 		foreach( PendingCrate crate in Singleton<CrateManager>.Instance.PlayerData.CrateSlots )
 		{
 			_slots.Add( crate == null ? null : new GUICrate { Crate = crate } );
+		}
+
+		_shop.Clear();
+		Player player = Singleton<PlayerManager>.Instance.DefaultPlayer;
+		for( int i = 0; player != null && i < GameData<GameData_Crates>.Instance.NumCrates; i++ )
+		{
+			CrateDefinition definition = GameData<GameData_Crates>.Instance.GetCrate( i );
+			if( definition.DisplayInShop )
+			{
+				_shop.Add( new GUICrate { Crate = new PendingCrate( definition, player.PlayerRating.Arena ) } );
+			}
+		}
+	}
+
+	/// <summary>
+	/// A waiting free crate opens at once, at the player's arena.
+	/// </summary>
+	private void CollectFreeCrate()
+	{
+		if( Singleton<CrateManager>.Instance.PlayerData.FreeReward.TakeCrate() )
+		{
+			Singleton<CrateManager>.Instance.GenerateReward( GameData<GameData_Crates>.Instance.GetCrate( "FreeCrate" ), Singleton<PlayerManager>.Instance.DefaultPlayer.PlayerRating.Arena );
 		}
 	}
 }

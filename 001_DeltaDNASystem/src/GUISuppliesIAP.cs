@@ -12,21 +12,26 @@ public class GUISuppliesIAP : UIMappings
 
 	public GUISuppliesIAP()
 	{
-		AddFunctions( typeof( Function ), function => GUIPlayerPurchase.Purchase( 0, IAP.PremiumCost, Purchased, null ) );
+		AddFunctions( typeof( Function ), function => Purchase() );
 	}
 
 	/// <summary>
-	/// A price changed in memory since it was loaded is refused.
+	/// A price changed in memory since it was loaded is refused before anything is paid.
 	/// </summary>
-	private void Purchased()
+	private void Purchase()
 	{
 		if( IAP.ValidateCRC() )
 		{
-			IAP.Purchased();
+			GUIPlayerPurchase.Purchase( 0, IAP.PremiumCost, Purchased, null );
 		}
 		else
 		{
 			Singleton<NetworkErrorHandling>.Instance.DisplayConnectionIssue( NetworkErrorHandling.ConnectionIssue.PlayerDataFailedToSave, "Invalid IAP memory CRC" );
 		}
+	}
+
+	private void Purchased()
+	{
+		IAP.Purchased();
 	}
 }

@@ -7,12 +7,10 @@ using UnityEngine;
 public class Payload : EntityPlugin< PayloadDefinition >
 {
 	public FixedVector2 PayloadPoint;
-	private bool[] _delivered;
 
 	public override void OnInit()
 	{
 		PayloadPoint = _entity.Position2d;
-		_delivered = new bool[NumPayloads];
 	}
 
 	public int NumPayloads
@@ -32,12 +30,6 @@ public class Payload : EntityPlugin< PayloadDefinition >
 
 	public void DeliveredPayload( int index )
 	{
-		_delivered[index] = true;
 		Debug.Log( _entity + " delivers payload " + index + " at " + GetPayloadTarget( index ) );
-	}
-
-	public bool IsDelivered( int index )
-	{
-		return _delivered[index];
 	}
 }

@@ -40,6 +40,11 @@ public class PendingCrate
 		get { return _definition; }
 	}
 
+	public int Arena
+	{
+		get { return _arena; }
+	}
+
 	public void StartOpening()
 	{
 		Opening = true;

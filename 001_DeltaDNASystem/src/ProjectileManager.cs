@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Projectiles by handle. A projectile only shows a shot in flight: the damage comes from the
-/// shooter's timed impact, not from the projectile. The renderer is not here, so each flight is
-/// kept as a record until it lands.
+/// shooter's timed impact, not from the projectile. The renderer is not here, so a spawned
+/// projectile draws nothing.
 /// </summary>
 public class ProjectileManager : Singleton<ProjectileManager>
 {
@@ -13,17 +13,8 @@ public class ProjectileManager : Singleton<ProjectileManager>
 		Projectile
 	}
 
-	public class Flight
-	{
-		public int Handle;
-		public FixedVector3 Target;
-		public WorldPosition TargetPosition;
-		public System.DateTime Lands;
-	}
-
 	private List<string> _names = new List<string>();
 	private List<ProjectileType> _types = new List<ProjectileType>();
-	public List<Flight> Flights = new List<Flight>();
 
 	/// <summary>
 	/// The same name and type always give the same handle.
@@ -49,22 +40,9 @@ public class ProjectileManager : Singleton<ProjectileManager>
 
 	public void SpawnProjectile( int handle, object fireNode, FixedVector3 target, FixedFloat flightTime )
 	{
-		AddFlight( handle, target, null, flightTime );
 	}
 
 	public void SpawnProjectile( int handle, object fireNode, WorldPosition target, FixedVector3 velocity, FixedFloat flightTime )
 	{
-		AddFlight( handle, target.Position, target, flightTime );
-	}
-
-	private void AddFlight( int handle, FixedVector3 target, WorldPosition targetPosition, FixedFloat flightTime )
-	{
-		Flights.RemoveAll( flight => flight.Lands <= GameSimulation.Instance.SimulationTime );
-		Flight added = new Flight();
-		added.Handle = handle;
-		added.Target = target;
-		added.TargetPosition = targetPosition;
-		added.Lands = GameSimulation.Instance.SimulationTime + flightTime.ToTimeSpan();
-		Flights.Add( added );
 	}
 }

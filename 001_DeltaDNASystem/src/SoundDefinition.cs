@@ -1,14 +1,12 @@
 /// <summary>
-/// A sound from the SoundDefinitions table. The engine's audio is not here, so playing it only
-/// counts the plays.
+/// A sound from the SoundDefinitions table. The engine's audio is not here, so playing it does
+/// nothing.
 /// </summary>
 public class SoundDefinition
 {
 	public string Id;
-	public int PlayCount;
 
 	public void PlayFromBattle( float volume = 1.0f, bool loop = false )
 	{
-		PlayCount++;
 	}
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Binds the members of enums to handlers, so that a screen reaches them by name: labels (text
-/// to show, which a text field may set), sprites (art paths), states (one name out of a table per
+/// to show, which a text field may set), sprites (art paths, not shown here), states (one name out of a table per
 /// member), values (numbers, which a slider may set), functions (buttons) and objects (entries of
 /// lists). Each handler gets the enum member as an int.
 /// </summary>
@@ -13,7 +13,6 @@ public class UIMappings : UIObjectInterface
 
 	private readonly Dictionary<string, Func<string>> _labels = new Dictionary<string, Func<string>>();
 	private readonly Dictionary<string, Action<string>> _labelSetters = new Dictionary<string, Action<string>>();
-	private readonly Dictionary<string, Func<string>> _sprites = new Dictionary<string, Func<string>>();
 	private readonly Dictionary<string, Func<string>> _states = new Dictionary<string, Func<string>>();
 	private readonly Dictionary<string, Func<float>> _values = new Dictionary<string, Func<float>>();
 	private readonly Dictionary<string, Action> _functions = new Dictionary<string, Action>();
@@ -32,12 +31,11 @@ public class UIMappings : UIObjectInterface
 		}
 	}
 
+	/// <summary>
+	/// The art is not here, so no screen reads a sprite.
+	/// </summary>
 	protected void AddSprites( Type names, Func<int, string> getSprite )
 	{
-		foreach( int id in Enum.GetValues( names ) )
-		{
-			_sprites[Enum.GetName( names, id )] = () => getSprite( id );
-		}
 	}
 
 	/// <summary>
@@ -95,7 +93,6 @@ public class UIMappings : UIObjectInterface
 
 	public string GetLabel( string name ) { return _labels[name](); }
 	public void SetLabel( string name, string text ) { _labelSetters[name]( text ); }
-	public string GetSprite( string name ) { return _sprites[name](); }
 	public string GetState( string name ) { return _states[name](); }
 	public float GetValue( string name ) { return _values[name](); }
 	public void ExecuteFunction( string name ) { _functions[name](); }

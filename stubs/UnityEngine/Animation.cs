@@ -25,8 +25,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<int, bool> _bools = new Dictionary<int, bool>();
-		readonly Dictionary<int, int> _ints = new Dictionary<int, int>();
-		readonly Dictionary<int, float> _floats = new Dictionary<int, float>();
 
 		public AnimatorControllerParameter[] parameters = new AnimatorControllerParameter[0];
 		public List<string> layerNames = new List<string> { "Base Layer" };
@@ -34,7 +32,6 @@ namespace UnityEngine
 		public AnimatorStateInfo[] currentStates = new AnimatorStateInfo[1];
 		public List<int> triggers = new List<int>();
 		public float speed = 1;
-		public float updatedTime;
 
 		/// <summary>
 		/// FNV-1a of the name: the same name always gives the same hash.
@@ -53,25 +50,20 @@ namespace UnityEngine
 		public string GetLayerName(int layer) { return layerNames[layer]; }
 		public bool HasState(int layer, int stateHash) { return states.Exists(state => StringToHash(state) == stateHash); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return currentStates[layer]; }
-		public void Rebind() { _bools.Clear(); _ints.Clear(); _floats.Clear(); }
+		public void Rebind() { _bools.Clear(); }
 		public bool GetBool(int id) { bool value; return _bools.TryGetValue(id, out value) && value; }
 		public void SetBool(int id, bool value) { _bools[id] = value; }
-		public int GetInteger(int id) { int value; return _ints.TryGetValue(id, out value) ? value : 0; }
-		public void SetInteger(int id, int value) { _ints[id] = value; }
-		public float GetFloat(int id) { float value; return _floats.TryGetValue(id, out value) ? value : 0; }
-		public void SetFloat(int id, float value) { _floats[id] = value; }
+		public void SetInteger(int id, int value) { }
+		public void SetFloat(int id, float value) { }
 		public void SetTrigger(int id) { triggers.Add(id); }
-		public void Update(float deltaTime) { updatedTime += deltaTime * speed; }
+		public void Update(float deltaTime) { }
 	}
 
 	public class AnimationClip : Object
 	{
 		public float length;
-		public float sampledTime;
-
 		public void SampleAnimation(GameObject go, float time)
 		{
-			sampledTime = time;
 		}
 	}
 }

@@ -1,15 +1,11 @@
-// Stand-in for UnityEngine.Quaternion (Unity engine): keeps the Euler angles it was made from.
+// Stand-in for UnityEngine.Quaternion (Unity engine): a rotation that nothing here reads.
 namespace UnityEngine
 {
 	public struct Quaternion
 	{
-		public Vector3 eulerAngles;
-
 		public static Quaternion Euler(float x, float y, float z)
 		{
-			Quaternion rotation = new Quaternion();
-			rotation.eulerAngles = new Vector3(x, y, z);
-			return rotation;
+			return new Quaternion();
 		}
 	}
 }

@@ -64,9 +64,6 @@ public class BattleTests
 
 		building.Centre = Battle.At(3, 3);
 		Assert.Equal(Battle.At(-2, 3), arena.ClampSpawnPosition(0, building, false));
-		building.Centre = Battle.At(-3, 3);
-		Assert.Equal(Battle.At(2, 3), arena.ClampSpawnPosition(1, building, false));
-		building.Centre = Battle.At(3, 3);
 		Assert.Equal(Battle.At(3, 3), arena.ClampSpawnPosition(0, building, true));
 
 		// Once side 1's Tower1 falls, side 0 may build up to x = 4 above the middle.

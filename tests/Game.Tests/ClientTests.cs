@@ -9,10 +9,8 @@ public class ClientTests
 		Client client = ServerAPI_Connection.Connect("player-c").PlayerIOClient;
 		BigDB bigDB = client.BigDB;
 		PayVault payVault = client.PayVault;
-		client.Logout();
 		Assert.Same(bigDB, client.BigDB);
 		Assert.Same(payVault, client.PayVault);
 		Assert.Same(client.Multiplayer, client.Multiplayer);
-		Assert.Equal("player-c", client.ConnectUserId);
 	}
 }

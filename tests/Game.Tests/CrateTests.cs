@@ -22,20 +22,23 @@ public class CrateTests
 		crates.RewardBattleCrate();
 		Assert.Equal(3, player.CrateData.NextBattleCrateIndex);
 
-		// The silver crate opens in three hours; the gold one is unlocked now.
+		// On the crates screen: the silver crate starts unlocking and opens in three hours.
+		GUICrateManager.Instance.SyncCrates();
+		GUICrate silverTile = (GUICrate)GUICrateManager.Instance.GetObject("CrateSlots", 0);
 		PendingCrate silver = player.CrateData.CrateSlots[0];
-		silver.StartOpening();
-		Assert.False(silver.IsUnlocked);
-		player.CrateData.CrateSlots[1].UnlockNow();
-		Assert.True(player.CrateData.CrateSlots[1].IsUnlocked);
+		Assert.Equal("Locked", silverTile.GetState("Unlock"));
+		silverTile.ExecuteFunction("StartUnlock");
+		Assert.Equal("Opening", silverTile.GetState("Unlock"));
+		silverTile.ExecuteFunction("Collect");
+		Assert.Same(silver, player.CrateData.CrateSlots[0]);
 		ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(3).AddSeconds(1));
-		Assert.True(silver.IsUnlocked);
-		ServerAPI_Time.SetServerTime(DateTime.UtcNow);
+		Assert.Equal("Unlocked", silverTile.GetState("Unlock"));
 
 		int supplies = player.Currency.Supplies;
 		int cards = TotalCards(player);
 		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
-		string log = Log.During(() => crates.CollectCrate(silver));
+		string log = Log.During(() => silverTile.ExecuteFunction("Collect"));
+		ServerAPI_Time.SetServerTime(DateTime.UtcNow);
 		Assert.Null(player.CrateData.CrateSlots[0]);
 		Assert.True(player.Currency.Supplies >= supplies + 20);
 		Assert.True(TotalCards(player) > cards);
@@ -50,6 +53,43 @@ public class CrateTests
 		}
 		Assert.Contains("DDNA event openCrate", log);
 		Assert.Contains("productID=SilverCrate commonLooted=" + commons + " ", log);
+
+		// The gold crate, eight hours from open, is hurried for 50 premium and opens at once.
+		GUICrate goldTile = (GUICrate)GUICrateManager.Instance.GetObject("CrateSlots", 1);
+		Assert.Equal("50", goldTile.GetLabel("HurryCost"));
+		log = Log.During(() => goldTile.ExecuteFunction("Hurry"));
+		Assert.Equal(50, player.Currency.Premium);
+		Assert.Null(player.CrateData.CrateSlots[1]);
+		Assert.Contains("transactionName=hurry_crate", log);
+	}
+
+	[Fact]
+	public void AShopCrateIsBoughtWithSuppliesOnlyWhenThePlayerHasThem()
+	{
+		Player player = TestGame.LoadPlayer("shop-crates-" + Guid.NewGuid().ToString("N"));
+		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
+		GUICrateManager.Instance.SyncCrates();
+		GUICrate silver = (GUICrate)GUICrateManager.Instance.GetObject("ShopCrates", 0);
+		Assert.Equal("30", silver.GetLabel("PurchaseCost"));
+
+		player.Currency.Supplies = 29;
+		string log = Log.During(() => silver.ExecuteFunction("Purchase"));
+		Assert.True(GUIHelper.IsUIVisble("NotEnoughCurrency"));
+		Assert.Equal(29, player.Currency.Supplies);
+		Assert.DoesNotContain("DDNA event", log);
+
+		player.Currency.Supplies = 30;
+		log = Log.During(() => silver.ExecuteFunction("Purchase"));
+		Assert.True(player.Currency.Supplies >= 20);
+		Assert.Contains("DDNA event openCrate", log);
+		Assert.Contains("transactionName=purchase_crate", log);
+
+		// A cost changed in memory is refused, and costs nothing.
+		GameData<GameData_Crates>.Instance.GetCrate("SilverCrate").CrateArenaData[0].PurchaseCost = 1;
+		int supplies = player.Currency.Supplies;
+		log = Log.During(() => silver.ExecuteFunction("Purchase"));
+		Assert.Equal(supplies, player.Currency.Supplies);
+		Assert.Contains("Invalid crate memory CRC", log);
 	}
 
 	static int TotalCards(Player player)
@@ -76,8 +116,10 @@ public class CrateTests
 		Assert.Equal(2, player.CrateData.FreeReward.NumberOfCrates);
 		ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(12));
 		crates.Update();
-		Assert.Equal(2, player.CrateData.FreeReward.NumberOfCrates);
-		Assert.True(player.CrateData.FreeReward.TakeCrate());
+		Assert.Equal(2f, GUICrateManager.Instance.GetValue("FreeCrates"));
+		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
+		Assert.Contains("productID=FreeCrate", Log.During(() => GUICrateManager.Instance.ExecuteFunction("CollectFreeCrate")));
+		Assert.Equal(1, player.CrateData.FreeReward.NumberOfCrates);
 		Assert.Equal(1, player.CrateData.PromoReward.NumberOfCrates);
 		ServerAPI_Time.SetServerTime(DateTime.UtcNow);
 

@@ -34,7 +34,7 @@ public class PlacementPreviewTests
 		Assert.Equal("(-3, 0, 2)", GameObject.Find("SpawnPreview").transform.position.ToString());
 		Assert.True(enemy.GUIDisplay.SpawningAgro);
 		Assert.Equal(new[] { "SpawnArea_01 (1, 1, 1)" }, Shown("PlayerVisualOrientation/SpawnArea"));
-		Assert.False(input.CursorHidden);
+		Assert.True(Cursor.visible);
 
 		// The deploy label follows the cursor, in whole units.
 		Transform label = GameObject.Find("WorldUI/HudText").transform.Find("UI/HudTextDeploy(Clone)");
@@ -47,7 +47,7 @@ public class PlacementPreviewTests
 		room.LocalPlayerBattleCards.SelectedCard = room.LocalPlayerBattleCards.GetCard(1);
 		input.UpdateCursor(Battle.At(5, 3));
 		Assert.Equal(new[] { "3D/Models/Props/RangeRingTarget(Clone)(Clone) (2, 0.25, 2)" }, Shown("SpawnPreview"));
-		Assert.True(input.CursorHidden);
+		Assert.False(Cursor.visible);
 
 		// With the enemy's first tower down, the area beside it opens for a building.
 		Singleton<ArenaLogicManager>.Instance.ArenaLogic.GetTower(1, "Tower1").Entity.Health.TakeDamage(FixedFloat.FromIntValue(10000));

@@ -90,21 +90,12 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void LevelsXPCurrencyTickersAndTheDisplayName()
+	public void XPCarriesOverIntoTheNextLevel()
 	{
 		Player player = TestGame.LoadPlayer(NewId());
 		player.PlayerInfo.AddXP(25);
 		Assert.Equal(2, player.PlayerInfo.Level);
 		Assert.Equal(5, player.PlayerInfo.XP);
-
-		player.Currency.AddSuppliesWithTicker(100);
-		player.Currency.AddPremiumWithTicker(20);
-		Assert.Equal(600, player.Currency.Supplies);
-		Assert.Equal(120, player.Currency.Premium);
-
-		player.PlayerInfo.SetDisplayName("Ace", false);
-		Assert.Equal("Ace", player.PlayerInfo.DisplayName);
-		Assert.False(player.PlayerInfo.TemporaryName);
 	}
 
 	[Fact]

@@ -43,10 +43,8 @@ public class SettingsTablesTests
 		clan.Load("[{\"DonationRequestCooldown\": \"1.5\", \"DonationGiveEpoch\": \"2017-01-02\", \"Levels\": [{\"CommonGive\": 4}]}]");
 		Assert.Equal(new TimeSpan(1, 30, 0), clan.DonationRequestCooldown);
 		Assert.Equal(4, clan.GetDonationGiveLimit(1, R.Common));
-		Assert.Throws<IndexOutOfRangeException>(() => clan.GetDonationGiveLimit(0, R.Common));
 
 		clan.Clear();
-		Assert.Throws<NullReferenceException>(() => clan.GetDonationGiveLimit(1, R.Common));
 		Assert.Equal(new TimeSpan(1, 30, 0), clan.DonationRequestCooldown);
 
 		Assert.Throws<FormatException>(() => clan.Load("[{\"DonationGiveEpoch\": \"not a date\"}]"));

@@ -35,6 +35,12 @@ public class ShopTests
 		supplies.ExecuteFunction("Purchase");
 		Assert.Equal(40, player.Currency.Premium);
 		Assert.Equal(1480, player.Currency.Supplies);
+
+		// A price changed in memory is refused, and costs nothing.
+		supplies.IAP.PremiumCost = 1;
+		supplies.ExecuteFunction("Purchase");
+		Assert.Equal(40, player.Currency.Premium);
+		Assert.Equal(1480, player.Currency.Supplies);
 	}
 
 	[Fact]

@@ -65,14 +65,14 @@ public class SpecialUnitTests
 
 		Battle.Play(room, 1, "Paratroopers", -3, -3);
 		Entity plane = Battle.Find(room, 1, "Paratroopers");
-		while (!plane.Payload.IsDelivered(0))
+		string log = "";
+		while (!log.Contains("delivers payload 0"))
 		{
-			Battle.Run(room, 0.1f);
+			log = Log.During(() => Battle.Run(room, 0.1f));
 		}
-		Assert.False(plane.Payload.IsDelivered(1));
+		Assert.DoesNotContain("delivers payload 1", log);
 		Assert.Equal(Battle.At(-3, -4), plane.Payload.GetPayloadTarget(0));
-		Battle.Run(room, 1);
-		Assert.True(plane.Payload.IsDelivered(1));
+		Assert.Contains("delivers payload 1", Log.During(() => Battle.Run(room, 1)));
 		Assert.Equal(4, room.World.GetEntities(1).FindAll(entity => entity.Definition.Id == "Infantry").Count);
 		Battle.Run(room, 4);
 		Assert.Null(Battle.Find(room, 1, "Paratroopers"));

@@ -54,6 +54,7 @@ public static class TestGame
 		GameData<GameData_Arena>.Register();
 		GameData<GameData_StartingParameters>.Register();
 		GameData<GameData_ConfigurationParameters>.Register();
+		CurveData<CurveData_TimeGoldCost>.Register();
 		UIVariableMappingManager.RegisterInterfaceMapping("CardInformation", GUICardInformation.Instance = new GUICardInformation());
 	}
 

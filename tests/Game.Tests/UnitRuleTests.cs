@@ -12,27 +12,27 @@ public class UnitRuleTests
 		Entity sniper = Battle.Place(room, 0, "Sniper", -3, 5);
 		Entity depot = Battle.Place(room, 1, "SupplyDepot", 5, 5);
 		Battle.Run(room, 1.1f);
-		AIControllerBase controller = sniper.AIAgent.Controller;
 		Assert.Same(depot, sniper.Targeting.Target);
-		Assert.True(controller.IsInRangeOfTarget);
 		Battle.Run(room, 0.2f);
 		Assert.Equal(FixedFloat.FromIntValue(60), depot.Health.MaxHealth - depot.Health.CurrentHealth);
+		Assert.Equal(Battle.At(-3, 5), sniper.Position2d);
 
-		// Moved out of range during the cooldown, it is still fought: the shot under way finishes.
+		// Moved out of range during the cooldown, it is still fought: the shot under way finishes
+		// before the sniper moves on.
 		depot.Position2d = Battle.At(7, 5);
 		Battle.Run(room, 1);
-		Assert.True(controller.LockedOnTarget);
-		Assert.True(controller.IsInRangeOfTarget);
+		Assert.Equal(Battle.At(-3, 5), sniper.Position2d);
 		Battle.Run(room, 1.5f);
 		Assert.Equal(FixedFloat.FromIntValue(120), depot.Health.MaxHealth - depot.Health.CurrentHealth);
-		Assert.False(controller.IsInRangeOfTarget);
+		Battle.Run(room, 0.5f);
+		Assert.NotEqual(Battle.At(-3, 5), sniper.Position2d);
 
 		// The near bound: 2 is in range, 1.9 is too close to be picked at all.
 		Entity near = Battle.Place(room, 0, "Sniper", -3, -5);
 		Entity close = Battle.Place(room, 1, "SupplyDepot", 0, -5);
 		Battle.Run(room, 1.1f);
 		Assert.Same(close, near.Targeting.Target);
-		Assert.True(near.AIAgent.Controller.IsInRangeOfTarget);
+		Assert.Equal(Battle.At(-3, -5), near.Position2d);
 		close.Position2d = Battle.At(-0.1f, -5);
 		near.Targeting.UpdateTargetting();
 		Assert.NotSame(close, near.Targeting.Target);
