@@ -16,9 +16,14 @@ public static class Automation
 
     public static void Setup()
     {
+        _automationModule = AutomationModule.FromCommandLine();
     }
 
     public static void Update(float elapsedTime)
     {
+        if (_automationModule != null)
+        {
+            _automationModule.Update(elapsedTime);
+        }
     }
 }

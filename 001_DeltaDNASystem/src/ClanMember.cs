@@ -1,14 +1,15 @@
 /// <summary>
-/// A player in a clan, with their rank.
+/// A player in a clan, with their rank. A lower rank value is a higher rank: promoting takes one
+/// off, demoting adds one.
 /// </summary>
 public class ClanMember
 {
 	public enum Rank
 	{
-		Member,
-		Elder,
+		Leader,
 		CoLeader,
-		Leader
+		Elder,
+		Member
 	}
 
 	public string PlayerId;

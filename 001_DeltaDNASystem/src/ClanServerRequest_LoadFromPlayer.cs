@@ -5,7 +5,7 @@
 public class ClanServerRequest_LoadFromPlayer : ClanServerRequest_Base
 {
 	private StorageCache _membership;
-	private StorageCache _clan;
+	private ClanServerRequest_Load _clan;
 
 	public Clan Result;
 
@@ -36,21 +36,14 @@ public class ClanServerRequest_LoadFromPlayer : ClanServerRequest_Base
 				}
 				else
 				{
-					_clan = ServerAPI_Storage.LoadData( "Clans", clanId );
+					_clan = new ClanServerRequest_Load( clanId );
 				}
 			}
 		}
-		if( _clan != null )
+		if( _clan != null && _clan.Update() )
 		{
-			if( _clan.State == ServerAPI_Storage.State.Error )
-			{
-				_state = LoadState.Error;
-			}
-			else if( _clan.State == ServerAPI_Storage.State.Loaded )
-			{
-				Result = new Clan( _clan );
-				_state = LoadState.Complete;
-			}
+			Result = _clan.Result;
+			_state = _clan.State;
 		}
 		return _state != LoadState.InProgress;
 	}

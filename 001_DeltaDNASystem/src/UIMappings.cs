@@ -15,6 +15,7 @@ public class UIMappings : UIObjectInterface
 	private readonly Dictionary<string, Action<string>> _labelSetters = new Dictionary<string, Action<string>>();
 	private readonly Dictionary<string, Func<string>> _states = new Dictionary<string, Func<string>>();
 	private readonly Dictionary<string, Func<float>> _values = new Dictionary<string, Func<float>>();
+	private readonly Dictionary<string, Action<float>> _valueSetters = new Dictionary<string, Action<float>>();
 	private readonly Dictionary<string, Action> _functions = new Dictionary<string, Action>();
 	private readonly Dictionary<string, Func<int, UIObjectInterface>> _objects = new Dictionary<string, Func<int, UIObjectInterface>>();
 
@@ -53,7 +54,12 @@ public class UIMappings : UIObjectInterface
 	{
 		foreach( int id in Enum.GetValues( names ) )
 		{
-			_values[Enum.GetName( names, id )] = () => getValue( id );
+			string name = Enum.GetName( names, id );
+			_values[name] = () => getValue( id );
+			if( setValue != null )
+			{
+				_valueSetters[name] = value => setValue( id, value );
+			}
 		}
 	}
 
@@ -95,6 +101,7 @@ public class UIMappings : UIObjectInterface
 	public void SetLabel( string name, string text ) { _labelSetters[name]( text ); }
 	public string GetState( string name ) { return _states[name](); }
 	public float GetValue( string name ) { return _values[name](); }
+	public void SetValue( string name, float value ) { _valueSetters[name]( value ); }
 	public void ExecuteFunction( string name ) { _functions[name](); }
 	public UIObjectInterface GetObject( string name, int index ) { return _objects[name]( index ); }
 

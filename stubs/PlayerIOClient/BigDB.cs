@@ -49,6 +49,7 @@ namespace PlayerIOClient
 			DatabaseObject created = obj.Copy();
 			created.Table = table;
 			created.Key = key;
+			created.ExistsInDatabase = true;
 			Change(tables => Stored(tables, table)[key] = created.Copy(), successCallback, created, errorCallback);
 		}
 
@@ -84,6 +85,49 @@ namespace PlayerIOClient
 					Stored(tables, table).Remove(key);
 				}
 			}, deleted => successCallback(), keys, errorCallback);
+		}
+
+		/// <summary>
+		/// The indexes that range loads go over: "table.index" and the property that it orders the
+		/// table's records by.
+		/// </summary>
+		static readonly Dictionary<string, string> Indexes = new Dictionary<string, string>
+		{
+			{ "Clans.ByName", "Name" },
+			{ "Clans.ByMembers", "NumMembers" },
+		};
+
+		/// <summary>
+		/// The records whose indexed property lies from start to stop (either end open when null),
+		/// in the index's order, at most limit of them. An index that isn't declared is an error.
+		/// </summary>
+		public void LoadRange(string table, string index, object[] path, object start, object stop, int limit, Callback<DatabaseObject[]> successCallback, Callback<PlayerIOError> errorCallback)
+		{
+			string property;
+			if (!Indexes.TryGetValue(table + "." + index, out property))
+			{
+				errorCallback(new PlayerIOError("There is no index " + index + " on table " + table));
+				return;
+			}
+			List<DatabaseObject> found = new List<DatabaseObject>();
+			foreach (DatabaseObject record in Stored(_tables, table).Values)
+			{
+				if (record.Contains(property) && (start == null || Compare(record.Get(property), start) >= 0) && (stop == null || Compare(record.Get(property), stop) <= 0))
+				{
+					found.Add(record.Copy());
+				}
+			}
+			found.Sort((a, b) => Compare(a.Get(property), b.Get(property)));
+			successCallback(found.GetRange(0, Math.Min(limit, found.Count)).ToArray());
+		}
+
+		static int Compare(object a, object b)
+		{
+			if (a is string || b is string)
+			{
+				return string.CompareOrdinal(Convert.ToString(a), Convert.ToString(b));
+			}
+			return Convert.ToDouble(a).CompareTo(Convert.ToDouble(b));
 		}
 
 		static DatabaseObject Find(string table, string key)

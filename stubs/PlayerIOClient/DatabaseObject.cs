@@ -78,6 +78,11 @@ namespace PlayerIOClient
 			return Contains(property) ? GetInt(property) : defaultValue;
 		}
 
+		internal object Get(string property)
+		{
+			return _properties[property];
+		}
+
 		internal DatabaseObject Copy()
 		{
 			DatabaseObject copy = new DatabaseObject { Table = Table, Key = Key, ExistsInDatabase = ExistsInDatabase };

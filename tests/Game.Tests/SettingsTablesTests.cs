@@ -16,7 +16,7 @@ public class SettingsTablesTests
 		GameData<GameData_Leaderboard>.Register();
 
 		GameData_Clan clan = GameData<GameData_Clan>.Instance;
-		Assert.Equal(1000, clan.CreateClanCostSupplies);
+		Assert.Equal(50, clan.CreateClanCostPremium);
 		Assert.Equal(TimeSpan.FromMinutes(450), clan.DonationRequestCooldown);
 		Assert.Equal(new DateTime(2017, 1, 2), clan.DonationGiveEpoch);
 		Assert.Equal(10, clan.GetDonationGiveLimit(1, R.Common));
