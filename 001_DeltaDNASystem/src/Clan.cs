@@ -177,7 +177,8 @@ public class Clan
 		List<ClanMember> members = new List<ClanMember>();
 		foreach( KeyValuePair<string, object> member in data.GetObjectOrEmpty( "Members" ) )
 		{
-			ClanMember clanMember = new ClanMember();
+			// A member read again is the same object, so those holding it see the new rank.
+			ClanMember clanMember = Members.GetMember( member.Key ) ?? new ClanMember();
 			clanMember.PlayerId = member.Key;
 			clanMember.MemberRank = (ClanMember.Rank)Enum.Parse( typeof( ClanMember.Rank ), (string)member.Value );
 			members.Add( clanMember );

@@ -266,7 +266,7 @@ public class Player
 	{
         // The checksum error is sticky, so validating before the edit records any earlier
         // mismatch. UpdateCRC afterwards rebases the checksum on the new levels.
-        Singleton<PlayerManager>.Instance.DefaultPlayer.CRC.ValidateCRC();
+        _playerCRC.ValidateCRC();
 
 		for(int i = 0; i < _ownedCards.Count; ++i)
 		{
@@ -276,7 +276,7 @@ public class Player
 			_ownedCards[i].SetNonPlayerNumberOfCards(0);
 		}
 
-        Singleton<PlayerManager>.Instance.DefaultPlayer.CRC.UpdateCRC();
+        _playerCRC.UpdateCRC();
 
 		int maxLevel = GameData<GameData_PlayerXP>.Instance.GetNumLevels();
 		_playerInfo.ForceLevel( maxLevel );
@@ -286,7 +286,7 @@ public class Player
 
 	public void FlattenCardLevels()
 	{
-        Singleton<PlayerManager>.Instance.DefaultPlayer.CRC.ValidateCRC();
+        _playerCRC.ValidateCRC();
 
 		for(int i = 0; i < _ownedCards.Count; ++i)
 		{
@@ -314,7 +314,7 @@ public class Player
 			}	
 		}
 
-        Singleton<PlayerManager>.Instance.DefaultPlayer.CRC.UpdateCRC();
+        _playerCRC.UpdateCRC();
 
 		_playerInfo.ForceLevel( 6 );
 		RequestSave();

@@ -175,6 +175,8 @@ public class PlayerSearchTool : Singleton<PlayerSearchTool>
 
     public PlayerSearchParams SearchParameters { get { return _searchParameters; } }
 
+    public PlayerOnlineIndicator OnlineIndicator { get { return _onlineIndicator; } }
+
     public void Update()
     {
         if (_searchRequest != null)

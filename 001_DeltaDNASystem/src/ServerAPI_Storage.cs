@@ -26,6 +26,11 @@ public static class ServerAPI_Storage
 	/// <summary>
 	/// A null key gives the record a new unique key.
 	/// </summary>
+	public static StorageCommitRequest CommitChanges(StorageCache[] caches)
+	{
+		return new StorageCommitRequest(System.Array.ConvertAll(caches, cache => cache.DatabaseObject));
+	}
+
 	public static StorageCache CreateData(string table, string key, DatabaseObject data)
 	{
 		return new StorageCache(table, key, data);

@@ -37,12 +37,14 @@ public class StorageCache
 	}
 
 	/// <summary>
-	/// Drops the loaded record; a new load is needed to read it again.
+	/// Empties the record, which stays this table's and key's.
 	/// </summary>
 	public void Clear()
 	{
-		_databaseObject = null;
-		_state = ServerAPI_Storage.State.Loading;
+		if( _databaseObject != null )
+		{
+			_databaseObject.Clear();
+		}
 	}
 
 	/// <summary>

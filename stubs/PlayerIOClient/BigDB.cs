@@ -91,28 +91,45 @@ namespace PlayerIOClient
 		/// The indexes that range loads go over: "table.index" and the property that it orders the
 		/// table's records by.
 		/// </summary>
-		static readonly Dictionary<string, string> Indexes = new Dictionary<string, string>
+		static readonly Dictionary<string, string[]> Indexes = new Dictionary<string, string[]>
 		{
-			{ "Clans.ByName", "Name" },
-			{ "Clans.ByMembers", "NumMembers" },
+			{ "Clans.ByName", new[] { "Name" } },
+			{ "Clans.ByMembers", new[] { "NumMembers" } },
+			{ "PlayerAccountMappings.AccountFromAlias", new[] { "AccountType", "Alias" } },
 		};
 
 		/// <summary>
-		/// The records whose indexed property lies from start to stop (either end open when null),
-		/// in the index's order, at most limit of them. An index that isn't declared is an error.
+		/// The stored record, or null when there is none.
+		/// </summary>
+		public void Load(string table, string key, Callback<DatabaseObject> successCallback, Callback<PlayerIOError> errorCallback)
+		{
+			DatabaseObject stored = Find(table, key);
+			successCallback(stored != null ? stored.Copy() : null);
+		}
+
+		/// <summary>
+		/// The records whose first indexed properties equal the path and whose next one lies from
+		/// start to stop (either end open when null), in the index's order, at most limit of them.
+		/// Text compares without case. An index that isn't declared is an error.
 		/// </summary>
 		public void LoadRange(string table, string index, object[] path, object start, object stop, int limit, Callback<DatabaseObject[]> successCallback, Callback<PlayerIOError> errorCallback)
 		{
-			string property;
-			if (!Indexes.TryGetValue(table + "." + index, out property))
+			string[] properties;
+			if (!Indexes.TryGetValue(table + "." + index, out properties))
 			{
 				errorCallback(new PlayerIOError("There is no index " + index + " on table " + table));
 				return;
 			}
+			string property = properties[path.Length];
 			List<DatabaseObject> found = new List<DatabaseObject>();
 			foreach (DatabaseObject record in Stored(_tables, table).Values)
 			{
-				if (record.Contains(property) && (start == null || Compare(record.Get(property), start) >= 0) && (stop == null || Compare(record.Get(property), stop) <= 0))
+				bool onPath = true;
+				for (int i = 0; i < path.Length; i++)
+				{
+					onPath &= record.Contains(properties[i]) && Compare(record.Get(properties[i]), path[i]) == 0;
+				}
+				if (onPath && record.Contains(property) && (start == null || Compare(record.Get(property), start) >= 0) && (stop == null || Compare(record.Get(property), stop) <= 0))
 				{
 					found.Add(record.Copy());
 				}
@@ -125,7 +142,7 @@ namespace PlayerIOClient
 		{
 			if (a is string || b is string)
 			{
-				return string.CompareOrdinal(Convert.ToString(a), Convert.ToString(b));
+				return string.Compare(Convert.ToString(a), Convert.ToString(b), StringComparison.OrdinalIgnoreCase);
 			}
 			return Convert.ToDouble(a).CompareTo(Convert.ToDouble(b));
 		}

@@ -78,6 +78,18 @@ namespace PlayerIOClient
 			return Contains(property) ? GetInt(property) : defaultValue;
 		}
 
+		/// <summary>
+		/// Takes the other record's properties in place of its own.
+		/// </summary>
+		public void Store(DatabaseObject other)
+		{
+			_properties.Clear();
+			foreach (KeyValuePair<string, object> property in other.Copy()._properties)
+			{
+				_properties[property.Key] = property.Value;
+			}
+		}
+
 		internal object Get(string property)
 		{
 			return _properties[property];
