@@ -33,7 +33,7 @@ public class BattleInputManager : Singleton<BattleInputManager>
 	}
 
 	/// <summary>
-	/// Plays the selected card at the screen point and clears the selection.
+	/// Plays the selected card at the screen point, counting its use, and clears the selection.
 	/// </summary>
 	public void SpawnSelectedAtScreenPos( Vector2 screenPosition )
 	{
@@ -42,7 +42,10 @@ public class BattleInputManager : Singleton<BattleInputManager>
 		if( card != null )
 		{
 			Vector3 world = Singleton<BattleEnvironmentManager>.Instance.BattleCamera.ViewportToWorldPoint( new Vector3( screenPosition.x, 0, screenPosition.y ) );
-			room.DeployCard( room.LocalPlayerSide, card.CardDefinition, card.Level, new FixedVector2( FixedFloat.FromFloat( world.x ), FixedFloat.FromFloat( world.z ) ) );
+			if( room.DeployCard( room.LocalPlayerSide, card.CardDefinition, card.Level, new FixedVector2( FixedFloat.FromFloat( world.x ), FixedFloat.FromFloat( world.z ) ) ) )
+			{
+				Singleton<PlayerManager>.Instance.DefaultPlayer.PlayerStats.RecordCardUsed( card.Id );
+			}
 			room.LocalPlayerBattleCards.SelectedCard = null;
 			UpdateCursor( new FixedVector2( FixedFloat.FromFloat( world.x ), FixedFloat.FromFloat( world.z ) ) );
 		}

@@ -18,6 +18,12 @@ public class BattleRoom
 	private readonly BattleCommandPoints[] _commandPoints;
 	private readonly int[] _sideLevels;
 
+	/// <summary>
+	/// The deck's cards, by index, in the order that the hand takes them; all of them in the deck's
+	/// order when null.
+	/// </summary>
+	public static int[] LocalPlayerCardIndices;
+
 	public readonly GameSimulation Simulation;
 	public readonly World World;
 	public readonly BattleState BattleState;

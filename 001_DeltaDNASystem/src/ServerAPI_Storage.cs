@@ -18,6 +18,11 @@ public static class ServerAPI_Storage
 		return new StorageCache(table, key);
 	}
 
+	public static StorageCacheListResult LoadRange(string table, string index, object[] path, object start, object stop, int limit)
+	{
+		return new StorageCacheListResult(table, index, path, start, stop, limit);
+	}
+
 	public static StorageCommitRequest CommitChanges(StorageCache cache)
 	{
 		return new StorageCommitRequest(new DatabaseObject[] { cache.DatabaseObject });

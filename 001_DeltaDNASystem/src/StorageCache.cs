@@ -23,6 +23,14 @@ public class StorageCache
 		ServerAPI_Connection.DefaultConnection.PlayerIOClient.BigDB.CreateObject(table, key, data, Loaded, Failed);
 	}
 
+	/// <summary>
+	/// A record that a range load has already brought.
+	/// </summary>
+	public StorageCache(DatabaseObject loaded)
+	{
+		Loaded(loaded);
+	}
+
 	void Loaded(DatabaseObject databaseObject)
 	{
 		_databaseObject = databaseObject;

@@ -40,4 +40,16 @@ public class TutorialManager : Singleton<TutorialManager>
 	{
 		return _tutorials[index];
 	}
+
+	/// <summary>
+	/// Marks the player's tutorial of that id done.
+	/// </summary>
+	public void CompleteTutorial( string id )
+	{
+		PlayerTutorialData.TutorialSaveData data = PlayerData.GetTutorialData( id );
+		if( data != null )
+		{
+			data.IsCompleted = true;
+		}
+	}
 }

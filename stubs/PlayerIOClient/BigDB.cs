@@ -88,14 +88,21 @@ namespace PlayerIOClient
 		}
 
 		/// <summary>
-		/// The indexes that range loads go over: "table.index" and the property that it orders the
-		/// table's records by.
+		/// The indexes that range loads go over: "table.index" and the properties that it orders
+		/// the table's records by, a "-" before a property that goes from high to low.
 		/// </summary>
 		static readonly Dictionary<string, string[]> Indexes = new Dictionary<string, string[]>
 		{
 			{ "Clans.ByName", new[] { "Name" } },
 			{ "Clans.ByMembers", new[] { "NumMembers" } },
 			{ "PlayerAccountMappings.AccountFromAlias", new[] { "AccountType", "Alias" } },
+			{ "PlayerBackups.ByPlayer", new[] { "playerId", "-timestamp" } },
+			{ "ReplayData.HomePlayerMatches", new[] { "HomePlayerId", "-MatchEnd" } },
+			{ "ReplayData.AwayPlayerMatches", new[] { "AwayPlayerId", "-MatchEnd" } },
+			{ "PlayerRating.ByRating", new[] { "-Rating" } },
+			{ "PlayerRating.ByLocationRating", new[] { "Location", "-Rating" } },
+			{ "Clans.ByRating", new[] { "-Rating" } },
+			{ "Clans.ByLocationRating", new[] { "LocationId", "-Rating" } },
 		};
 
 		/// <summary>
@@ -120,7 +127,8 @@ namespace PlayerIOClient
 				errorCallback(new PlayerIOError("There is no index " + index + " on table " + table));
 				return;
 			}
-			string property = properties[path.Length];
+			string property = properties[path.Length].TrimStart('-');
+			int order = properties[path.Length].StartsWith("-") ? -1 : 1;
 			List<DatabaseObject> found = new List<DatabaseObject>();
 			foreach (DatabaseObject record in Stored(_tables, table).Values)
 			{
@@ -129,12 +137,12 @@ namespace PlayerIOClient
 				{
 					onPath &= record.Contains(properties[i]) && Compare(record.Get(properties[i]), path[i]) == 0;
 				}
-				if (onPath && record.Contains(property) && (start == null || Compare(record.Get(property), start) >= 0) && (stop == null || Compare(record.Get(property), stop) <= 0))
+				if (onPath && record.Contains(property) && (start == null || order * Compare(record.Get(property), start) >= 0) && (stop == null || order * Compare(record.Get(property), stop) <= 0))
 				{
 					found.Add(record.Copy());
 				}
 			}
-			found.Sort((a, b) => Compare(a.Get(property), b.Get(property)));
+			found.Sort((a, b) => order * Compare(a.Get(property), b.Get(property)));
 			successCallback(found.GetRange(0, Math.Min(limit, found.Count)).ToArray());
 		}
 

@@ -2,7 +2,6 @@
 // that a Client can make and cache each one.
 namespace PlayerIOClient
 {
-	public class Multiplayer {}
 	public class ErrorLog {}
 	public class Notifications {}
 	public class GameFS {}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Sets up what a battle needs, as the game's start does: the managers, the plugins, the tables
+/// Sets up what a battle needs, as the game's start does: the managers, the plugins, the tables, a player
 /// and the arena. Then a room with both sides at level 1 is the current game.
 /// </summary>
 public static class Battle
@@ -11,7 +11,7 @@ public static class Battle
 	public static BattleRoom Start()
 	{
 		RegisterPlugins();
-		TestGame.Start("battle");
+		TestGame.LoadPlayer("battle");
 		if (Singleton<BattleManager>.Instance.CurrentGame != null)
 		{
 			Singleton<BattleManager>.Instance.CurrentGame.Shutdown();

@@ -14,7 +14,9 @@ public static class TestGame
 		Singleton<CardManager>.Create();
 		Singleton<PlayerManager>.Create();
 		Singleton<PlayerManager>.Instance.Reset();
+		Singleton<MatchMakingManager>.Create();
 		Singleton<ProjectileManager>.Create();
+		Singleton<BattleInputManager>.Create();
 		Singleton<EffectManager>.Create();
 		Singleton<ArenaLogicManager>.Create();
 		Singleton<BattleEnvironmentManager>.Create();
@@ -22,6 +24,8 @@ public static class TestGame
 		Singleton<CrateManager>.Create();
 		Singleton<PurchasableCardManager>.Create();
 		Singleton<DeltaDNASystem.DeltaDNALogin>.Create();
+		Singleton<PlayerBattleHistory>.Create();
+		Singleton<Leaderboard>.Create();
 		Singleton<LocalisationManager>.Create();
 		Singleton<TutorialManager>.Create();
 		Singleton<PopupQueue>.Create();
@@ -36,6 +40,7 @@ public static class TestGame
 		GameData<GameData_BattleParameters>.Register();
 		GameData<GameData_Rarity>.Register();
 		GameData<GameData_Cards>.Register();
+		GameData<GameData_LocalAI>.Register();
 		GameData<GameData_PlayerXP>.Register();
 		GameData<GameData_Clan>.Register();
 		GameData<GameData_Towers>.Register();

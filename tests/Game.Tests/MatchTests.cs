@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using PlayerIOClient;
+using UnityEngine;
+using Xunit;
+
+public class MatchTests
+{
+	static string NewId(string name)
+	{
+		return name + "-" + Guid.NewGuid().ToString("N");
+	}
+
+	static Player LoadPlayer(string name)
+	{
+		Battle.Start();
+		Player player = TestGame.LoadPlayer(NewId(name));
+		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
+		GameState.Register<GameState_MatchMaking>();
+		GameState.Register<GameState_Battle>();
+		Singleton<PlayerBattleHistory>.Instance.LoadHistory(player.Id);
+		return player;
+	}
+
+	/// <summary>
+	/// Presses battle and runs the battle to its end, the player playing a tank whenever they can.
+	/// </summary>
+	static string Fight(bool aiPlays)
+	{
+		return Log.During(() =>
+		{
+			GUIMatchMaking.Instance.ExecuteFunction("Battle");
+			LocalAI.Enabled = aiPlays;
+			BattleRoom room = Singleton<BattleManager>.Instance.CurrentGame;
+			for (int frame = 0; frame < 2500 && !room.BattleState.Ended; frame++)
+			{
+				if (!aiPlays && room.LocalPlayerCommandPoints.CanAfford(4))
+				{
+					room.LocalPlayerBattleCards.SelectedCard = room.LocalPlayerBattleCards.GetCard(1);
+					Singleton<BattleInputManager>.Instance.SpawnSelectedAtScreenPos(new Vector2(-2, 3));
+				}
+				GameState.Current.Update(0.1f);
+			}
+			GameState.Current.Update(0.1f);
+			GameState.Current.Update(0.1f);
+			LocalAI.Enabled = true;
+		});
+	}
+
+	[Fact]
+	public void AWonRankedBattleRaisesTheRatingAndGivesTheAIsCrateAndAReplay()
+	{
+		Player player = LoadPlayer("winner");
+		player.PlayerRating.RatingValue = 290;
+		string log = Fight(false);
+		Assert.Contains("DDNA event matchStarted", log);
+		Assert.Contains("DDNA event matchEnded", log);
+		Assert.Contains("matchResult=win", log);
+		Assert.Equal("Sergeant Drill", GUIMatchMaking.Instance.GetLabel("Opponent"));
+		Assert.StartsWith("win ", GUIMatchMaking.Instance.GetLabel("Result"));
+		Assert.Equal(320, player.PlayerRating.RatingValue);
+		Assert.Equal(2, player.PlayerRating.Arena);
+		Assert.Equal(1, player.PlayerStats.BattleCount);
+		for (int frame = 0; frame < 3; frame++)
+		{
+			player.UpdateState();
+		}
+		DatabaseObject tank = ServerAPI_Storage.LoadData("PlayerDecks", player.Id).DatabaseObject.GetObject("Cards").GetObject("Tank");
+		Assert.Equal(1, tank.GetObject("Statistics").GetInt("MatchesPlayed"));
+		Assert.Equal("Tutorial1", player.CrateData.CrateSlots[0].Definition.Id);
+		Assert.True(player.TutorialData.GetTutorialData("Battle1").IsCompleted);
+		Assert.Equal(1, Singleton<PlayerBattleHistory>.Instance.GetNumReplays());
+		Assert.Equal(player.Id, Singleton<PlayerBattleHistory>.Instance.GetReplay(0).HomePlayer.PlayerId);
+		Assert.Equal(320, ServerAPI_Storage.LoadData("PlayerRating", player.Id).DatabaseObject.GetInt("Rating"));
+		CrateManager.ForcedCrateReward = null;
+	}
+
+	[Fact]
+	public void ALostRankedBattleCostsRatingAndGivesNoCrate()
+	{
+		Player player = LoadPlayer("loser");
+		player.PlayerRating.RatingValue = 100;
+		string log = Fight(true);
+		Assert.Contains("matchResult=loss", log);
+		Assert.Equal(80, player.PlayerRating.RatingValue);
+		Assert.Null(player.CrateData.CrateSlots[0]);
+		Assert.Equal(0, Singleton<PlayerBattleHistory>.Instance.GetReplay(0).HomePlayer.Score);
+		Assert.Equal(3, Singleton<PlayerBattleHistory>.Instance.GetReplay(0).AwayPlayer.Score);
+	}
+
+	[Fact]
+	public void TwoQueuedPlayersArePutInOneRoom()
+	{
+		LoadPlayer("queue");
+		MatchMakingResult first = ServerAPI_MatchMaking.FindMatch("first", 1000);
+		first.Update();
+		Assert.False(first.Complete);
+		MatchMakingResult second = ServerAPI_MatchMaking.FindMatch("second", 1200);
+		string log = Log.During(() => { first.Update(); second.Update(); first.Update(); });
+		Assert.True(first.Complete && second.Complete);
+		Assert.Equal(first.JoinResult, second.JoinResult);
+		Assert.Equal("second", first.ResultOpponent);
+		Assert.Equal(1200, first.ResultOpponentRating);
+		Assert.Equal("first", second.ResultOpponent);
+		Assert.True(first.TimeInQueue >= second.TimeInQueue);
+		Assert.Equal(2, log.Split("DDNA event matchLoaded").Length - 1);
+		Assert.Contains("DDNA event searchingMatch", log);
+	}
+
+	[Fact]
+	public void TheMatchMakingLoadTestKeepsTwentyOpenAndLogsEachMatch()
+	{
+		LoadPlayer("load");
+		AutomatedTest_MatchMaking test = new AutomatedTest_MatchMaking();
+		test.Activate();
+		// One player is queued every 0.05 s; each pair is matched as the second arrives.
+		string log = Log.During(() =>
+		{
+			for (int frame = 0; frame < 10; frame++)
+			{
+				test.Update(0.05f);
+			}
+		});
+		Assert.Equal(10, log.Split("Player: ").Length - 1);
+		Assert.Matches("Player: load-[0-9a-f]+_0 room\\[[0-9a-f]+\\] time:", log);
+	}
+
+	[Fact]
+	public void TheHistoryMergesHomeAndAwayNewestFirstKeepsTenAndDropsBattlesBeforeTheFirstLogin()
+	{
+		Player player = LoadPlayer("history");
+		Assert.Equal(0, Singleton<PlayerBattleHistory>.Instance.GetNumReplays());
+		DateTime firstLogin = new DateTime(2026, 6, 1);
+		StorageCache profile = ServerAPI_Storage.LoadData("PlayerDecks", player.Id);
+		profile.DatabaseObject.GetObject("Statistics").Set("FirstLogin", firstLogin.Ticks);
+		ServerAPI_Storage.CommitChanges(profile);
+		player = TestGame.LoadPlayer(player.Id);
+		for (int i = 0; i < 14; i++)
+		{
+			DatabaseObject replay = new DatabaseObject().Set("MatchEnd", firstLogin.AddMinutes(i - 2).Ticks).Set(i % 2 == 0 ? "HomePlayerId" : "AwayPlayerId", player.Id);
+			ServerAPI_Storage.CreateData("ReplayData", null, replay);
+		}
+		PlayerBattleHistory history = Singleton<PlayerBattleHistory>.Instance;
+		history.LoadHistory(player.Id);
+		history.UpdateLoad();
+		Assert.True(history.IsLoaded);
+		Assert.Equal(10, history.GetNumReplays());
+		Assert.Equal(firstLogin.AddMinutes(11), history.GetReplay(0).MatchEnd);
+		Assert.Equal(firstLogin.AddMinutes(2), history.GetReplay(9).MatchEnd);
+		Assert.Equal(10, GUIBattleHistoryManager.Instance.GetLabel("Battles").Split('\n').Length);
+
+		// Only battles since the first login count: of fourteen, two are dropped.
+		PlayerBattleHistory.MaxNumberOfReplays = 20;
+		history.LoadHistory(player.Id);
+		history.UpdateLoad();
+		PlayerBattleHistory.MaxNumberOfReplays = 10;
+		Assert.Equal(12, history.GetNumReplays());
+		Assert.Equal(firstLogin, history.GetReplay(11).MatchEnd);
+	}
+
+	[Fact]
+	public void LeaderboardsRankPlayersAndClansAndRefuseASecondSearchTooSoon()
+	{
+		Player player = LoadPlayer("ranker");
+		string location = "L" + Guid.NewGuid().ToString("N");
+		string[] ids = { NewId("gold"), NewId("silver"), NewId("bronze") };
+		int[] ratings = { 900003, 900002, 900001 };
+		for (int i = 0; i < 3; i++)
+		{
+			ServerAPI_Storage.CreateData("PlayerRating", ids[i], new DatabaseObject().Set("Rating", ratings[i]).Set("Location", i < 2 ? location : "elsewhere"));
+			ServerAPI_Storage.CreateData("Clans", null, new DatabaseObject().Set("Name", ids[i]).Set("Rating", ratings[i]).Set("LocationId", i == 2 ? location : "elsewhere"));
+		}
+		StorageCache rating = ServerAPI_Storage.LoadData("PlayerRating", player.Id);
+		rating.DatabaseObject.Set("Location", location);
+		ServerAPI_Storage.CommitChanges(rating);
+		player.RefreshRating();
+		player.UpdateState();
+
+		Leaderboard boards = Singleton<Leaderboard>.Instance;
+		boards.Reset();
+		foreach (string function in new[] { "RefreshGlobalPlayers", "RefreshLocalPlayers", "RefreshGlobalClans", "RefreshLocalClans" })
+		{
+			GUILeaderboard.Instance.ExecuteFunction(function);
+		}
+		for (int frame = 0; frame < 5; frame++)
+		{
+			boards.OnUpdate();
+		}
+		Assert.Equal(ids[0], boards.GlobalPlayerLeaderboard.GetResult(0).Id);
+		Assert.Equal(ids[2], boards.GlobalPlayerLeaderboard.GetResult(2).Id);
+		Assert.Equal(2, boards.LocalPlayerLeaderboard.GetNumResults());
+		Assert.StartsWith("1. " + ids[0] + " 900003", GUILeaderboard.Instance.GetLabel("GlobalClans"));
+		Assert.Equal("1. " + ids[2] + " 900001", GUILeaderboard.Instance.GetLabel("LocalClans"));
+
+		GUILeaderboard.Instance.ExecuteFunction("RefreshGlobalPlayers");
+		Assert.False(boards.GlobalPlayerLeaderboard.SearchInProgress);
+	}
+}
