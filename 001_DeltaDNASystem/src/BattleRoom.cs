@@ -33,6 +33,7 @@ public class BattleRoom
 	public string MatchId;
 	public GameType MatchType;
 	public Player EnemyPlayer;
+	public BattleReplayData ReplayData;
 	public BattleCards LocalPlayerBattleCards = new BattleCards( new Card[0] );
 
 	public BattleRoom( DateTime startTime, int localPlayerSide, int side0Level, int side1Level )
@@ -111,6 +112,14 @@ public class BattleRoom
 			}
 		}
 		return true;
+	}
+
+	/// <summary>
+	/// The player's rating when the replayed battle was fought.
+	/// </summary>
+	public int GetMatchRating( string playerId )
+	{
+		return ReplayData.HomePlayer.PlayerId == playerId ? ReplayData.HomePlayer.Rating : ReplayData.AwayPlayer.Rating;
 	}
 
 	/// <summary>

@@ -3,7 +3,7 @@ using System.Linq;
 /// <summary>
 /// The tools' player search: the alias and account type, or the player id, searched for; the
 /// rating range that the results are filtered to; the results, each marked when online; and the
-/// result selected, whose id the processes then work on.
+/// result selected: the viewed player, whose id the processes then work on.
 /// </summary>
 public class GUIPlayerSearchTool : UIMappings
 {
@@ -129,6 +129,7 @@ public class GUIPlayerSearchTool : UIMappings
 				if( _selectedIndex >= 0 && _selectedIndex < Search.GetNumResults() )
 				{
 					GUIToolManager.Instance.PlayerId = Search.GetResult( _selectedIndex ).Id;
+					GUIPlayerInfoManager.Instance.SetViewedPlayer( Search.GetResult( _selectedIndex ) );
 				}
 				break;
 		}

@@ -26,5 +26,6 @@ public class GameState_Tools : GameState
 	{
 		Singleton<PlayerSearchTool>.Instance.Update();
 		Singleton<ToolManager>.Instance.Update();
+		Singleton<BackupTool>.Instance.Update();
 	}
 }

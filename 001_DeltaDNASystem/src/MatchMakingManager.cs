@@ -29,6 +29,11 @@ public class MatchMakingManager : Singleton<MatchMakingManager>
 		battles.CurrentGame = room;
 		room.Start();
 		LocalAI.Start( ai, 1 );
+		if( GUIPlayerInfoManager.Instance != null )
+		{
+			GUIPlayerInfoManager.Instance.SetLocalPlayer( player );
+			GUIPlayerInfoManager.Instance.SetEnemyAI( ai );
+		}
 		player.PlayerStats.ResetCardsUsed();
 
 		Debug.Log( "Battle " + room.MatchId + " against " + ai.Id );

@@ -61,6 +61,7 @@ public static class TestGame
 		GameData<GameData_ConfigurationParameters>.Register();
 		CurveData<CurveData_TimeGoldCost>.Register();
 		UIVariableMappingManager.RegisterInterfaceMapping("CardInformation", GUICardInformation.Instance = new GUICardInformation());
+		UIVariableMappingManager.RegisterInterfaceMapping("PlayerInfoManager", GUIPlayerInfoManager.Instance = new GUIPlayerInfoManager());
 	}
 
 	/// <summary>

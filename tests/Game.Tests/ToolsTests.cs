@@ -190,14 +190,28 @@ public class ToolsTests
 	}
 
 	[Fact]
-	public void ABackupListsTheOtherProcessesAndTheViewerShowsTheRecords()
+	public void ABackupListsTheOtherProcessesRestoresAndTheViewerShowsTheRecords()
 	{
 		string[] ids = StartTools("Bea");
 		GUIToolManager.Instance.SetLabel("PlayerId", ids[0]);
+		GUIToolManager.Instance.SetValue("Supplies", 7);
 		GUIBackupTool.Instance.SetLabel("Comment", "before the fix");
 		GUIBackupTool.Instance.ExecuteFunction("Backup");
 		Run("SetCurrency", "SkipTutorial");
 		Assert.DoesNotContain("Error", GUIToolManager.Instance.GetLabel("Processes"));
+		GUIBackupTool.Instance.ExecuteFunction("LoadBackups");
+		Frames(1);
+		Assert.EndsWith(" Set Player Currency, Skip Tutorial (before the fix)", GUIBackupTool.Instance.GetLabel("Backups"));
+
+		GUIToolManager.Instance.ExecuteFunction("Clear");
+		GUIBackupTool.Instance.SetValue("SelectedBackup", 0);
+		GUIBackupTool.Instance.ExecuteFunction("Restore");
+		GUIToolManager.Instance.ExecuteFunction("Run");
+		Frames(10);
+		Assert.Equal("Restore Player: Completed", GUIToolManager.Instance.GetLabel("Processes"));
+		Assert.Equal(500, TestGame.LoadPlayer(ids[0]).Currency.Supplies);
+		StartTools();
+		GUIToolManager.Instance.SetLabel("PlayerId", ids[0]);
 
 		GUIDatabaseViewer.Instance.ExecuteFunction("ViewDeck");
 		Assert.Equal(ids[0], GUIDatabaseViewer.Instance.GetLabel("Title"));
