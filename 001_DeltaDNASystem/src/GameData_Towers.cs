@@ -35,6 +35,7 @@ public class GameData_Towers : GameData<GameData_Towers>
 		definition.HealthDefinition = HealthDefinitionParser.Parse(this);
 		definition.ModelDefinition = ModelDefinitionParser.Parse(this);
 		definition.ShooterDefinition = ShooterDefinitionParser.Parse(this);
+		definition.StatsDisplayDefinition = StatsDisplayDefinitionParser.Parse(this);
 		definition.TargetingDefinition = TargetingDefinitionParser.Parse(this);
 		definition.ValidateAndFixup();
 		_towers.Add(definition);
