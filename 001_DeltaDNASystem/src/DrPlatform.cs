@@ -15,4 +15,12 @@ public class DrPlatform
 		Yahoo,
 		Mobile
 	}
+
+	/// <summary>
+	/// UI objects light up under a pointer, which this PC build has.
+	/// </summary>
+	public static bool IsUIHighlightEnabled
+	{
+		get { return true; }
+	}
 }

@@ -44,6 +44,14 @@ public static class GameObjectExtensions
 	/// </summary>
 	public static T FindInParents< T >( this GameObject gameObject ) where T : class
 	{
+		return FindInObjectOrParents< T >( gameObject );
+	}
+
+	/// <summary>
+	/// The component on this object or the nearest of its parents that has one.
+	/// </summary>
+	public static T FindInObjectOrParents< T >( GameObject gameObject ) where T : class
+	{
 		for( Transform node = gameObject.transform; node != null; node = node.parent )
 		{
 			T found = node.gameObject.GetComponent< T >();

@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (Unity engine): parts attached
-// to a GameObject.
+// to a GameObject. As the engine does, a MonoBehaviour's own Awake, OnEnable and Start run when it
+// is added (the last two while its object is active), and OnEnable or OnDisable when its object
+// is switched on or off.
 namespace UnityEngine
 {
 	public class Component : Object
@@ -32,9 +34,26 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
+
+		public bool isActiveAndEnabled
+		{
+			get { return enabled && gameObject.activeInHierarchy; }
+		}
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
+		internal void Call(string message)
+		{
+			for (System.Type type = GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+			{
+				System.Reflection.MethodInfo method = type.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+				if (method != null)
+				{
+					method.Invoke(this, null);
+					return;
+				}
+			}
+		}
 	}
 }

@@ -39,7 +39,15 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
+			bool wasActive = activeInHierarchy;
 			_activeSelf = value;
+			if (wasActive != activeInHierarchy)
+			{
+				foreach (MonoBehaviour behaviour in GetComponentsInChildren<MonoBehaviour>())
+				{
+					behaviour.Call(wasActive ? "OnDisable" : "OnEnable");
+				}
+			}
 		}
 
 		public T AddComponent<T>() where T : Component, new()
@@ -47,6 +55,16 @@ namespace UnityEngine
 			T component = new T();
 			component.gameObject = this;
 			_components.Add(component);
+			MonoBehaviour behaviour = component as MonoBehaviour;
+			if (behaviour != null)
+			{
+				behaviour.Call("Awake");
+				if (activeInHierarchy)
+				{
+					behaviour.Call("OnEnable");
+					behaviour.Call("Start");
+				}
+			}
 			return component;
 		}
 

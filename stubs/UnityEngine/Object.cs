@@ -11,6 +11,31 @@ namespace UnityEngine
 			return !ReferenceEquals(obj, null) && !obj._destroyed;
 		}
 
+		/// <summary>
+		/// As in Unity, a destroyed object equals null.
+		/// </summary>
+		public static bool operator ==(Object a, Object b)
+		{
+			bool aNull = !a;
+			bool bNull = !b;
+			return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
+		}
+
+		public static bool operator !=(Object a, Object b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object other)
+		{
+			return ReferenceEquals(this, other);
+		}
+
+		public override int GetHashCode()
+		{
+			return base.GetHashCode();
+		}
+
 		public static Object Instantiate(Object original)
 		{
 			GameObject gameObject = original as GameObject;

@@ -1,0 +1,111 @@
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class ControllerTests
+{
+	static GUIControllerNode Node(string name, Transform parent, float x, float y, params GUIActionCallback[] responders)
+	{
+		GameObject gameObject = new GameObject(name);
+		gameObject.transform.SetParent(parent, false);
+		gameObject.transform.localPosition = new Vector3(x, y, 0);
+		gameObject.AddComponent<RectTransform>().rect = Rect.MinMaxRect(-10, -10, 10, 10);
+		GUIControllerNode node = gameObject.AddComponent<GUIControllerNode>();
+		node.EventResponders = responders;
+		return node;
+	}
+
+	static int Count(string log, string text)
+	{
+		return log.Split(text).Length - 1;
+	}
+
+	[Fact]
+	public void NavigationSkipsInactiveNodesRepeatsAHeldButtonAndScrollsIntoView()
+	{
+		Player player = TestGame.LoadPlayer("controller-" + System.Guid.NewGuid().ToString("N"));
+		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
+		Singleton<CrateManager>.Instance.Update();
+		UIVariableMappingManager.RegisterInterfaceMapping("CrateManager", GUICrateManager.Instance);
+
+		GameObject hub = new GameObject("Hub");
+		hub.AddComponent<GUIGroup>();
+		GameObject scroll = new GameObject("Scroll");
+		scroll.transform.SetParent(hub.transform, false);
+		scroll.AddComponent<RectTransform>().rect = Rect.MinMaxRect(0, -100, 100, 0);
+		GameObject content = new GameObject("Content");
+		content.transform.SetParent(scroll.transform, false);
+		RectTransform contentRect = content.AddComponent<RectTransform>();
+		contentRect.rect = Rect.MinMaxRect(0, -300, 100, 0);
+		scroll.AddComponent<ScrollRect>().content = contentRect;
+
+		GUIActionCallback repeat = new GUIActionCallback { ActionId = "Submit", Repeat = true, RepeatDelay = 0.1f, RepeatMin = 0.05f, RepeatMax = 0.05f };
+		GUIActionCallback click = new GUIActionCallback { ActionId = "Click", Function = "CrateManager.CollectFreeCrate" };
+		GUIControllerNode a = Node("A", content.transform, 20, -20, repeat);
+		GUIControllerNode b = Node("B", content.transform, 50, -20);
+		GUIControllerNode c = Node("C", content.transform, 80, -20, click);
+		GUIControllerNode far = Node("Far", content.transform, 80, -250);
+		a.selectOnRight = b;
+		b.selectOnRight = c;
+		c.selectOnDown = far;
+		b.gameObject.SetActive(false);
+
+		DrEventSystem events = DrEventSystem.Instance;
+		events.SetSelectedGameObject(a.gameObject);
+		events.SendButton(DrControllerEventData.Button.Right, DrControllerEventData.ButtonState.Down);
+		Assert.Same(c.gameObject, events.currentSelectedGameObject);
+
+		// A held button repeats after its delay, and each action is reported.
+		events.SetSelectedGameObject(a.gameObject);
+		string log = Log.During(() =>
+		{
+			events.SendButton(DrControllerEventData.Button.Submit, DrControllerEventData.ButtonState.Down);
+			events.SendButton(DrControllerEventData.Button.Submit, DrControllerEventData.ButtonState.Held);
+		});
+		Assert.Equal(1, Count(log, "UIAction=Submit"));
+		Assert.Contains("UIType=Hub", log);
+		Thread.Sleep(150);
+		log = Log.During(() => events.SendButton(DrControllerEventData.Button.Submit, DrControllerEventData.ButtonState.Held));
+		Assert.Equal(1, Count(log, "UIAction=Submit"));
+
+		// A click runs the node's function.
+		Assert.Equal(1, player.CrateData.FreeReward.NumberOfCrates);
+		c.OnPointerClick(new PointerEventData());
+		Assert.Equal(0, player.CrateData.FreeReward.NumberOfCrates);
+
+		// Moving down to a node below the view scrolls the content until it shows.
+		events.SetSelectedGameObject(c.gameObject);
+		events.SendButton(DrControllerEventData.Button.Down, DrControllerEventData.ButtonState.Down);
+		Assert.Same(far.gameObject, events.currentSelectedGameObject);
+		for (int frame = 0; frame < 10; frame++)
+		{
+			events.Update(0.05f);
+		}
+		Assert.Equal(200f, contentRect.anchoredPosition.y);
+		Object.Destroy(hub);
+	}
+
+	[Fact]
+	public void DraggingACardPlaysItOnlyAfterAQuarterSecond()
+	{
+		BattleRoom room = Battle.Start();
+		room.LocalPlayerBattleCards = new BattleCards(new[] { new Card("Infantry"), new Card("MortarPit") });
+		GameObject cardObject = new GameObject("Card");
+		cardObject.AddComponent<GUIControllerNode>().EventResponders = new[] { new GUIActionCallback { ActionId = "Click" } };
+		cardObject.AddComponent<UIVariableObject>().VariableIndex = 1;
+		GUIDraggableBattleCard card = cardObject.AddComponent<GUIDraggableBattleCard>();
+
+		card.OnBeginDrag(new PointerEventData { clickTime = Time.unscaledTime });
+		Time.Advance(0.2f);
+		card.OnEndDrag(new PointerEventData { position = new Vector2(-3, 2) });
+		Assert.Null(Battle.Find(room, 0, "MortarPit"));
+
+		card.OnBeginDrag(new PointerEventData { clickTime = Time.unscaledTime });
+		Time.Advance(0.3f);
+		card.OnEndDrag(new PointerEventData { position = new Vector2(-3, 2) });
+		Assert.Equal(Battle.At(-3, 2), Battle.Find(room, 0, "MortarPit").Position2d);
+		Object.Destroy(cardObject);
+	}
+}
