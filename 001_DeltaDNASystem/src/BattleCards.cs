@@ -1,11 +1,21 @@
 /// <summary>
-/// The local player's cards in a battle, and the one that is selected to be played.
+/// The local player's cards in a battle, and the one that is selected to be played; selecting and
+/// deselecting are told to the tutorial.
 /// </summary>
 public class BattleCards
 {
 	private readonly Card[] _cards;
+	private Card _selectedCard;
 
-	public Card SelectedCard;
+	public Card SelectedCard
+	{
+		get { return _selectedCard; }
+		set
+		{
+			_selectedCard = value;
+			Singleton<TutorialManager>.Instance.OnGUIEvent( value != null ? "CardSelected" : "CardDeselected" );
+		}
+	}
 
 	public BattleCards( Card[] cards )
 	{

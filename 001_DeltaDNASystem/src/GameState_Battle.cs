@@ -5,10 +5,12 @@ using UnityEngine;
 /// A battle runs, the local AI playing the other side. When it ends, the player's stars and the
 /// result are reported, the battle and the cards used are counted, a ranked battle's rating is
 /// won or lost, and the battle's replay record is saved; added to the battle history, it gives
-/// the battle's rewards (crate, supplies, reinforcements).
+/// the battle's rewards (crate, supplies, reinforcements). The battle screen showing, on the first
+/// frame, and the result screen opening are told to the tutorial.
 /// </summary>
 public class GameState_Battle : GameState
 {
+	private bool _shown;
 	private bool _ended;
 	private StorageCache _replay;
 
@@ -21,6 +23,7 @@ public class GameState_Battle : GameState
 	{
 		_ended = false;
 		_replay = null;
+		_shown = false;
 		GUIHelper.SetUIVisible( "BattleUI", true );
 	}
 
@@ -31,6 +34,11 @@ public class GameState_Battle : GameState
 
 	public override void Update( float elapsedTime )
 	{
+		if( !_shown )
+		{
+			_shown = true;
+			Singleton<TutorialManager>.Instance.OnGUIEvent( "BattleUIVisible" );
+		}
 		BattleRoom room = Singleton<BattleManager>.Instance.CurrentGame;
 		Singleton<BattleManager>.Instance.OnUpdate( elapsedTime );
 		LocalAI.Update( room );
@@ -94,5 +102,9 @@ public class GameState_Battle : GameState
 		replay.Set( "MatchEnd", ServerAPI_Time.Now.Ticks ).Set( "Ranked", ranked );
 		_replay = ServerAPI_Storage.CreateData( "ReplayData", null, replay );
 		player.RequestSave();
+
+		GUIHelper.SetUIVisible( "BattleResult", true );
+		Singleton<TutorialManager>.Instance.OnGUIEvent( "EndOfBattleUIOpen" );
+		Singleton<TutorialManager>.Instance.OnGUIEvent( "DelayEndOfBattleUIOpen" );
 	}
 }
