@@ -5,8 +5,8 @@ using UnityEngine;
 #endregion
 
 /// <summary>
-/// Reports failure in Start without calling base.Start. The empty Update replaces the base timeout
-/// and callback dispatch.
+/// Reports failure in Start without calling base.Start; the base Update hands the failure to the
+/// callbacks on the first frame.
 /// </summary>
 public class Geolocation_Dummy : Geolocation_Base
 {
@@ -17,6 +17,6 @@ public class Geolocation_Dummy : Geolocation_Base
 
     protected override void Update()
     {
-        // Do nothing
+        base.Update();
     }
 }

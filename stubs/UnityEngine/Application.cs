@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Application (Unity engine): this build runs as the Windows player.
+// Stand-in for UnityEngine.Application (Unity engine): the platform that the build runs as, which
+// the host sets (the Windows player unless told otherwise); never the editor.
 namespace UnityEngine
 {
 	public enum RuntimePlatform
@@ -13,9 +14,11 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static RuntimePlatform platform
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
+
+		public static bool isEditor
 		{
-			get { return RuntimePlatform.WindowsPlayer; }
+			get { return false; }
 		}
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (Unity engine): parts attached
-// to a GameObject. As the engine does, a MonoBehaviour's own Awake, OnEnable and Start run when it
-// is added (the last two while its object is active), and OnEnable or OnDisable when its object
-// is switched on or off.
+// to a GameObject. As the engine does, a MonoBehaviour's own Awake runs when it is added, OnEnable
+// then and whenever its object is switched on (OnDisable when off), Start before its first frame
+// and Update every frame (see EngineLoop), and OnDestroy when its object is destroyed.
 namespace UnityEngine
 {
 	public class Component : Object
@@ -43,6 +43,8 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
+		internal bool _started;
+
 		internal void Call(string message)
 		{
 			for (System.Type type = GetType(); type != typeof(MonoBehaviour); type = type.BaseType)

@@ -62,7 +62,6 @@ namespace UnityEngine
 				if (activeInHierarchy)
 				{
 					behaviour.Call("OnEnable");
-					behaviour.Call("Start");
 				}
 			}
 			return component;
@@ -136,6 +135,19 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>
+		/// The objects in the scene.
+		/// </summary>
+		internal static List<GameObject> Live
+		{
+			get { return new List<GameObject>(_live); }
+		}
+
+		internal IEnumerable<Component> Components
+		{
+			get { return _components.ToArray(); }
+		}
+
 		internal GameObject Clone(Transform parent)
 		{
 			GameObject copy = new GameObject(parent == null ? name + "(Clone)" : name);
@@ -167,6 +179,11 @@ namespace UnityEngine
 			foreach (Component component in _components)
 			{
 				component._destroyed = true;
+				MonoBehaviour behaviour = component as MonoBehaviour;
+				if (behaviour != null)
+				{
+					behaviour.Call("OnDestroy");
+				}
 			}
 			_live.Remove(this);
 		}

@@ -36,6 +36,28 @@ namespace UnityEngine
 			return base.GetHashCode();
 		}
 
+		/// <summary>
+		/// The components of that type on the active objects of the scene.
+		/// </summary>
+		public static T[] FindObjectsOfType<T>() where T : class
+		{
+			System.Collections.Generic.List<T> found = new System.Collections.Generic.List<T>();
+			foreach (GameObject gameObject in GameObject.Live)
+			{
+				if (gameObject.activeInHierarchy)
+				{
+					foreach (Component component in gameObject.Components)
+					{
+						if (component is T)
+						{
+							found.Add(component as T);
+						}
+					}
+				}
+			}
+			return found.ToArray();
+		}
+
 		public static Object Instantiate(Object original)
 		{
 			GameObject gameObject = original as GameObject;

@@ -96,6 +96,7 @@ public class ControllerTests
 		cardObject.AddComponent<GUIControllerNode>().EventResponders = new[] { new GUIActionCallback { ActionId = "Click" } };
 		cardObject.AddComponent<UIVariableObject>().VariableIndex = 1;
 		GUIDraggableBattleCard card = cardObject.AddComponent<GUIDraggableBattleCard>();
+		EngineLoop.RunFrame(0);
 
 		card.OnBeginDrag(new PointerEventData { clickTime = Time.unscaledTime });
 		Time.Advance(0.2f);

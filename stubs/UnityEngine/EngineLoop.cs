@@ -1,0 +1,29 @@
+// Stand-in for the engine's frame loop, which the host runs: each frame advances Time, then runs
+// Start (once, before its first frame) and Update on every enabled MonoBehaviour of the active
+// objects.
+namespace UnityEngine
+{
+	public static class EngineLoop
+	{
+		public static void RunFrame(float deltaTime)
+		{
+			Time.Advance(deltaTime);
+			foreach (GameObject gameObject in GameObject.Live)
+			{
+				foreach (Component component in gameObject.Components)
+				{
+					MonoBehaviour behaviour = component as MonoBehaviour;
+					if (behaviour != null && behaviour && behaviour.isActiveAndEnabled)
+					{
+						if (!behaviour._started)
+						{
+							behaviour._started = true;
+							behaviour.Call("Start");
+						}
+						behaviour.Call("Update");
+					}
+				}
+			}
+		}
+	}
+}
