@@ -1,5 +1,6 @@
 /// <summary>
-/// The platform layer: which platform the game runs on, by the platform the engine runs as.
+/// The platform layer: which platform the game runs on, by the platform the engine runs as; the
+/// Windows build is the Steam one.
 /// </summary>
 public class DrPlatform
 {
@@ -26,7 +27,7 @@ public class DrPlatform
 				case UnityEngine.RuntimePlatform.IPhonePlayer: return DrPlatformType.iOS;
 				case UnityEngine.RuntimePlatform.PS4: return DrPlatformType.PS4;
 				case UnityEngine.RuntimePlatform.XboxOne: return DrPlatformType.XBOXONE;
-				default: return DrPlatformType.PC;
+				default: return DrPlatformType.Steam;
 			}
 		}
 	}
@@ -45,6 +46,6 @@ public class DrPlatform
 	/// </summary>
 	public static bool IsUIHighlightEnabled
 	{
-		get { return CurrentPlatform == DrPlatformType.PC; }
+		get { return CurrentPlatform == DrPlatformType.PC || CurrentPlatform == DrPlatformType.Steam; }
 	}
 }

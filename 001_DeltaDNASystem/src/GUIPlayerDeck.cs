@@ -13,6 +13,7 @@ public class GUIPlayerDeck : UIMappings
 
 	private readonly List<GUICard> _collection = new List<GUICard>();
 	private readonly List<GUICard> _deck = new List<GUICard>();
+	private int _comingSoon;
 
 	private enum Lists
 	{
@@ -54,6 +55,20 @@ public class GUIPlayerDeck : UIMappings
 			{
 				_deck.Add( new GUICard { Card = card } );
 			}
+		}
+	}
+
+	/// <summary>
+	/// A card whose release date has come shows as available: the lists are rebuilt when fewer of
+	/// the collection's cards are still to be released.
+	/// </summary>
+	public void UpdateComingSoonCards()
+	{
+		int comingSoon = _collection.FindAll( card => card.Card.CardDefinition.ReleaseDateDefinition != null && card.Card.CardDefinition.ReleaseDateDefinition.Countdown > 0 ).Count;
+		if( comingSoon != _comingSoon )
+		{
+			_comingSoon = comingSoon;
+			SyncCards();
 		}
 	}
 }

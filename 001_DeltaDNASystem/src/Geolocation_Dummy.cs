@@ -5,13 +5,14 @@ using UnityEngine;
 #endregion
 
 /// <summary>
-/// Reports failure in Start without calling base.Start; the base Update hands the failure to the
+/// Reports failure in Start, after the base start; the base Update hands the failure to the
 /// callbacks on the first frame.
 /// </summary>
 public class Geolocation_Dummy : Geolocation_Base
 {
     protected override void Start()
     {
+        base.Start();
         GeolocationFailed("Using dummy. No geolocation.");
     }
 

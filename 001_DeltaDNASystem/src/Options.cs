@@ -14,6 +14,13 @@ public static class Options
 
 	public static PlayerOptionsData PlayerData;
 
+	/// <summary>
+	/// The settings kept on the device rather than in the profile. This build keeps none there.
+	/// </summary>
+	public static void LoadLocal()
+	{
+	}
+
 	public static void SetPlayerData( PlayerOptionsData playerData )
 	{
 		PlayerData = playerData;

@@ -214,7 +214,7 @@ public class PlayerInfo
     /// </summary>
     /// <param name="name"> Player display name. </param>
     /// <param name="temporaryDisplayName"> True if this is a temporary name. </param>
-    public void SetDisplayName(string name, bool temporaryDisplayName)
+    public void SetDisplayName(string name, bool temporaryDisplayName = false)
     {
         // The name and its temporary flag change together under one save request.
         _displayName = name;

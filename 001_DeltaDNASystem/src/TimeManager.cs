@@ -9,4 +9,12 @@ public class TimeManager : Singleton<TimeManager>
 	{
 		get { return ServerAPI_Time.Now; }
 	}
+
+	/// <summary>
+	/// Forgets the server's time until it is synced again.
+	/// </summary>
+	public void Reset()
+	{
+		ServerAPI_Time.SetServerTime( DateTime.UtcNow );
+	}
 }

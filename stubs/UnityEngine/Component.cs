@@ -45,14 +45,15 @@ namespace UnityEngine
 	{
 		internal bool _started;
 
-		internal void Call(string message)
+		internal void Call(string message, params object[] arguments)
 		{
+			System.Type[] types = System.Array.ConvertAll(arguments, argument => argument.GetType());
 			for (System.Type type = GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
 			{
-				System.Reflection.MethodInfo method = type.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+				System.Reflection.MethodInfo method = type.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, types, null);
 				if (method != null)
 				{
-					method.Invoke(this, null);
+					method.Invoke(this, arguments);
 					return;
 				}
 			}

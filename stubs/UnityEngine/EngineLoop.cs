@@ -1,6 +1,6 @@
 // Stand-in for the engine's frame loop, which the host runs: each frame advances Time, then runs
 // Start (once, before its first frame) and Update on every enabled MonoBehaviour of the active
-// objects.
+// objects. The app gaining or losing focus is told to every MonoBehaviour.
 namespace UnityEngine
 {
 	public static class EngineLoop
@@ -21,6 +21,21 @@ namespace UnityEngine
 							behaviour.Call("Start");
 						}
 						behaviour.Call("Update");
+					}
+				}
+			}
+		}
+
+		public static void ApplicationFocus(bool hasFocus)
+		{
+			foreach (GameObject gameObject in GameObject.Live)
+			{
+				foreach (Component component in gameObject.Components)
+				{
+					MonoBehaviour behaviour = component as MonoBehaviour;
+					if (behaviour != null && behaviour)
+					{
+						behaviour.Call("OnApplicationFocus", hasFocus);
 					}
 				}
 			}

@@ -1,10 +1,11 @@
 namespace PlayerId
 {
 	/// <summary>
-	/// A platform account linked to the player's account, with its name on that platform.
+	/// A platform account linked to a player: its type and the user's name there.
 	/// </summary>
 	public class UserAccount
 	{
+		public AccountType Type;
 		public string Alias;
 	}
 }

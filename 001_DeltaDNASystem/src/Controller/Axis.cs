@@ -1,0 +1,14 @@
+namespace Controller
+{
+	/// <summary>
+	/// A controller's axes.
+	/// </summary>
+	public enum Axis
+	{
+		LeftXAxis,
+		LeftYAxis,
+		RightXAxis,
+		DPadXAxis,
+		DPadYAxis
+	}
+}

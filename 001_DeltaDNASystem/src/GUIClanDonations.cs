@@ -1,0 +1,7 @@
+/// <summary>
+/// The clan's card donations. It binds nothing of its own.
+/// </summary>
+public class GUIClanDonations : UIMappings
+{
+	public static GUIClanDonations Instance;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The entity's taunts: the data of its definition, which other parts read. It does nothing of
+/// its own in a battle.
+/// </summary>
+public class GUITaunt : EntityPlugin< GUITauntDefinition >
+{
+}

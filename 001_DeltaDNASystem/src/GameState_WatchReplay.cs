@@ -1,0 +1,6 @@
+/// <summary>
+/// Watching a replay. Nothing switches to it.
+/// </summary>
+public class GameState_WatchReplay : GameState
+{
+}
