@@ -83,19 +83,38 @@ public class BattleEnvironmentManager : Singleton<BattleEnvironmentManager>
 
 	public Camera BattleCamera;
 
+	private GameObject[] _scene;
+
 	public override void Init()
 	{
 		BattleCamera = new GameObject( "BattleCamera" ).AddComponent<Camera>();
-		new GameObject( "UICamera" ).AddComponent<Camera>();
-		new GameObject( "HudText" ).transform.SetParent( new GameObject( "WorldUI" ).transform, false );
+		GameObject worldUI = new GameObject( "WorldUI" );
+		new GameObject( "HudText" ).transform.SetParent( worldUI.transform, false );
+		GameObject orientation = new GameObject( "PlayerVisualOrientation" );
+		_scene = new[] { BattleCamera.gameObject, new GameObject( "UICamera" ).AddComponent<Camera>().gameObject, worldUI, orientation };
 		GameObject spawnArea = new GameObject( "SpawnArea" );
-		spawnArea.transform.SetParent( new GameObject( "PlayerVisualOrientation" ).transform, false );
+		spawnArea.transform.SetParent( orientation.transform, false );
 		for( int i = 1; i <= 4; i++ )
 		{
 			GameObject highlight = (GameObject)GameObject.Instantiate( ResourceUtil.Load( "3D/Models/Props/SpawnArea_0" + i ) );
 			highlight.name = "SpawnArea_0" + i;
 			highlight.SetActive( false );
 			highlight.transform.SetParent( spawnArea.transform, false );
+		}
+	}
+
+	/// <summary>
+	/// The battle's scene goes with the manager.
+	/// </summary>
+	public override void Shutdown()
+	{
+		foreach( GameObject part in _scene )
+		{
+			GameObject.Destroy( part );
+		}
+		if( _environment != null )
+		{
+			GameObject.Destroy( _environment );
 		}
 	}
 

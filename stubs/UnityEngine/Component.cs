@@ -45,17 +45,24 @@ namespace UnityEngine
 	{
 		internal bool _started;
 
+		static readonly System.Collections.Generic.Dictionary<string, System.Reflection.MethodInfo> _messages = new System.Collections.Generic.Dictionary<string, System.Reflection.MethodInfo>();
+
 		internal void Call(string message, params object[] arguments)
 		{
-			System.Type[] types = System.Array.ConvertAll(arguments, argument => argument.GetType());
-			for (System.Type type = GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+			string key = GetType().FullName + "." + message + "/" + arguments.Length;
+			System.Reflection.MethodInfo found;
+			if (!_messages.TryGetValue(key, out found))
 			{
-				System.Reflection.MethodInfo method = type.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, types, null);
-				if (method != null)
+				System.Type[] types = System.Array.ConvertAll(arguments, argument => argument.GetType());
+				for (System.Type type = GetType(); type != typeof(MonoBehaviour) && found == null; type = type.BaseType)
 				{
-					method.Invoke(this, arguments);
-					return;
+					found = type.GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, types, null);
 				}
+				_messages[key] = found;
+			}
+			if (found != null)
+			{
+				found.Invoke(this, arguments);
 			}
 		}
 	}

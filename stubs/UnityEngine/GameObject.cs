@@ -178,12 +178,12 @@ namespace UnityEngine
 			_destroyed = true;
 			foreach (Component component in _components)
 			{
-				component._destroyed = true;
 				MonoBehaviour behaviour = component as MonoBehaviour;
 				if (behaviour != null)
 				{
 					behaviour.Call("OnDestroy");
 				}
+				component._destroyed = true;
 			}
 			_live.Remove(this);
 		}

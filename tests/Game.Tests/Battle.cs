@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Sets up what a battle needs, as the game's start does: the managers, the plugins, the tables, a player
-/// and the arena. Then a room with both sides at level 1 is the current game.
+/// Starts the game, then a room with both sides at level 1 on the first arena is the current game.
 /// </summary>
 public static class Battle
 {
 	public static BattleRoom Start()
 	{
-		RegisterPlugins();
 		TestGame.LoadPlayer("battle");
 		if (Singleton<BattleManager>.Instance.CurrentGame != null)
 		{
@@ -22,33 +20,6 @@ public static class Battle
 		Singleton<BattleManager>.Instance.CurrentGame = room;
 		room.Start();
 		return room;
-	}
-
-	static void RegisterPlugins()
-	{
-		EntityPluginDefinition<WorldPositionDefinition>.Register<WorldPosition>("WorldPosition");
-		EntityPluginDefinition<AIAgentDefinition>.Register<AIAgent>("AIAgent");
-		EntityPluginDefinition<BaseplateDefinition>.Register<Baseplate>("Baseplate");
-		EntityPluginDefinition<BuffPluginDefinition>.Register<BuffPlugin>("BuffPlugin");
-		EntityPluginDefinition<CamoDefinition>.Register<Camo>("Camo");
-		EntityPluginDefinition<CommandPointGeneratorDefinition>.Register<CommandPointGenerator>("CommandPointGenerator");
-		EntityPluginDefinition<DamageDefinition>.Register<Damage>("Damage");
-		EntityPluginDefinition<DeathDamageDefinition>.Register<DeathDamage>("DeathDamage");
-		EntityPluginDefinition<DeployDefinition>.Register<Deploy>("Deploy");
-		EntityPluginDefinition<ExclusionRegionDefinition>.Register<ExclusionRegion>("ExclusionRegion");
-		EntityPluginDefinition<FortifyDefinition>.Register<Fortify>("Fortify");
-		EntityPluginDefinition<GUIDisplayDefinition>.Register<GUIDisplay>("GUIDisplay");
-		EntityPluginDefinition<HealthDefinition>.Register<Health>("Health");
-		EntityPluginDefinition<ModelDefinition>.Register<Model>("Model");
-		EntityPluginDefinition<MovementDefinition>.Register<Movement>("Movement");
-		EntityPluginDefinition<PanjandrumDefinition>.Register<Panjandrum>("Panjandrum");
-		EntityPluginDefinition<PayloadDefinition>.Register<Payload>("Payload");
-		EntityPluginDefinition<SecondaryDamageDefinition>.Register<SecondaryDamage>("SecondaryDamage");
-		EntityPluginDefinition<SecondaryShooterDefinition>.Register<SecondaryShooter>("SecondaryShooter");
-		EntityPluginDefinition<SecondaryTargetingDefinition>.Register<SecondaryTargeting>("SecondaryTargeting");
-		EntityPluginDefinition<ShooterDefinition>.Register<Shooter>("Shooter");
-		EntityPluginDefinition<SpawnerDefinition>.Register<Spawner>("Spawner");
-		EntityPluginDefinition<TargetingDefinition>.Register<Targeting>("Targeting");
 	}
 
 	public static EntityDefinition Card(string id)

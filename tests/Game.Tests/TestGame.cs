@@ -1,82 +1,38 @@
 using UnityEngine;
 
 /// <summary>
-/// Starts what the game's start makes, in its order: the managers, then the data tables.
+/// Starts the game as the program does: the first scene's object with Commanders, the platform's
+/// user signed in, and frames run until the start reaches the front end (or the tools). A start
+/// ends the game started before, as quitting does. The new account's first tutorial is reset, so
+/// that a test plays the game past it.
 /// </summary>
 public static class TestGame
 {
-	public static void Start(string userId)
-	{
-		Game.Instance = new GameObject("Game").AddComponent<Game>();
-		ServerAPI_Connection.Connect(userId);
-		Singleton<GameDataManager>.Create();
-		Singleton<NetworkErrorHandling>.Create();
-		Singleton<CardManager>.Create();
-		Singleton<PlayerManager>.Create();
-		Singleton<PlayerManager>.Instance.Reset();
-		Singleton<MatchMakingManager>.Create();
-		Singleton<ProjectileManager>.Create();
-		Singleton<BattleInputManager>.Create();
-		Singleton<EffectManager>.Create();
-		Singleton<ArenaLogicManager>.Create();
-		Singleton<BattleEnvironmentManager>.Create();
-		Singleton<BattleManager>.Create();
-		Singleton<CrateManager>.Create();
-		Singleton<PurchasableCardManager>.Create();
-		Singleton<DeltaDNASystem.DeltaDNALogin>.Create();
-		Singleton<PlayerBattleHistory>.Create();
-		Singleton<Leaderboard>.Create();
-		Singleton<LocalisationManager>.Create();
-		Singleton<TutorialManager>.Create();
-		Singleton<PopupQueue>.Create();
-		Singleton<ValueTickerManager>.Create();
-		Singleton<RewardAnimationManager>.Create();
-		Singleton<GUIParticleController>.Create();
-		Singleton<AchievementManager>.Create();
+	static GameObject _scene;
 
-		GameData<GameData_SoundDefinitions>.Register();
-		GameData<GameData_Achievements>.Register();
-		GameData<GameData_CardStatDisplay>.Register();
-		GameData<GameData_BattleParameters>.Register();
-		GameData<GameData_Rarity>.Register();
-		GameData<GameData_Cards>.Register();
-		GameData<GameData_LocalAI>.Register();
-		GameData<GameData_PlayerXP>.Register();
-		GameData<GameData_Clan>.Register();
-		GameData<GameData_Towers>.Register();
-		GameData<GameData_Leaderboard>.Register();
-		GameData<GameData_Location>.Register();
-		GameData<GameData_CrateRewardParameters>.Register();
-		GameData<GameData_CrateSlots>.Register();
-		GameData<GameData_Crates>.Register();
-		GameData<GameData_CrateBattleRewardOrder>.Register();
-		GameData<GameData_IAPs>.Register();
-		GameData<GameData_PurchasableCardEpochs>.Register();
-		GameData<GameData_PurchasableCardDefinitions>.Register();
-		GameData<GameData_PurchasableCardFrequencies>.Register();
-		GameData<GameData_PurchasableCardSlots>.Register();
-		GameData<GameData_PurchasableCardPeriods>.Register();
-		GameData<GameData_Arena>.Register();
-		GameData<GameData_StartingParameters>.Register();
-		GameData<GameData_ConfigurationParameters>.Register();
-		CurveData<CurveData_TimeGoldCost>.Register();
-		UIVariableMappingManager.RegisterInterfaceMapping("CardInformation", GUICardInformation.Instance = new GUICardInformation());
-		UIVariableMappingManager.RegisterInterfaceMapping("PlayerInfoManager", GUIPlayerInfoManager.Instance = new GUIPlayerInfoManager());
+	public static void Start(string userId, bool toolsMode = false)
+	{
+		if (_scene != null)
+		{
+			Object.Destroy(_scene);
+		}
+		PlayerId.PlayerIdManager.Instance = new PlayerId.PlayerIdManager();
+		PlayerId.PlayerIdManager.Instance.SignIn(userId, userId, PlayerId.AccountType.Steam);
+		_scene = new GameObject("Game");
+		_scene.AddComponent<Commanders>().ToolsMode = toolsMode;
+		for (int frame = 0; frame < 100 && !(GameState.Current is GameState_FrontEnd || GameState.Current is GameState_Tools); frame++)
+		{
+			EngineLoop.RunFrame(0.1f);
+		}
+		Singleton<TutorialManager>.Instance.Reset();
 	}
 
 	/// <summary>
-	/// Loads the player as the default player, frame by frame, until its profile is ready.
+	/// The signed-in account's profile, once the start has loaded it.
 	/// </summary>
 	public static Player LoadPlayer(string playerId)
 	{
 		Start(playerId);
-		Player player = Singleton<PlayerManager>.Instance.AddPlayer();
-		player.Id = playerId;
-		player.Load();
-		for (int frame = 0; frame < 10 && player.State != Player.DataState.Error && !(player.Ready && player.State == Player.DataState.Loaded && frame > 2); frame++)
-		{
-			player.UpdateState();
-		}
-		return player;
+		return Singleton<PlayerManager>.Instance.DefaultPlayer;
 	}
 }
