@@ -28,7 +28,6 @@ public class ControllerTests
 		Player player = TestGame.LoadPlayer("controller-" + System.Guid.NewGuid().ToString("N"));
 		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
 		Singleton<CrateManager>.Instance.Update();
-		UIVariableMappingManager.RegisterInterfaceMapping("CrateManager", GUICrateManager.Instance);
 
 		GameObject hub = new GameObject("Hub");
 		hub.AddComponent<GUIGroup>();

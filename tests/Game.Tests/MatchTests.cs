@@ -16,8 +16,6 @@ public class MatchTests
 		Battle.Start();
 		Player player = TestGame.LoadPlayer(NewId(name));
 		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
-		GameState.Register<GameState_MatchMaking>();
-		GameState.Register<GameState_Battle>();
 		Singleton<PlayerBattleHistory>.Instance.LoadHistory(player.Id);
 		return player;
 	}

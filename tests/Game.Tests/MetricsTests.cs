@@ -8,19 +8,17 @@ public class MetricsTests
 	{
 		string id = "metrics-" + Guid.NewGuid().ToString("N");
 		Player player = TestGame.LoadPlayer(id);
-		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
-		DateTime start = new DateTime(2026, 3, 1, 12, 0, 0);
-		ServerAPI_Time.SetServerTime(start);
-		PlayerMetrics.HomeStateUpdate();
+		// The start counted today, the first day.
+		DateTime start = ServerAPI_Time.Now;
 		Assert.Equal(1, player.PlayerStats.TotalUniqueDaysPlayed);
 		Assert.Equal(start.Date, player.PlayerStats.FirstLogin.Date);
 
 		player.PlayerStats.DailyWins = 2;
-		ServerAPI_Time.SetServerTime(start.AddHours(2));
+		ServerAPI_Time.SetServerTime(start.AddSeconds(1));
 		PlayerMetrics.HomeStateUpdate();
 		Assert.Equal(2, player.PlayerStats.DailyWins);
 
-		ServerAPI_Time.SetServerTime(start.AddDays(3).AddMinutes(1));
+		ServerAPI_Time.SetServerTime(start.AddDays(3));
 		PlayerMetrics.HomeStateUpdate();
 		ServerAPI_Time.SetServerTime(DateTime.UtcNow);
 		Assert.Equal(0, player.PlayerStats.DailyWins);

@@ -134,8 +134,6 @@ public class PlayerPanelTests
 	public void ANameIsFilteredCheckedAndSavedWithOneResultAPress()
 	{
 		Player player = TestGame.LoadPlayer(NewId("renamer"));
-		Singleton<TextFilterSystem>.Create();
-		Singleton<GameDataManager>.Instance.RegisterAdditionalFile("TextFilter");
 		GUIPlayerRenaming screen = new GUIPlayerRenaming();
 		Assert.Equal("NeedMoreCharacters", Rename(screen, "ab"));
 		Assert.Equal("Profanity", Rename(screen, "DamnFine"));

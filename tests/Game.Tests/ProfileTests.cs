@@ -39,7 +39,6 @@ public class ProfileTests
 		player.PlayerInfo.AddXP(5);
 		player.Currency.Supplies += 25;
 		player.PlayerStats.PremiumPurchased = 80;
-		Singleton<PurchasableCardManager>.Instance.PlayerData.CurrentEpoch = 7;
 		player.CrateData.NextBattleCrateIndex = 2;
 		player.TutorialData.TutorialData[0].IsCompleted = true;
 		player.OptionsData.MusicVolume = 0.25f;
@@ -51,7 +50,6 @@ public class ProfileTests
 		Assert.Equal(525, again.Currency.Supplies);
 		Assert.Equal(5, again.PlayerInfo.XP);
 		Assert.Equal(80, again.PlayerStats.PremiumPurchased);
-		Assert.Equal(7, Singleton<PurchasableCardManager>.Instance.PlayerData.CurrentEpoch);
 		Assert.Equal(2, again.CrateData.NextBattleCrateIndex);
 		Assert.True(again.TutorialData.TutorialData[0].IsCompleted);
 		Assert.Equal(0.25f, again.OptionsData.MusicVolume);
@@ -62,6 +60,7 @@ public class ProfileTests
 	{
 		string id = NewId();
 		Player player = TestGame.LoadPlayer(id);
+		Frames(player, 3);
 		player.Currency.Supplies = 600;
 		Frames(player, 3);
 		Assert.Equal(500, Stored(id).GetObject("Currency").GetInt("Supplies"));

@@ -2,25 +2,24 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game as the program does: the first scene's object with Commanders, the platform's
-/// user signed in, and frames run until the start reaches the front end (or the tools). A start
-/// ends the game started before, as quitting does. The new account's first tutorial is reset, so
-/// that a test plays the game past it.
+/// user signed in, and frames run until the start reaches the front end (or the tools) and the
+/// profile's first save is done. A start loads the first scene afresh, which ends the game
+/// started before as quitting does. The new account's first tutorial is reset, so that a test
+/// plays the game past it.
 /// </summary>
 public static class TestGame
 {
-	static GameObject _scene;
-
 	public static void Start(string userId, bool toolsMode = false)
 	{
-		if (_scene != null)
-		{
-			Object.Destroy(_scene);
-		}
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
 		PlayerId.PlayerIdManager.Instance = new PlayerId.PlayerIdManager();
 		PlayerId.PlayerIdManager.Instance.SignIn(userId, userId, PlayerId.AccountType.Steam);
-		_scene = new GameObject("Game");
-		_scene.AddComponent<Commanders>().ToolsMode = toolsMode;
+		new GameObject("Game").AddComponent<Commanders>().ToolsMode = toolsMode;
 		for (int frame = 0; frame < 100 && !(GameState.Current is GameState_FrontEnd || GameState.Current is GameState_Tools); frame++)
+		{
+			EngineLoop.RunFrame(0.1f);
+		}
+		for (int frame = 0; frame < 10 && Singleton<PlayerManager>.Instance.DefaultPlayer.State == Player.DataState.Saving; frame++)
 		{
 			EngineLoop.RunFrame(0.1f);
 		}

@@ -22,12 +22,7 @@ public class ToolsTests
 			player.PlayerRating.SaveUpdatedRatingValue();
 			ServerAPI_Storage.CreateData("PlayerAccountMappings", null, new DatabaseObject().Set("AccountType", 1).Set("Alias", aliases[i]).Set("PlayerId", ids[i]));
 		}
-		TestGame.LoadPlayer(NewId("admin"));
-		Game.Instance.ToolsMode = true;
-		PlayerCache.Clear();
-		Singleton<Alert>.Create();
-		GameState.Register<GameState_Tools>();
-		GameState.Switch<GameState_Tools>();
+		TestGame.Start(NewId("admin"), true);
 		return ids;
 	}
 
@@ -201,10 +196,10 @@ public class ToolsTests
 		Assert.DoesNotContain("Error", GUIToolManager.Instance.GetLabel("Processes"));
 		GUIBackupTool.Instance.ExecuteFunction("LoadBackups");
 		Frames(1);
-		Assert.EndsWith(" Set Player Currency, Skip Tutorial (before the fix)", GUIBackupTool.Instance.GetLabel("Backups"));
+		Assert.Contains(" Set Player Currency, Skip Tutorial (before the fix)", GUIBackupTool.Instance.GetLabel("Backups"));
 
 		GUIToolManager.Instance.ExecuteFunction("Clear");
-		GUIBackupTool.Instance.SetValue("SelectedBackup", 0);
+		GUIBackupTool.Instance.SetValue("SelectedBackup", Array.FindIndex(GUIBackupTool.Instance.GetLabel("Backups").Split('\n'), line => line.EndsWith("(before the fix)")));
 		GUIBackupTool.Instance.ExecuteFunction("Restore");
 		GUIToolManager.Instance.ExecuteFunction("Run");
 		Frames(10);

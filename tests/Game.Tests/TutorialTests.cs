@@ -12,10 +12,7 @@ public class TutorialTests
 		Singleton<TutorialManager>.Instance.Reset();
 		Player player = TestGame.LoadPlayer("recruit-" + Guid.NewGuid().ToString("N"));
 		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
-		GameState.Register<GameState_MatchMaking>();
-		GameState.Register<GameState_Battle>();
 		Singleton<PlayerBattleHistory>.Instance.LoadHistory(player.Id);
-		UIVariableMappingManager.RegisterInterfaceMapping("BattleState", new GUIBattleState());
 		return player;
 	}
 
@@ -161,6 +158,7 @@ public class TutorialTests
 		ServerAPI_Storage.CommitChanges(profile);
 		player = TestGame.LoadPlayer(player.Id);
 		Assert.False(player.TutorialData.GetTutorialData("Battle1").IsCompleted);
+		tutorials = Singleton<TutorialManager>.Instance;
 		tutorials.StartTutorial();
 		Assert.Equal("Battle1", tutorials.Current.Id);
 		tutorials.Reset();
