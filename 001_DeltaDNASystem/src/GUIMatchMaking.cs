@@ -1,6 +1,6 @@
 /// <summary>
-/// The battle screen of the front end: Battle starts a ranked battle; the opponent of the battle
-/// and the result of the last one show.
+/// The battle screen of the front end: Battle starts a ranked battle, Continue leaves the result
+/// of one for the front end; the opponent of the battle and the result of the last one show.
 /// </summary>
 public class GUIMatchMaking : UIMappings
 {
@@ -14,7 +14,8 @@ public class GUIMatchMaking : UIMappings
 
 	private enum Function
 	{
-		Battle
+		Battle,
+		Continue
 	}
 
 	public GUIMatchMaking()
@@ -22,6 +23,12 @@ public class GUIMatchMaking : UIMappings
 		AddLabels( typeof( Labels ), label => (Labels)label == Labels.Result ? GameState.Instance<GameState_Battle>().Result : ( LocalAI.Opponent != null ? LocalAI.Opponent.DisplayName : string.Empty ) );
 		AddFunctions( typeof( Function ), function =>
 		{
+			if( (Function)function == Function.Continue )
+			{
+				GUIHelper.SetUIVisible( "BattleResult", false );
+				GameState.Switch<GameState_FrontEnd>();
+				return;
+			}
 			GameState.Switch<GameState_MatchMaking>();
 			Singleton<MatchMakingManager>.Instance.JoinGame( null, BattleRoom.GameType.SinglePlayerRanked );
 		} );

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player, the host program: it builds the first scene's object, which
+// Stand-in for the Unity player, the host program: it loads the first scene, builds its object, which
 // carries Commanders, signs the platform's user in, and runs frames of a tenth of a second. Its
 // command line gives the account signed in (-account, "player" unless given), tools mode
 // (-tools), the platform it runs as (-platform, e.g. Android), a second player that the platform
@@ -23,6 +23,7 @@ public static class UnityPlayer
 	public static void Main(string[] args)
 	{
 		Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), Option(args, "-platform", "WindowsPlayer"));
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
 		GameObject scene = new GameObject("Game");
 		Commanders game = scene.AddComponent<Commanders>();
 		game.ToolsMode = args.Contains("-tools");

@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	static string NewId(string name)
+	{
+		return name + "-" + Guid.NewGuid().ToString("N");
+	}
+
+	static void Frames(int count)
+	{
+		for (int frame = 0; frame < count; frame++)
+		{
+			EngineLoop.RunFrame(0.1f);
+		}
+	}
+
+	/// <summary>
+	/// The program run with these arguments and typed lines, as a new process signs in afresh: what
+	/// it wrote.
+	/// </summary>
+	static string Run(string lines, params string[] args)
+	{
+		TextReader input = Console.In;
+		Console.SetIn(new StringReader(lines));
+		PlayerId.PlayerIdManager.Instance = new PlayerId.PlayerIdManager();
+		try
+		{
+			return Log.During(() => UnityPlayer.Main(args));
+		}
+		finally
+		{
+			Console.SetIn(input);
+		}
+	}
+
+	[Fact]
+	public void TheGameStartsAsTheAccountAndFindsItsProfileAgain()
+	{
+		string id = NewId("starter");
+		string log = Run("set ClanCreation.Name Hawks\npress ClanCreation.Create\nwait 3\nquit\n", "-account", id);
+		Assert.Contains("Game state GameState_FrontEnd", log);
+		Assert.Null(Singleton<PlayerManager>.Instance);
+
+		log = Run("show PlayerInfoManager/LocalPlayer/0\nshow PlayerInfoManager/LocalPlayer/0/PlayerCurrency/0\nshow PlayerDeck\nquit\n", "-account", id);
+		Assert.Contains("PlayerId: " + id, log);
+		Assert.Contains("ClanName: Hawks", log);
+		Assert.Contains("Premium: 50", log);
+		Assert.Contains("Deck = 8", log);
+	}
+
+	[Fact]
+	public void FocusIsReportedAndNamesTheAccountsPlayer()
+	{
+		string id = NewId("focus");
+		Player player = TestGame.LoadPlayer(id);
+		string log = Log.During(() => EngineLoop.ApplicationFocus(false));
+		Assert.Contains("DDNA event focus", log);
+		Assert.Contains("Local notifications refreshed", log);
+		Assert.Contains("DDNA event focus", Log.During(() => EngineLoop.ApplicationFocus(true)));
+		Assert.Equal(id, player.PlayerInfo.DisplayName);
+	}
+
+	[Fact]
+	public void AUserChangeRestartsAndAChangedPlayerIdReconnects()
+	{
+		TestGame.LoadPlayer(NewId("first"));
+		Game.Instance.PlatformUserChanged();
+		Assert.IsType<GameState_ShowStartupAlerts>(GameState.Current);
+		Frames(20);
+		Assert.IsType<GameState_FrontEnd>(GameState.Current);
+
+		string second = NewId("second");
+		PlayerId.PlayerIdManager.Instance.SignIn(second, second, PlayerId.AccountType.Steam);
+		Assert.IsType<GameState_Connecting>(GameState.Current);
+		Frames(20);
+		Assert.Equal(second, Singleton<PlayerManager>.Instance.DefaultPlayer.Id);
+	}
+
+	[Fact]
+	public void AnAccountConflictKeepsTheChosenProfileOrIsCancelled()
+	{
+		string other = NewId("other");
+		TestGame.LoadPlayer(other);
+		string id = NewId("device");
+		TestGame.LoadPlayer(id);
+
+		// Cancelled: the platform account is unlinked, and the game goes on as before.
+		PlayerId.PlayerId.RequestMerge(new PlayerId.PlayerAccount { Id = other });
+		GUIMatchMaking.Instance.ExecuteFunction("Continue");
+		Assert.IsType<GameState_AccountConflict>(GameState.Current);
+		Frames(3);
+		Assert.StartsWith(id + " ", GUIAccountConflict.Instance.GetLabel("Player1"));
+		Assert.StartsWith(other + " ", GUIAccountConflict.Instance.GetLabel("Player2"));
+		GUIAccountConflict.Instance.ExecuteFunction("Cancel");
+		Assert.IsType<GameState_FrontEnd>(GameState.Current);
+		Assert.Empty(PlayerId.PlayerIdManager.Instance.CurrentAccount.UserAccounts);
+
+		// Keeping the other profile restarts as it.
+		PlayerId.PlayerId.RequestMerge(new PlayerId.PlayerAccount { Id = other });
+		GUIMatchMaking.Instance.ExecuteFunction("Continue");
+		Frames(3);
+		GUIAccountConflict.Instance.ExecuteFunction("KeepSecond");
+		Assert.IsType<GameState_ShowStartupAlerts>(GameState.Current);
+		Frames(20);
+		Assert.Equal(other, Singleton<PlayerManager>.Instance.DefaultPlayer.Id);
+	}
+
+	[Fact]
+	public void TheScreensAreReachedByTypedLinesAndToolsModeEndsAtTheTools()
+	{
+		string id = NewId("visitor");
+		string log = Run(string.Join("\n",
+			"press Tutorial.FirstBattle", "wait 2", "show Tutorial", "show BattleState",
+			"press CrateManager.CollectFreeCrate", "show CardInformation", "show PurchasableCardManager",
+			"show Leaderboard", "show BattleHistoryManager", "show PlayerRenaming", "quit"), "-account", id);
+		Assert.Contains("Game state GameState_Battle", log);
+		Assert.Contains("Panel: Battle1_Intro", log);
+		Assert.Contains("BattleState is InProgress", log);
+		Assert.Contains("[PlayerRenaming]", log);
+		Assert.DoesNotContain("! ", log);
+
+		log = Run("set PlayerSearchTool.PlayerId " + id + "\npress PlayerSearchTool.SearchById\nwait 2\nshow PlayerSearchTool\nquit\n", "-account", NewId("admin"), "-tools");
+		Assert.Contains("Game state GameState_Tools", log);
+		Assert.Contains("Results: " + id, log);
+	}
+}
