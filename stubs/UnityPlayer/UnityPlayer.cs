@@ -1,5 +1,6 @@
 // Stand-in for the Unity player, the host program: it loads the first scene, builds its object, which
-// carries Commanders, signs the platform's user in, and runs frames of a tenth of a second. Its
+// carries Commanders, signs the platform's user in, and runs frames of a tenth of a second, at the
+// pace of the clock. Its
 // command line gives the account signed in (-account, "player" unless given), tools mode
 // (-tools), the platform it runs as (-platform, e.g. Android), a second player that the platform
 // account is linked to as well (-linked) and an automated test (-automatedTest). Lines typed on
@@ -13,6 +14,12 @@ using UnityEngine;
 public static class UnityPlayer
 {
 	const float FrameTime = 0.1f;
+
+	static void Frame()
+	{
+		System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+		EngineLoop.RunFrame(FrameTime);
+	}
 
 	static string Option(string[] args, string name, string fallback)
 	{
@@ -31,14 +38,14 @@ public static class UnityPlayer
 		string account = Option(args, "-account", "player");
 		PlayerId.PlayerIdManager.Instance.SignIn(account, account, Application.platform == RuntimePlatform.Android ? PlayerId.AccountType.GooglePlay : PlayerId.AccountType.Steam);
 		string linked = Option(args, "-linked", null);
-		EngineLoop.RunFrame(FrameTime);
+		Frame();
 		if (linked != null)
 		{
 			PlayerId.PlayerId.RequestMerge(new PlayerId.PlayerAccount { Id = linked });
 		}
 		for (int frame = 0; frame < 100 && !(GameState.Current is GameState_FrontEnd || GameState.Current is GameState_Tools || GameState.Current is GameState_AccountConflict); frame++)
 		{
-			EngineLoop.RunFrame(FrameTime);
+			Frame();
 		}
 
 		string line;
@@ -71,7 +78,7 @@ public static class UnityPlayer
 			case "wait":
 				for (int frame = int.Parse(words[1]); frame > 0; frame--)
 				{
-					EngineLoop.RunFrame(FrameTime);
+					Frame();
 				}
 				break;
 			case "focus":
@@ -79,7 +86,7 @@ public static class UnityPlayer
 				break;
 			case "press":
 				Mapping(words[1].Substring(0, words[1].LastIndexOf('.'))).ExecuteFunction(words[1].Substring(words[1].LastIndexOf('.') + 1));
-				EngineLoop.RunFrame(FrameTime);
+				Frame();
 				break;
 			case "set":
 				UIMappings target = Mapping(words[1].Substring(0, words[1].LastIndexOf('.')));
