@@ -4,9 +4,9 @@ using UnityEngine;
 /// <summary>
 /// The running game: the first scene's object. Starting, it creates the managers (the
 /// framework's first, then the game's), registers the data tables, the entity plugins, the game
-/// states, the UI objects and the controller's action mappings, and resets the managers; each
-/// frame it updates the current game state and the players; destroyed, it destroys the managers.
-/// It tells the game when the app gains or loses focus and when the platform's user changes. In
+/// states, the UI objects and the controller's action mappings (the first state, the start-up
+/// alerts, resets the managers); each frame it updates the current game state and the players;
+/// destroyed, it destroys the managers. It tells the game when the app gains or loses focus and when the platform's user changes. In
 /// tools mode it is the admin tools, which change other players' records.
 /// </summary>
 public class Game : MonoBehaviour
@@ -40,7 +40,6 @@ public class Game : MonoBehaviour
 		SetupStates();
 		SetupUIObjects();
 		SetupActionMappings();
-		ResetManagers();
 	}
 
 	private void Update()
