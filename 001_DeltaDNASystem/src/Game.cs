@@ -6,8 +6,9 @@ using UnityEngine;
 /// framework's first, then the game's), registers the data tables, the entity plugins, the game
 /// states, the UI objects and the controller's action mappings (the first state, the start-up
 /// alerts, resets the managers); each frame it updates the current game state and the players;
-/// destroyed, it destroys the managers. It tells the game when the app gains or loses focus and when the platform's user changes. In
-/// tools mode it is the admin tools, which change other players' records.
+/// destroyed, it destroys the managers. It tells the game when the app gains or loses focus and
+/// when the platform's user changes. In tools mode it is the admin tools, which change other
+/// players' records.
 /// </summary>
 public class Game : MonoBehaviour
 {
