@@ -80,6 +80,7 @@ public class BattleEnvironmentManager : Singleton<BattleEnvironmentManager>
 
 	private GameObject _environment;
 	private int _arena;
+	private bool _layoutRegistered;
 
 	public Camera BattleCamera;
 
@@ -133,8 +134,17 @@ public class BattleEnvironmentManager : Singleton<BattleEnvironmentManager>
 			GameObject.Destroy( _environment );
 		}
 
+		// The table counts once in the data version, however often the layout is built.
 		ArenaLayout layout = new ArenaLayout();
-		Singleton<GameDataManager>.Instance.Register( layout );
+		if( _layoutRegistered )
+		{
+			layout.Load( ( (TextAsset)Resources.Load( "Data/" + layout.TableId() ) ).text );
+		}
+		else
+		{
+			Singleton<GameDataManager>.Instance.Register( layout );
+			_layoutRegistered = true;
+		}
 		_environment = layout.Root;
 		if( Singleton<ArenaLogicManager>.Instance != null )
 		{

@@ -33,8 +33,8 @@ public class BattleInputManager : Singleton<BattleInputManager>
 	}
 
 	/// <summary>
-	/// Plays the selected card at the screen point, counting its use and telling the tutorial, and
-	/// clears the selection.
+	/// Plays the selected card at the screen point, counting its use, drawing the next card into its
+	/// slot and telling the tutorial, and clears the selection.
 	/// </summary>
 	public void SpawnSelectedAtScreenPos( Vector2 screenPosition )
 	{
@@ -46,6 +46,7 @@ public class BattleInputManager : Singleton<BattleInputManager>
 			if( room.DeployCard( room.LocalPlayerSide, card.CardDefinition, card.Level, new FixedVector2( FixedFloat.FromFloat( world.x ), FixedFloat.FromFloat( world.z ) ) ) )
 			{
 				Singleton<PlayerManager>.Instance.DefaultPlayer.PlayerStats.RecordCardUsed( card.Id );
+				room.LocalPlayerBattleCards.CardPlayed( card );
 				Singleton<TutorialManager>.Instance.OnGUIEvent( "UnitPlaced" );
 			}
 			room.LocalPlayerBattleCards.SelectedCard = null;

@@ -6,15 +6,6 @@ public class BattleManager : Singleton<BattleManager> {
     public bool FriendlyMatch;
 
     /// <summary>
-    /// A battle still current when the game ends is shut down with it.
-    /// </summary>
-    public override void Shutdown() {
-        if (CurrentGame != null) {
-            CurrentGame.Shutdown();
-        }
-    }
-
-    /// <summary>
     /// Ticks only while a battle is set, so a null CurrentGame is skipped.
     /// </summary>
     public void OnUpdate(float elapsedTime) {

@@ -2,8 +2,8 @@ using System;
 using PlayerIOClient;
 
 /// <summary>
-/// A battle's ReplayData record: its home and away sides, when it ended, and whether it was
-/// ranked.
+/// A battle's ReplayData record: its home and away sides, when it ended, whether it was ranked,
+/// and its deploys, as BattleRoom.Deploys keeps them.
 /// </summary>
 public class BattleReplayData
 {
@@ -11,6 +11,7 @@ public class BattleReplayData
 	public readonly BattleReplayPlayerData AwayPlayer;
 	public readonly DateTime MatchEnd;
 	public readonly bool Ranked;
+	public readonly DatabaseObject Deploys;
 
 	public BattleReplayData( DatabaseObject data )
 	{
@@ -18,5 +19,6 @@ public class BattleReplayData
 		AwayPlayer = new BattleReplayPlayerData( data, "Away" );
 		MatchEnd = new DateTime( data.GetLong( "MatchEnd", 0 ) );
 		Ranked = data.GetBool( "Ranked", false );
+		Deploys = data.GetObject( "Deploys" ) ?? new DatabaseObject();
 	}
 }

@@ -1,7 +1,8 @@
 using PlayerIOClient;
 
 /// <summary>
-/// One side of a battle's replay record: the player or AI, their stars and their rating.
+/// One side of a battle's replay record: the player or AI, their stars, their rating and their
+/// level.
 /// </summary>
 public class BattleReplayPlayerData
 {
@@ -10,6 +11,7 @@ public class BattleReplayPlayerData
 	public string AIId;
 	public int Score;
 	public int Rating;
+	public int Level;
 
 	/// <summary>
 	/// Reads the side's properties, named with the prefix "Home" or "Away".
@@ -21,5 +23,6 @@ public class BattleReplayPlayerData
 		AIId = data.GetString( side + "AIId", string.Empty );
 		Score = data.GetInt( side + "Score", 0 );
 		Rating = data.GetInt( side + "Rating", 0 );
+		Level = data.GetInt( side + "Level", 1 );
 	}
 }

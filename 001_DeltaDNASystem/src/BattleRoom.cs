@@ -1,10 +1,12 @@
 using System;
+using PlayerIOClient;
 using UnityEngine;
 
 /// <summary>
 /// One battle between side 0 and side 1: the simulation, the world, the command points of each
 /// side and the state of the battle. Start places both sides' towers; a card is deployed at a
-/// point for its cost, clamped into the side's deploy area.
+/// point for its cost, clamped into the side's deploy area. Each deploy is kept for the replay,
+/// and a replay's room deploys the recorded ones at the steps they were made.
 /// </summary>
 public class BattleRoom
 {
@@ -17,6 +19,7 @@ public class BattleRoom
 
 	private readonly BattleCommandPoints[] _commandPoints;
 	private readonly int[] _sideLevels;
+	private readonly DateTime _startTime;
 
 	/// <summary>
 	/// The deck's cards, by index, in the order that the hand takes them; all of them in the deck's
@@ -35,9 +38,24 @@ public class BattleRoom
 	public Player EnemyPlayer;
 	public BattleReplayData ReplayData;
 	public BattleCards LocalPlayerBattleCards = new BattleCards( new Card[0] );
+	/// <summary>
+	/// What each side deploys has its health scaled by its multiplier.
+	/// </summary>
+	public FixedFloat[] HealthMultipliers = { FixedFloat.One, FixedFloat.One };
+	/// <summary>
+	/// The deploys made, in order: the step, side, card, level and point of each.
+	/// </summary>
+	public readonly DatabaseObject Deploys = new DatabaseObject();
+	private int _deployed;
+	private int _replayed;
 
+	/// <summary>
+	/// The local side's command points grow by BattleCommandPoints.LocalPlayerCommandPointMutliplier,
+	/// the other side's by EnemyPlayerCommandPointMutliplier.
+	/// </summary>
 	public BattleRoom( DateTime startTime, int localPlayerSide, int side0Level, int side1Level )
 	{
+		_startTime = startTime;
 		LocalPlayerSide = localPlayerSide;
 		LocalPlayerIndex = localPlayerSide;
 		_sideLevels = new int[] { side0Level, side1Level };
@@ -48,17 +66,45 @@ public class BattleRoom
 		Simulation = new GameSimulation( startTime );
 		World = new World();
 		BattleState = new BattleState( startTime, parameters.BattleDuration );
-		_commandPoints = new BattleCommandPoints[] { new BattleCommandPoints( Simulation, FixedFloat.One ), new BattleCommandPoints( Simulation, FixedFloat.One ) };
+		_commandPoints = new BattleCommandPoints[2];
+		for( int side = 0; side < 2; side++ )
+		{
+			_commandPoints[side] = new BattleCommandPoints( Simulation, side == localPlayerSide ? BattleCommandPoints.LocalPlayerCommandPointMutliplier : BattleCommandPoints.EnemyPlayerCommandPointMutliplier );
+		}
 		Simulation.UpdateSimulation += World.Update;
 		Simulation.UpdateSimulation += UpdateBattleState;
 	}
 
 	/// <summary>
-	/// Places the towers of both sides; the room must be the battle manager's current game.
+	/// Places the towers of both sides; the room must be the battle manager's current game. A
+	/// replay's room plays its record's deploys.
 	/// </summary>
 	public void Start()
 	{
 		Singleton<ArenaLogicManager>.Instance.ArenaLogic.SpawnTowers( _sideLevels[0], _sideLevels[1] );
+		if( Replay )
+		{
+			Simulation.StepStarting += DeployReplayed;
+		}
+	}
+
+	private long Step
+	{
+		get { return ( Simulation.SimulationTime - _startTime ).Ticks / GameSimulation.TimeStep.ToTimeSpan().Ticks; }
+	}
+
+	/// <summary>
+	/// Before a step, the recorded deploys made after as many steps as have run.
+	/// </summary>
+	private void DeployReplayed()
+	{
+		DatabaseObject deploy;
+		while( ( deploy = ReplayData.Deploys.GetObject( _replayed.ToString() ) ) != null && deploy.GetLong( "Step", 0 ) <= Step )
+		{
+			_replayed++;
+			FixedVector2 point = new FixedVector2( FixedFloat.FromFixedValue( deploy.GetLong( "X", 0 ) ), FixedFloat.FromFixedValue( deploy.GetLong( "Y", 0 ) ) );
+			DeployCard( deploy.GetInt( "Side" ), GameData<GameData_Cards>.Instance.GetCard( deploy.GetString( "Card" ) ), deploy.GetInt( "Level" ), point );
+		}
 	}
 
 	public BattleCommandPoints GetCommandPoints( int side )
@@ -86,6 +132,9 @@ public class BattleRoom
 			return false;
 		}
 
+		DatabaseObject deploy = new DatabaseObject().Set( "Step", Step ).Set( "Side", side ).Set( "Card", card.Id ).Set( "Level", level );
+		Deploys.Set( ( _deployed++ ).ToString(), deploy.Set( "X", point.x.RawValue ).Set( "Y", point.y.RawValue ) );
+
 		FixedVector2 size = card.BaseplateDefinition != null ? card.BaseplateDefinition.Size : FixedVector2.Zero;
 		FixedRect area = new FixedRect();
 		area.min = point - size * FixedFloat.Half;
@@ -101,6 +150,7 @@ public class BattleRoom
 		{
 			Entity support = World.DeployEntity( card, side, side, level, arena.GetSupportLocation( side ), rotation, delay );
 			support.Payload.PayloadPoint = position;
+			ScaleHealth( support, side );
 		}
 		else
 		{
@@ -108,10 +158,18 @@ public class BattleRoom
 			for( int i = 0; i < count; i++ )
 			{
 				FixedVector2 offset = i < card.DeployDefinition.DeployOffsets.Length ? card.DeployDefinition.DeployOffsets[i] : FixedVector2.Zero;
-				World.DeployEntity( card, side, side, level, position + World.GetRotatedOffset( side, offset ), rotation, delay );
+				ScaleHealth( World.DeployEntity( card, side, side, level, position + World.GetRotatedOffset( side, offset ), rotation, delay ), side );
 			}
 		}
 		return true;
+	}
+
+	private void ScaleHealth( Entity entity, int side )
+	{
+		if( entity.Health != null )
+		{
+			entity.Health.Scale( HealthMultipliers[side] );
+		}
 	}
 
 	/// <summary>

@@ -25,6 +25,11 @@ public class GUIMatchMaking : UIMappings
 		{
 			if( (Function)function == Function.Continue )
 			{
+				// The result's rating and XP count up to their new values as the screen closes.
+				foreach( RewardAnimationManager.RewardType type in System.Enum.GetValues( typeof( RewardAnimationManager.RewardType ) ) )
+				{
+					Singleton<ValueTickerManager>.Instance.LaunchTicker( type );
+				}
 				GUIHelper.SetUIVisible( "BattleResult", false );
 				GameState.Switch<GameState_FrontEnd>();
 				return;

@@ -2,8 +2,9 @@ using System;
 
 /// <summary>
 /// Runs a battle in fixed steps of simulation time, so both peers step the same way whatever
-/// their frame rate. Each frame adds real time; every whole step that fits is run: timed events
-/// first, then UpdateSimulation, then PostUpdateSimulation. FrameUpdate follows once a frame.
+/// their frame rate. Each frame adds real time; every whole step that fits is run: StepStarting
+/// before the step's time is reached, then timed events, then UpdateSimulation, then
+/// PostUpdateSimulation. FrameUpdate follows once a frame.
 /// </summary>
 public class GameSimulation
 {
@@ -11,6 +12,7 @@ public class GameSimulation
 
 	public static GameSimulation Instance { get; private set; }
 
+	public event Action StepStarting;
 	public event Action<FixedFloat> UpdateSimulation;
 	public event Action<FixedFloat> PostUpdateSimulation;
 	public event Action FrameUpdate;
@@ -79,6 +81,10 @@ public class GameSimulation
 
 	public void Step()
 	{
+		if( StepStarting != null )
+		{
+			StepStarting();
+		}
 		_simulationTime += TimeStep.ToTimeSpan();
 		_timedEventManager.Update( _simulationTime );
 		if( UpdateSimulation != null )

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A battle runs, the local AI playing the other side. When it ends, the player's stars and the
 /// result are reported, the battle and the cards used are counted, a ranked battle's rating is
-/// won or lost, and the battle's replay record is saved; added to the battle history, it gives
+/// won or lost, and the battle's replay record, with its deploys, is saved; added to the battle history, it gives
 /// the battle's rewards (crate, supplies, reinforcements). The battle screen showing, on the first
 /// frame, and the result screen opening are told to the tutorial.
 /// </summary>
@@ -62,13 +62,21 @@ public class GameState_Battle : GameState
 	/// <summary>
 	/// A side's stars: the other side's towers destroyed, all three with its crown tower.
 	/// </summary>
-	private static int Stars( int side )
+	public static int Stars( int side )
 	{
 		int crown1, towers1, crown2, towers2;
 		Singleton<ArenaLogicManager>.Instance.ArenaLogic.GetTowerCounts( out crown1, out towers1, out crown2, out towers2 );
 		int crown = side == 0 ? crown2 : crown1;
 		int towers = side == 0 ? towers2 : towers1;
 		return crown == 0 ? 3 : 2 - towers;
+	}
+
+	/// <summary>
+	/// "win", "loss" or "draw" for the local side of an ended battle.
+	/// </summary>
+	public static string Outcome( BattleRoom room )
+	{
+		return room.BattleState.Winner == -1 ? "draw" : ( room.BattleState.Winner == room.LocalPlayerSide ? "win" : "loss" );
 	}
 
 	private void EndBattle( BattleRoom room )
@@ -78,7 +86,7 @@ public class GameState_Battle : GameState
 		int winner = room.BattleState.Winner;
 		int stars = Stars( side );
 		int enemyStars = Stars( 1 - side );
-		string result = winner == -1 ? "draw" : ( winner == side ? "win" : "loss" );
+		string result = Outcome( room );
 		Result = result + " " + stars + "-" + enemyStars;
 		Debug.Log( "Battle ended: " + Result );
 		DeltaDNASystem.MatchEndedEvent.Send( result, stars );
@@ -97,9 +105,9 @@ public class GameState_Battle : GameState
 		}
 
 		DatabaseObject replay = new DatabaseObject();
-		replay.Set( "HomePlayerId", player.Id ).Set( "HomeScore", stars ).Set( "HomeRating", rating );
+		replay.Set( "HomePlayerId", player.Id ).Set( "HomeScore", stars ).Set( "HomeRating", rating ).Set( "HomeLevel", player.PlayerInfo.Level );
 		replay.Set( "AwayIsAI", true ).Set( "AwayAIId", LocalAI.Opponent.Id ).Set( "AwayScore", enemyStars ).Set( "AwayRating", LocalAI.Opponent.DisplayRating );
-		replay.Set( "MatchEnd", ServerAPI_Time.Now.Ticks ).Set( "Ranked", ranked );
+		replay.Set( "MatchEnd", ServerAPI_Time.Now.Ticks ).Set( "Ranked", ranked ).Set( "Deploys", room.Deploys );
 		_replay = ServerAPI_Storage.CreateData( "ReplayData", null, replay );
 		player.RequestSave();
 

@@ -15,6 +15,15 @@ public class Health : EntityPlugin< HealthDefinition >
 		_currentHealth = _maxHealth;
 	}
 
+	/// <summary>
+	/// Health, full and current, times the multiplier.
+	/// </summary>
+	public void Scale( FixedFloat multiplier )
+	{
+		_maxHealth *= multiplier;
+		_currentHealth *= multiplier;
+	}
+
 	public FixedFloat MaxHealth
 	{
 		get { return _maxHealth; }

@@ -101,7 +101,8 @@ public class PlayerRating
     
     /// <summary>
     /// A null record means rating 0. A missing Location asks for a default location through a
-    /// callback, and the id stays empty until that callback gets a non-null location.
+    /// callback, and the id stays empty until that callback gets a non-null location, which the
+    /// default player's rating record then keeps.
     /// </summary>
     public void LoadRating(PlayerIOClient.DatabaseObject data)
     {
@@ -119,6 +120,12 @@ public class PlayerRating
         if (location != null)
         {
             _locationId = location.Id;
+            // The local leaderboard sorts the rating records on their Location.
+            if (_ratingCache != null && _player == Singleton<PlayerManager>.Instance.DefaultPlayer)
+            {
+                _ratingCache.DatabaseObject.Set("Location", _locationId);
+                ServerAPI_Storage.CommitChanges(_ratingCache);
+            }
         }
     }
 

@@ -1,19 +1,15 @@
 public static class RevealDefinitionParser
 {
     /// <summary>
-    /// Returns null when the data has no Reveal.
+    /// Every card has a reveal; its sound is null when the data gives none.
     /// </summary>
     public static RevealDefinition Parse( GameDataLoader loader )
     {
-        RevealDefinition definition = null;
-        if( loader.GetBool( "Reveal" ) )
+        RevealDefinition definition = new RevealDefinition();
+        string sound = loader.GetString( "RevealSound" );
+        if( string.IsNullOrEmpty( sound ) == false )
         {
-            definition = new RevealDefinition();
-            string sound = loader.GetString( "RevealSound" );
-            if( string.IsNullOrEmpty( sound ) == false )
-            {
-                definition.RevealSound = GameData< GameData_SoundDefinitions >.Instance.GetDefinition( sound );
-            }
+            definition.RevealSound = GameData< GameData_SoundDefinitions >.Instance.GetDefinition( sound );
         }
         return definition;
     }

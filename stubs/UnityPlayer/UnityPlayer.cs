@@ -6,14 +6,21 @@
 // account is linked to as well (-linked) and an automated test (-automatedTest). Lines typed on
 // standard input stand for the user's touches: "press Category.Function", "set Category.Label
 // text", "show Category", "wait N" (frames), "focus in", "focus out" and "quit". A category may
-// name an entry of a list, as "CrateManager/CrateSlots/0".
+// name an entry of a list, as "CrateManager/CrateSlots/0". "drag Category/List/Index x y" is a
+// touch dragged from that entry to the screen point (x, y), as Unity's event system delivers it;
+// "button NAME" is a controller button pressed (Submit, Cancel, Up, Down, Left, Right).
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 public static class UnityPlayer
 {
 	const float FrameTime = 0.1f;
+
+	static readonly Dictionary<string, GameObject> Entries = new Dictionary<string, GameObject>();
 
 	static void Frame()
 	{
@@ -104,11 +111,73 @@ public static class UnityPlayer
 			case "show":
 				Show(words[1], Mapping(words[1]));
 				break;
+			case "drag":
+				GUIDraggableBattleCard card = Entry(words[1]).GetComponent<GUIDraggableBattleCard>();
+				string[] point = words[2].Split(' ');
+				float start = Time.unscaledTime;
+				card.OnBeginDrag(new PointerEventData { clickTime = start });
+				while (Time.unscaledTime - start <= 0.25f)
+				{
+					Frame();
+				}
+				card.OnEndDrag(new PointerEventData { position = new Vector2(float.Parse(point[0], CultureInfo.InvariantCulture), float.Parse(point[1], CultureInfo.InvariantCulture)) });
+				Frame();
+				break;
+			case "button":
+				if (DrEventSystem.Instance.currentSelectedGameObject == null)
+				{
+					Entry("BattleDeck/Cards/0");
+				}
+				DrEventSystem.Instance.SendButton((DrControllerEventData.Button)Enum.Parse(typeof(DrControllerEventData.Button), words[1]), DrControllerEventData.ButtonState.Down);
+				Console.WriteLine("selected: " + (DrEventSystem.Instance.currentSelectedGameObject == null ? "nothing" : DrEventSystem.Instance.currentSelectedGameObject.name));
+				Frame();
+				break;
 			default:
 				Console.WriteLine("! unknown command " + words[0]);
 				break;
 		}
 		return true;
+	}
+
+	/// <summary>
+	/// The objects of a list's entries, as the screen holds them (the battle's hand): built once,
+	/// each with its entry's index, a controller node with a "Click" responder and the battle card's
+	/// drag handler, its neighbours to the left and right; the first is selected, and a frame starts
+	/// them.
+	/// </summary>
+	static GameObject Entry(string path)
+	{
+		string list = path.Substring(0, path.LastIndexOf('/'));
+		if (!Entries.ContainsKey(list + "/0"))
+		{
+			int count = (int)Mapping(list.Substring(0, list.LastIndexOf('/'))).GetValue(list.Substring(list.LastIndexOf('/') + 1));
+			GUIControllerNode previous = null;
+			for (int index = 0; index < count; index++)
+			{
+				GameObject entry = new GameObject(list + "/" + index);
+				entry.AddComponent<UIVariableObject>().VariableIndex = index;
+				GUIControllerNode node = entry.AddComponent<GUIControllerNode>();
+				node.EventResponders = new[] { new GUIActionCallback { ActionId = "Click" } };
+				entry.AddComponent<GUIDraggableBattleCard>();
+				if (previous != null)
+				{
+					previous.selectOnRight = node;
+					node.selectOnLeft = previous;
+				}
+				previous = node;
+				Entries[entry.name] = entry;
+			}
+			if (count > 0)
+			{
+				DrEventSystem.Instance.SetSelectedGameObject(Entries[list + "/0"]);
+				Frame();
+			}
+		}
+		if (!Entries.ContainsKey(path))
+		{
+			throw new ArgumentException("nothing is shown at " + path);
+		}
+		return Entries[path];
 	}
 
 	/// <summary>

@@ -10,10 +10,6 @@ public static class Battle
 	public static BattleRoom Start()
 	{
 		TestGame.LoadPlayer("battle");
-		if (Singleton<BattleManager>.Instance.CurrentGame != null)
-		{
-			Singleton<BattleManager>.Instance.CurrentGame.Shutdown();
-		}
 		Singleton<BattleEnvironmentManager>.Instance.SetArena(1, true);
 
 		BattleRoom room = new BattleRoom(new DateTime(2026, 1, 1), 0, 1, 1);

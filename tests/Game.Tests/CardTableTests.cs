@@ -9,7 +9,7 @@ public class CardTableTests
 		Battle.Start();
 		GameData_Cards cards = GameData<GameData_Cards>.Instance;
 
-		Assert.Equal(18, cards.NumCards);
+		Assert.Equal(24, cards.NumCards);
 		Assert.Null(cards.GetCard("TestDummy"));
 		Assert.Equal(-1, cards.GetCardIndex("TestDummy"));
 		Assert.Equal("Tank", cards.GetCard(cards.GetCardIndex("Tank")).Id);

@@ -26,7 +26,7 @@ public class MetricsTests
 		Assert.Equal(3, PlayerMetrics.CalculateRetentionDays());
 		Assert.Equal(start.Date, player.PlayerStats.FirstLogin.Date);
 
-		// Eight starting cards at level 1, out of 52 levels in all: 15 percent.
-		Assert.Equal(15f, PlayerProgress.CalculateProgress(player));
+		// Fourteen starting cards at level 1, out of 74 levels in all: 18 percent.
+		Assert.Equal(18f, PlayerProgress.CalculateProgress(player));
 	}
 }

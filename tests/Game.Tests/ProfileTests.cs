@@ -28,8 +28,8 @@ public class ProfileTests
 		string id = NewId();
 		Player player = TestGame.LoadPlayer(id);
 		Assert.Equal(Player.DataState.Loaded, player.State);
-		Assert.Equal(8, player.NumOwnedCards);
-		Assert.Equal(new[] { "Infantry", "Tank", "Sniper", "Flamethrower", "MortarPit", "Barracks", "Landmine", "AirStrike" },
+		Assert.Equal(14, player.NumOwnedCards);
+		Assert.Equal(new[] { "Riflemen", "LightTank", "Rocket", "MachinegunNest", "MediumTank", "Bazooka", "Infantry", "Tank" },
 			Array.ConvertAll(player.CurrentDeck.GetCards(), card => card.Id));
 		Assert.Equal(3, player.GetOwnedCard("Infantry").NumberOfCards);
 		Assert.Equal(500, player.Currency.Supplies);
@@ -45,7 +45,7 @@ public class ProfileTests
 		Frames(player, 2);
 
 		Player again = TestGame.LoadPlayer(id);
-		Assert.Equal(8, again.NumOwnedCards);
+		Assert.Equal(14, again.NumOwnedCards);
 		Assert.Equal(8, again.CurrentDeck.GetNumCards());
 		Assert.Equal(525, again.Currency.Supplies);
 		Assert.Equal(5, again.PlayerInfo.XP);

@@ -4,13 +4,17 @@ using UnityEngine;
 /// Starts the game as the program does: the first scene's object with Commanders, the platform's
 /// user signed in, and frames run until the start reaches the front end (or the tools) and the
 /// profile's first save is done. A start loads the first scene afresh, which ends the game
-/// started before as quitting does. The new account's first tutorial is reset, so that a test
+/// started before as quitting does, and a battle still current is shut down first. The new account's first tutorial is reset, so that a test
 /// plays the game past it.
 /// </summary>
 public static class TestGame
 {
 	public static void Start(string userId, bool toolsMode = false)
 	{
+		if (Singleton<BattleManager>.Instance != null && Singleton<BattleManager>.Instance.CurrentGame != null)
+		{
+			Singleton<BattleManager>.Instance.CurrentGame.Shutdown();
+		}
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
 		PlayerId.PlayerIdManager.Instance = new PlayerId.PlayerIdManager();
 		PlayerId.PlayerIdManager.Instance.SignIn(userId, userId, PlayerId.AccountType.Steam);

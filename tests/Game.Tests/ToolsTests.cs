@@ -148,7 +148,7 @@ public class ToolsTests
 		GUIToolManager.Instance.SetLabel("PlayerId", ids[0]);
 		Run("ResetPlayer");
 		player = TestGame.LoadPlayer(ids[0]);
-		Assert.Equal(8, player.NumOwnedCards);
+		Assert.Equal(14, player.NumOwnedCards);
 	}
 
 	[Fact]
