@@ -85,27 +85,4 @@ public class ControllerTests
 		Assert.Equal(200f, contentRect.anchoredPosition.y);
 		Object.Destroy(hub);
 	}
-
-	[Fact]
-	public void DraggingACardPlaysItOnlyAfterAQuarterSecond()
-	{
-		BattleRoom room = Battle.Start();
-		room.LocalPlayerBattleCards = new BattleCards(new[] { new Card("Infantry"), new Card("MortarPit") });
-		GameObject cardObject = new GameObject("Card");
-		cardObject.AddComponent<GUIControllerNode>().EventResponders = new[] { new GUIActionCallback { ActionId = "Click" } };
-		cardObject.AddComponent<UIVariableObject>().VariableIndex = 1;
-		GUIDraggableBattleCard card = cardObject.AddComponent<GUIDraggableBattleCard>();
-		EngineLoop.RunFrame(0);
-
-		card.OnBeginDrag(new PointerEventData { clickTime = Time.unscaledTime });
-		Time.Advance(0.2f);
-		card.OnEndDrag(new PointerEventData { position = new Vector2(-3, 2) });
-		Assert.Null(Battle.Find(room, 0, "MortarPit"));
-
-		card.OnBeginDrag(new PointerEventData { clickTime = Time.unscaledTime });
-		Time.Advance(0.3f);
-		card.OnEndDrag(new PointerEventData { position = new Vector2(-3, 2) });
-		Assert.Equal(Battle.At(-3, 2), Battle.Find(room, 0, "MortarPit").Position2d);
-		Object.Destroy(cardObject);
-	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using PlayerIOClient;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class MatchTests
@@ -71,6 +72,109 @@ public class MatchTests
 		Assert.Equal(player.Id, Singleton<PlayerBattleHistory>.Instance.GetReplay(0).HomePlayer.PlayerId);
 		Assert.Equal(320, ServerAPI_Storage.LoadData("PlayerRating", player.Id).DatabaseObject.GetInt("Rating"));
 		CrateManager.ForcedCrateReward = null;
+	}
+
+	/// <summary>
+	/// A touch dragged from the hand's first slot to the point, as the battle screen's card object
+	/// gets it.
+	/// </summary>
+	static void Drag(GUIDraggableBattleCard card, float seconds, float x, float y)
+	{
+		card.OnBeginDrag(new PointerEventData { clickTime = Time.unscaledTime });
+		Time.Advance(seconds);
+		card.OnEndDrag(new PointerEventData { position = new Vector2(x, y) });
+	}
+
+	[Fact]
+	public void DraggedCardsCycleTheHandTheRatingTicksUpAndTheReplayEndsAlike()
+	{
+		Player player = LoadPlayer("dragger");
+		player.PlayerRating.RatingValue = 100;
+		string dataVersion = Singleton<GameDataManager>.Instance.DataVersion;
+		GUIMatchMaking.Instance.ExecuteFunction("Battle");
+		LocalAI.Enabled = false;
+		BattleRoom room = Singleton<BattleManager>.Instance.CurrentGame;
+		BattleCards hand = room.LocalPlayerBattleCards;
+		GameObject cardObject = new GameObject("Card");
+		cardObject.AddComponent<GUIControllerNode>().EventResponders = new[] { new GUIActionCallback { ActionId = "Click" } };
+		cardObject.AddComponent<UIVariableObject>().VariableIndex = 0;
+		GUIDraggableBattleCard card = cardObject.AddComponent<GUIDraggableBattleCard>();
+		EngineLoop.RunFrame(0);
+
+		// Too short a drag plays nothing; a played card's slot takes the next card, which the
+		// command points left can't pay for yet.
+		Card first = hand.GetCard(0);
+		Card next = hand.NextCard;
+		Drag(card, 0.2f, -2, 3);
+		Assert.Same(first, hand.GetCard(0));
+		Drag(card, 0.3f, -2, 3);
+		Assert.Same(next, hand.GetCard(0));
+		Assert.Contains("can't deploy", Log.During(() => Drag(card, 0.3f, -2, 3)));
+		Assert.Same(next, hand.GetCard(0));
+
+		// The played card comes back after the four that waited.
+		int plays = 1;
+		for (int frame = 0; frame < 2500 && !room.BattleState.Ended; frame++)
+		{
+			if (room.LocalPlayerCommandPoints.CanAfford(hand.GetCard(0).CardDefinition.CostDefinition.Cost))
+			{
+				Drag(card, 0.3f, -2, 3);
+				Assert.True(++plays != 5 || hand.GetCard(0) == first);
+			}
+			EngineLoop.RunFrame(0.1f);
+		}
+		EngineLoop.RunFrame(0.1f);
+		string result = GUIMatchMaking.Instance.GetLabel("Result");
+		Assert.StartsWith("win ", result);
+		UIMappings panel = (UIMappings)GUIPlayerInfoManager.Instance.GetObject("LocalPlayer", 0);
+		Assert.Equal("100", panel.GetLabel("Rating"));
+		GUIMatchMaking.Instance.ExecuteFunction("Continue");
+		EngineLoop.RunFrame(0.5f);
+		Assert.Equal("130", panel.GetLabel("Rating"));
+		LocalAI.Enabled = true;
+		UnityEngine.Object.Destroy(cardObject);
+
+		// The history's entry replays the deploys to the same result; Back leaves it.
+		for (int frame = 0; frame < 5 && GUIBattleHistoryManager.Instance.GetValue("Entries") == 0; frame++)
+		{
+			EngineLoop.RunFrame(0.1f);
+		}
+		((UIMappings)GUIBattleHistoryManager.Instance.GetObject("Entries", 0)).ExecuteFunction("Watch");
+		Assert.True(Singleton<BattleManager>.Instance.CurrentGame.Replay);
+		UIMappings controls = (UIMappings)UIVariableMappingManager.GetMapping("ReplayControls");
+		for (int frame = 0; frame < 2500 && controls.GetLabel("Result") == string.Empty; frame++)
+		{
+			EngineLoop.RunFrame(0.1f);
+		}
+		Assert.Equal(result, controls.GetLabel("Result"));
+		controls.ExecuteFunction("Back");
+		Assert.IsType<GameState_FrontEnd>(GameState.Current);
+		Assert.Equal(dataVersion, Singleton<GameDataManager>.Instance.DataVersion);
+	}
+
+	[Fact]
+	public void TheAIsMultipliersScaleEachSidesCommandPointsAndHealth()
+	{
+		LoadPlayer("scaled");
+		LocalAIDefinition ai = GameData<GameData_LocalAI>.Instance.GetOpponent("Tutorial1");
+		ai.PlayerCommandPointMultiplier = FixedFloat.FromIntValue(2);
+		ai.AIHealthScaleMultiplier = FixedFloat.FromIntValue(3);
+		try
+		{
+			Singleton<MatchMakingManager>.Instance.JoinGame("Tutorial1", BattleRoom.GameType.SinglePlayerRanked);
+			BattleRoom room = Singleton<BattleManager>.Instance.CurrentGame;
+			Assert.Equal(FixedFloat.FromIntValue(2), room.GetCommandPoints(0).CommandPointGrowthRate);
+			Assert.Equal(FixedFloat.One, room.GetCommandPoints(1).CommandPointGrowthRate);
+			Battle.Play(room, 0, "Tank", -3, 0);
+			Battle.Play(room, 1, "Tank", 3, 0);
+			Assert.Equal(FixedFloat.FromIntValue(600), Battle.Find(room, 0, "Tank").Health.MaxHealth);
+			Assert.Equal(FixedFloat.FromIntValue(1800), Battle.Find(room, 1, "Tank").Health.MaxHealth);
+		}
+		finally
+		{
+			ai.PlayerCommandPointMultiplier = FixedFloat.One;
+			ai.AIHealthScaleMultiplier = FixedFloat.One;
+		}
 	}
 
 	[Fact]
@@ -160,7 +264,9 @@ public class MatchTests
 	public void LeaderboardsRankPlayersAndClansAndRefuseASecondSearchTooSoon()
 	{
 		Player player = LoadPlayer("ranker");
-		string location = "L" + Guid.NewGuid().ToString("N");
+		// The player's location, found at the start, is kept in their rating record.
+		string location = player.PlayerRating.LocationId;
+		Assert.Equal(location, ServerAPI_Storage.LoadData("PlayerRating", player.Id).DatabaseObject.GetString("Location"));
 		string[] ids = { NewId("gold"), NewId("silver"), NewId("bronze") };
 		int[] ratings = { 900003, 900002, 900001 };
 		for (int i = 0; i < 3; i++)
@@ -168,11 +274,6 @@ public class MatchTests
 			ServerAPI_Storage.CreateData("PlayerRating", ids[i], new DatabaseObject().Set("Rating", ratings[i]).Set("Location", i < 2 ? location : "elsewhere"));
 			ServerAPI_Storage.CreateData("Clans", null, new DatabaseObject().Set("Name", ids[i]).Set("Rating", ratings[i]).Set("LocationId", i == 2 ? location : "elsewhere"));
 		}
-		StorageCache rating = ServerAPI_Storage.LoadData("PlayerRating", player.Id);
-		rating.DatabaseObject.Set("Location", location);
-		ServerAPI_Storage.CommitChanges(rating);
-		player.RefreshRating();
-		player.UpdateState();
 
 		Leaderboard boards = Singleton<Leaderboard>.Instance;
 		boards.Reset();
@@ -186,9 +287,9 @@ public class MatchTests
 		}
 		Assert.Equal(ids[0], boards.GlobalPlayerLeaderboard.GetResult(0).Id);
 		Assert.Equal(ids[2], boards.GlobalPlayerLeaderboard.GetResult(2).Id);
-		Assert.Equal(2, boards.LocalPlayerLeaderboard.GetNumResults());
+		Assert.Equal(ids[1], boards.LocalPlayerLeaderboard.GetResult(1).Id);
 		Assert.StartsWith("1. " + ids[0] + " 900003", GUILeaderboard.Instance.GetLabel("GlobalClans"));
-		Assert.Equal("1. " + ids[2] + " 900001", GUILeaderboard.Instance.GetLabel("LocalClans"));
+		Assert.StartsWith("1. " + ids[2] + " 900001", GUILeaderboard.Instance.GetLabel("LocalClans"));
 
 		GUILeaderboard.Instance.ExecuteFunction("RefreshGlobalPlayers");
 		Assert.False(boards.GlobalPlayerLeaderboard.SearchInProgress);

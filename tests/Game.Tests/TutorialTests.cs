@@ -67,8 +67,11 @@ public class TutorialTests
 		Assert.Equal("1.0 1.01 1.02 1.03 1.04 1.05", Steps(log));
 		Assert.Equal("Battle1_SelectLightTank", GUITutorial.Instance.OverlayPanel);
 
-		// Selecting, deselecting and selecting again, then placing the card.
+		// The hand is the tutorial's: its four cards, then the rest of the deck.
 		BattleRoom room = Singleton<BattleManager>.Instance.CurrentGame;
+		Assert.Equal("Riflemen LightTank Rocket MachinegunNest MediumTank", string.Join(" ", Enumerable.Range(0, 4).Select(slot => room.LocalPlayerBattleCards.GetCard(slot).Id)) + " " + room.LocalPlayerBattleCards.NextCard.Id);
+
+		// Selecting, deselecting and selecting again, then placing the card.
 		log = Log.During(() =>
 		{
 			room.LocalPlayerBattleCards.SelectedCard = room.LocalPlayerBattleCards.GetCard(1);
