@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The crates screen: the player's crate slots, an empty slot showing no crate; the crates that
-/// the shop sells at the player's arena; and the free crates waiting, collected one at a time.
+/// the shop sells at the player's arena.
 /// </summary>
 public class GUICrateManager : UIMappings
 {
@@ -17,22 +17,10 @@ public class GUICrateManager : UIMappings
 		ShopCrates
 	}
 
-	private enum Values
-	{
-		FreeCrates
-	}
-
-	private enum Function
-	{
-		CollectFreeCrate
-	}
-
 	public GUICrateManager()
 	{
 		AddValues( typeof( Lists ), list => GetList( list ).Count );
 		AddObjects( typeof( Lists ), ( list, index ) => index >= 0 && index < GetList( list ).Count ? GetList( list )[index] : null );
-		AddValues( typeof( Values ), value => Singleton<CrateManager>.Instance.PlayerData.FreeReward.NumberOfCrates );
-		AddFunctions( typeof( Function ), function => CollectFreeCrate() );
 	}
 
 	private List<GUICrate> GetList( int list )
@@ -57,17 +45,6 @@ public class GUICrateManager : UIMappings
 			{
 				_shop.Add( new GUICrate { Crate = new PendingCrate( definition, player.PlayerRating.Arena ) } );
 			}
-		}
-	}
-
-	/// <summary>
-	/// A waiting free crate opens at once, at the player's arena.
-	/// </summary>
-	private void CollectFreeCrate()
-	{
-		if( Singleton<CrateManager>.Instance.PlayerData.FreeReward.TakeCrate() )
-		{
-			Singleton<CrateManager>.Instance.GenerateReward( GameData<GameData_Crates>.Instance.GetCrate( "FreeCrate" ), Singleton<PlayerManager>.Instance.DefaultPlayer.PlayerRating.Arena );
 		}
 	}
 }

@@ -7,6 +7,16 @@ public class GUIStorePurchase : UIMappings
 {
 	public static UIObjectInterface Purchased;
 
+	private enum Objects
+	{
+		Purchased
+	}
+
+	public GUIStorePurchase()
+	{
+		AddObjects( typeof( Objects ), ( entry, index ) => Purchased );
+	}
+
 	public static void PurchaseComplete( UIObjectInterface iap )
 	{
 		Purchased = iap;

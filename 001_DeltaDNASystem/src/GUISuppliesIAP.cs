@@ -1,9 +1,17 @@
 /// <summary>
-/// An offer of supplies for premium currency on the store screen.
+/// An offer of supplies for premium currency on the store screen: its name, the supplies it gives
+/// and their cost in premium.
 /// </summary>
 public class GUISuppliesIAP : UIMappings
 {
 	public SuppliesIAP IAP;
+
+	private enum Labels
+	{
+		Name,
+		Amount,
+		Cost
+	}
 
 	private enum Function
 	{
@@ -12,6 +20,7 @@ public class GUISuppliesIAP : UIMappings
 
 	public GUISuppliesIAP()
 	{
+		AddLabels( typeof( Labels ), label => label == (int)Labels.Name ? IAP.Id : ( label == (int)Labels.Amount ? IAP.SuppliesAmount : IAP.PremiumCost ).ToString() );
 		AddFunctions( typeof( Function ), function => Purchase() );
 	}
 

@@ -234,6 +234,11 @@ public class GameData_IAPs : GameData<GameData_IAPs>
 		return _premiumIAPS[index];
 	}
 
+	public PromoCrateUnlockIAP GetPromoCrateUnlockIAP(int index)
+	{
+		return _promoCrateUnlockIAPs[index];
+	}
+
 	public int GetNumSupplyIAPs()
 	{
 		return _suppliesIAPS.Count;

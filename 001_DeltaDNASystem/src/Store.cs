@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The platform's store: the products the game offers and buying them. A purchase is reported
-/// to GameData_IAPs. A paid premium purchase stays open until the game has completed it, and is
+/// The platform's store: the products the game offers and buying them. A paid purchase is
+/// recorded in the player's purchases, and every purchase is reported to GameData_IAPs. A paid premium purchase stays open until the game has completed it, and is
 /// reported again by Update until then.
 /// </summary>
 public class Store
@@ -58,6 +58,10 @@ public class Store
 	private void OnPurchased( string productId, string transactionId, bool paid )
 	{
 		Debug.Log( "Store purchase of " + productId + ( paid ? " paid" : " not paid" ) );
+		if( paid )
+		{
+			Singleton<PlayerManager>.Instance.DefaultPlayer.Purchases.AddIAPPurchase( productId );
+		}
 		if( paid && IsPremiumProduct( productId ) )
 		{
 			_open.Add( new KeyValuePair<string, string>( productId, transactionId ) );

@@ -41,7 +41,7 @@ public class ControllerTests
 		scroll.AddComponent<ScrollRect>().content = contentRect;
 
 		GUIActionCallback repeat = new GUIActionCallback { ActionId = "Submit", Repeat = true, RepeatDelay = 0.1f, RepeatMin = 0.05f, RepeatMax = 0.05f };
-		GUIActionCallback click = new GUIActionCallback { ActionId = "Click", Function = "CrateManager.CollectFreeCrate" };
+		GUIActionCallback click = new GUIActionCallback { ActionId = "Click", Function = "FreeCrate.Collect" };
 		GUIControllerNode a = Node("A", content.transform, 20, -20, repeat);
 		GUIControllerNode b = Node("B", content.transform, 50, -20);
 		GUIControllerNode c = Node("C", content.transform, 80, -20, click);

@@ -116,20 +116,30 @@ public class CrateTests
 		Assert.Equal(2, player.CrateData.FreeReward.NumberOfCrates);
 		ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(12));
 		crates.Update();
-		Assert.Equal(2f, GUICrateManager.Instance.GetValue("FreeCrates"));
+		Assert.Equal(2f, GUIFreeCrate.Instance.GetValue("Crates"));
 		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
-		Assert.Contains("productID=FreeCrate", Log.During(() => GUICrateManager.Instance.ExecuteFunction("CollectFreeCrate")));
+		Assert.Contains("productID=FreeCrate", Log.During(() => GUIFreeCrate.Instance.ExecuteFunction("Collect")));
 		Assert.Equal(1, player.CrateData.FreeReward.NumberOfCrates);
-		Assert.Equal(1, player.CrateData.PromoReward.NumberOfCrates);
-		ServerAPI_Time.SetServerTime(DateTime.UtcNow);
+		Assert.Contains("productID=PromoCrate", Log.During(() => GUIPromoCrate.Instance.ExecuteFunction("Collect")));
+		Assert.Equal(string.Empty, Log.During(() => GUIPromoCrate.Instance.ExecuteFunction("Collect")));
 
-		// Ten stars make a reinforcement crate; the rest wait for the next.
+		// The second promotion crate waits only once its store product is bought, which is unpaid.
+		GUIPromoCrate2.Instance.ExecuteFunction("Unlock");
+		Assert.Equal(0f, GUIPromoCrate2.Instance.GetValue("Crates"));
+
+		// Ten stars make the period's one reinforcement crate; the rest wait, and a new period
+		// drops them.
 		ReinforcementsReward reinforcements = player.CrateData.ReinforcementsReward;
-		for (int battle = 0; battle < 4; battle++)
-		{
-			reinforcements.LastBattleResult = 3;
-		}
+		reinforcements.CollectedCount += 12;
+		crates.Update();
+		Assert.Equal(0, reinforcements.NumberPending);
+		Assert.Equal(2f, GUIReinforcementsCrate.Instance.GetValue("Stars"));
+		Assert.Contains("productID=ReinforcementsCrate", Log.During(() => GUIReinforcementsCrate.Instance.ExecuteFunction("Collect")));
+		Assert.Equal(0f, GUIReinforcementsCrate.Instance.GetValue("Crates"));
+		ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(37));
+		crates.Update();
 		Assert.Equal(1, reinforcements.NumberPending);
-		Assert.Equal(2, reinforcements.CollectedCount);
+		Assert.Equal(0, reinforcements.CollectedCount);
+		ServerAPI_Time.SetServerTime(DateTime.UtcNow);
 	}
 }

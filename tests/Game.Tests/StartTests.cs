@@ -115,7 +115,7 @@ public class StartTests
 		string id = NewId("visitor");
 		string log = Run(string.Join("\n",
 			"press Tutorial.FirstBattle", "wait 2", "show Tutorial", "show BattleState",
-			"press CrateManager.CollectFreeCrate", "show CardInformation", "show PurchasableCardManager",
+			"press FreeCrate.Collect", "show CardInformation", "show PurchasableCardManager",
 			"show Leaderboard", "show BattleHistoryManager", "show PlayerRenaming", "quit"), "-account", id);
 		Assert.Contains("Game state GameState_Battle", log);
 		Assert.Contains("Panel: Battle1_Intro", log);
