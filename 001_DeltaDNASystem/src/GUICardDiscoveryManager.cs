@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Cards the player has found and not yet looked at, and the new-card popup.
+/// Cards the player has found and not yet looked at, and the new-card popup, which shows the card
+/// looked at last.
 /// </summary>
 public class GUICardDiscoveryManager : UIMappings
 {
@@ -9,6 +10,23 @@ public class GUICardDiscoveryManager : UIMappings
 
 	public readonly List<Card> NewlyDiscovered = new List<Card>();
 	public Card LastDiscovered;
+
+	private enum Lists
+	{
+		NewlyDiscovered
+	}
+
+	private enum Objects
+	{
+		LastDiscovered
+	}
+
+	public GUICardDiscoveryManager()
+	{
+		AddValues( typeof( Lists ), list => NewlyDiscovered.Count );
+		AddObjects( typeof( Lists ), ( list, index ) => index >= 0 && index < NewlyDiscovered.Count ? new GUICard { Card = NewlyDiscovered[index] } : null );
+		AddObjects( typeof( Objects ), ( entry, index ) => LastDiscovered == null ? null : new GUICard { Card = LastDiscovered } );
+	}
 
 	public void AddNewlyDiscoveredCards( Card card )
 	{

@@ -34,12 +34,13 @@ public class GUIPlayerDeck : UIMappings
 	}
 
 	/// <summary>
-	/// Rebuilds the lists from the player, the default player when none is given.
+	/// Rebuilds the lists from the player, the default player when none is given. Another player's
+	/// cards are shown only in tools mode, where the operator views players.
 	/// </summary>
 	public void SyncCards( Player player = null )
 	{
 		player = player ?? Singleton<PlayerManager>.Instance.DefaultPlayer;
-		if( player != Singleton<PlayerManager>.Instance.DefaultPlayer )
+		if( player != Singleton<PlayerManager>.Instance.DefaultPlayer && !Game.Instance.ToolsMode )
 		{
 			return;
 		}

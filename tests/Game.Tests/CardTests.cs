@@ -51,6 +51,7 @@ public class CardTests
 		ServerAPI_Storage.CommitChanges(clan);
 		Player player = TestGame.LoadPlayer(id);
 		GUICard tile = new GUICard { Card = player.GetOwnedCard("Tank") };
+		Assert.Equal(string.Empty, tile.GetLabel("RevealSound"));
 		Assert.Equal("Tank", tile.GetLabel("Name"));
 		Assert.Equal("Rare", tile.GetState("Rarity"));
 		Assert.Equal("Disabled", tile.GetState("CanUpgrade"));

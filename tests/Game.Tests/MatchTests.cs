@@ -60,6 +60,7 @@ public class MatchTests
 		Assert.Equal(320, player.PlayerRating.RatingValue);
 		Assert.Equal(2, player.PlayerRating.Arena);
 		Assert.Equal(1, player.PlayerStats.BattleCount);
+		Assert.Equal(3, player.CrateData.ReinforcementsReward.CollectedCount);
 		for (int frame = 0; frame < 3; frame++)
 		{
 			player.UpdateState();

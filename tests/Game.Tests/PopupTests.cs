@@ -8,24 +8,27 @@ public class PopupTests
 	public void PopupsShowOneAtATimeAndRewardsTickUp()
 	{
 		Player player = TestGame.LoadPlayer("popups-" + Guid.NewGuid().ToString("N"));
-		Singleton<PopupQueue>.Destroy();
-		Singleton<PopupQueue>.Create();
-		PopupQueue queue = Singleton<PopupQueue>.Instance;
-		PlayerLevelupChecker levelUp = new PlayerLevelupChecker();
-		ArenaPromotionChecker promotion = new ArenaPromotionChecker();
 
+		// At the front end, a level reached and an arena promotion show their popups once each,
+		// one at a time.
 		player.PlayerInfo.AddXPWithTicker(25);
-		levelUp.Update();
-		promotion.DisplayPopup();
-		queue.Update();
-		Assert.True(GUIHelper.IsUIVisble("PlayerPromote"));
+		player.PlayerRating.RatingValue = 300;
+		Assert.Contains("UI PlayerPromote shown", Log.During(() => EngineLoop.RunFrame(0.1f)));
 		Assert.Equal(2, player.PlayerInfo.LevelCollected);
-		queue.Update();
+		EngineLoop.RunFrame(0.1f);
 		Assert.False(GUIHelper.IsUIVisble("TheaterPromote"));
 		GUIHelper.SetUIVisible("PlayerPromote", false);
-		queue.Update();
+		EngineLoop.RunFrame(0.1f);
+		EngineLoop.RunFrame(0.1f);
 		Assert.True(GUIHelper.IsUIVisble("TheaterPromote"));
+		Assert.False(player.PlayerRating.PendingArenaPromotion);
 		GUIHelper.SetUIVisible("TheaterPromote", false);
+		Assert.DoesNotContain("Promote shown", Log.During(() => EngineLoop.RunFrame(0.1f)));
+
+		// A card found shows in the card-unlock popup.
+		player.AddCards(new Card("Bunker", 1), CardStatistics.CardSource.Chest);
+		Assert.True(GUIHelper.IsUIVisble("CardUnlock"));
+		Assert.Equal("Bunker", ((GUICard)GUICardDiscoveryManager.Instance.GetObject("LastDiscovered", 0)).Card.Id);
 
 		// The supplies counter waits for its reward particle to arrive, then counts up.
 		ValueTickerManager tickers = Singleton<ValueTickerManager>.Instance;

@@ -30,15 +30,22 @@ public class ShopTests
 		Assert.Equal(epoch + 1, shop.PlayerData.CurrentEpoch);
 		Assert.Equal(0, shop.PlayerData.GetCard(0).GetPurchaseCost() - 20);
 
-		// Supplies bought with premium.
-		GUISuppliesIAP supplies = new GUISuppliesIAP { IAP = GameData<GameData_IAPs>.Instance.GetSupplyIAP(0) };
+		// Supplies bought with premium from the store's list, until the premium runs short.
+		Assert.Equal(2f, GUIIAPManager.Instance.GetValue("Supplies"));
+		UIMappings supplies = (UIMappings)GUIIAPManager.Instance.GetObject("Supplies", 0);
+		Assert.Equal("SuppliesSmall", supplies.GetLabel("Name"));
 		supplies.ExecuteFunction("Purchase");
 		Assert.Equal(40, player.Currency.Premium);
 		Assert.Equal(1480, player.Currency.Supplies);
+		supplies.ExecuteFunction("Purchase");
+		Assert.True(GUIHelper.IsUIVisble("NotEnoughCurrency"));
+		Assert.Equal(1480, player.Currency.Supplies);
 
 		// A price changed in memory is refused, and costs nothing.
-		supplies.IAP.PremiumCost = 1;
+		SuppliesIAP iap = GameData<GameData_IAPs>.Instance.GetSupplyIAP(0);
+		iap.PremiumCost = 1;
 		supplies.ExecuteFunction("Purchase");
+		iap.PremiumCost = 60;
 		Assert.Equal(40, player.Currency.Premium);
 		Assert.Equal(1480, player.Currency.Supplies);
 	}
@@ -48,7 +55,6 @@ public class ShopTests
 	{
 		Player player = TestGame.LoadPlayer("store-" + Guid.NewGuid().ToString("N"));
 		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
-		GameData_IAPs.LoadIAPsInStore();
 		GUIIAP premium = GUIIAPManager.Instance.GetIAP(GameData<GameData_IAPs>.Instance.GetPremiumIAP(0));
 
 		premium.ExecuteFunction("Purchase");
@@ -60,7 +66,8 @@ public class ShopTests
 		{
 			premium.ExecuteFunction("Purchase");
 			Assert.Equal(180, player.Currency.Premium);
-			Assert.Same(premium, GUIStorePurchase.Purchased);
+			Assert.Equal("PremiumSmall", ((UIMappings)((UIMappings)UIVariableMappingManager.GetMapping("StorePurchase")).GetObject("Purchased", 0)).GetLabel("Name"));
+			Assert.Equal("premium.small", player.Purchases.GetPurchaseEntry(0).Id);
 			string log = Log.During(() => Store.Instance.Update());
 			Assert.Contains("DDNA event transaction", log);
 			Assert.Contains("transactionName=purchase_gold", log);

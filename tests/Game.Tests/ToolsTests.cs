@@ -75,6 +75,8 @@ public class ToolsTests
 		screen.SetValue("SelectedIndex", 0);
 		screen.ExecuteFunction("Select");
 		Assert.Equal(ids[2], GUIToolManager.Instance.GetLabel("PlayerId"));
+		// The deck screen shows the selected player's cards.
+		Assert.Same(PlayerCache.GetOrAddPlayer(ids[2]).GetOwnedCard(0), ((GUICard)GUIPlayerDeck.Instance.GetObject("Collection", 0)).Card);
 
 		GUIToolManager.Instance.SetLabel("SearchTerm", "Yann" + suffix);
 		string log = Log.During(() => Run("TestPlayerSearch"));
