@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// An action on a clan. Execute loads the clan's record and the PlayerClans records of the players
 /// whose membership it changes, makes the change on them, and saves them all; Update advances it
-/// until it has Completed. A change that the server refuses (it gives no history entry), a clan
+/// until it has Completed, and the players in memory that it moved in or out of the clan follow.
+/// A change that the server refuses (it gives no history entry), a clan
 /// that no longer exists, or a failed load or save ends it in Error.
 /// </summary>
 public class ClanActionRequest
@@ -41,6 +42,28 @@ public class ClanActionRequest
 		for( int i = 0; i < _players.Length; i++ )
 		{
 			_records[i + 1] = ServerAPI_Storage.LoadData( "PlayerClans", _players[i] );
+		}
+	}
+
+	/// <summary>
+	/// The players in memory whose membership changed show the clan they joined, or none.
+	/// </summary>
+	private void UpdatePlayers()
+	{
+		foreach( StorageCache record in _records.Skip( 1 ) )
+		{
+			string playerId = record.DatabaseObject.Key;
+			Player player = Singleton<PlayerManager>.Instance.DefaultPlayer.Id == playerId ? Singleton<PlayerManager>.Instance.DefaultPlayer : PlayerCache.Find( playerId );
+			bool member = record.DatabaseObject.GetString( "ClanId", string.Empty ) == _clan.Information.Id;
+			if( player != null && member && player.Clan != _clan )
+			{
+				player.SetClan( _clan );
+				player.PlayerClanData.ClanJoinedTime = ServerAPI_Time.Now;
+			}
+			else if( player != null && !member && player.Clan == _clan )
+			{
+				player.SetClan( null );
+			}
 		}
 	}
 
@@ -84,6 +107,10 @@ public class ClanActionRequest
 			if( !Error && DeletesClan )
 			{
 				ServerAPI_Storage.DeleteData( "Clans", _clan.Information.Id );
+			}
+			if( !Error )
+			{
+				UpdatePlayers();
 			}
 			Completed = true;
 		}

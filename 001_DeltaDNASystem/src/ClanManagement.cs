@@ -157,17 +157,56 @@ public class ClanManagement
 
 	/// <summary>
 	/// Asks the clan for up to count copies of the card, as the player's ClanDonations record
-	/// in this clan, keyed by the clan and player ids.
+	/// in this clan, keyed by the clan and player ids. It is refused until the initial cooldown
+	/// after joining and the cooldown after the last request have run; it replaces the player's
+	/// older request and sets the request time.
 	/// </summary>
 	public void CreateDonation( string cardId, int count )
 	{
-		DatabaseObject request = new DatabaseObject();
-		request.Set( "ClanId", _clan.Information.Id );
-		request.Set( "PlayerId", Singleton<PlayerManager>.Instance.DefaultPlayer.Id );
-		request.Set( "CardId", cardId );
-		request.Set( "Count", count );
-		request.Set( "Received", 0 );
-		request.Set( "Time", ServerAPI_Time.Now.Ticks );
-		ServerAPI_Storage.CreateData( "ClanDonations", _clan.Information.Id + "-" + Singleton<PlayerManager>.Instance.DefaultPlayer.Id, request );
+		Player player = Singleton<PlayerManager>.Instance.DefaultPlayer;
+		GameData_Clan settings = GameData<GameData_Clan>.Instance;
+		DateTime now = ServerAPI_Time.Now;
+		DateTime next = new DateTime( Math.Max( ( player.PlayerClanData.ClanJoinedTime + settings.InitialDonationCooldown ).Ticks, ( player.PlayerClanData.DonationRequestTime + settings.DonationRequestCooldown ).Ticks ) );
+		if( now < next )
+		{
+			UnityEngine.Debug.Log( "No card can be requested before " + next );
+			return;
+		}
+		StorageCache request = ServerAPI_Storage.LoadData( "ClanDonations", _clan.Information.Id + "-" + player.Id );
+		request.DatabaseObject.Set( "ClanId", _clan.Information.Id ).Set( "PlayerId", player.Id ).Set( "CardId", cardId );
+		request.DatabaseObject.Set( "Count", count ).Set( "Received", 0 ).Set( "Time", now.Ticks );
+		ServerAPI_Storage.CommitChanges( request );
+		player.PlayerClanData.DonationRequestTime = now;
+		player.PlayerClanData.CurrentDonationCount = 0;
+	}
+
+	/// <summary>
+	/// The player gives one card to another member's open request, within the give limit of the
+	/// card's rarity at their arena: the card goes from their collection, the donation is counted
+	/// and rewarded with XP and supplies, and the request counts it. False when refused.
+	/// </summary>
+	public bool Donate( StorageCache request )
+	{
+		Player player = Singleton<PlayerManager>.Instance.DefaultPlayer;
+		DatabaseObject data = request.DatabaseObject;
+		Card card = player.GetOwnedCard( data.GetString( "CardId", string.Empty ) );
+		int received = data.GetInt( "Received", 0 );
+		if( card == null || card.NumberOfCards < 1 || data.GetString( "PlayerId", string.Empty ) == player.Id || received >= data.GetInt( "Count", 0 ) )
+		{
+			return false;
+		}
+		RarityDefinition.RarityType rarity = card.CardDefinition.RarityDefinition.Rarity;
+		GameData_Clan settings = GameData<GameData_Clan>.Instance;
+		if( player.PlayerClanData.DonationsGiven >= settings.GetDonationGiveLimit( player.PlayerRating.Arena, rarity ) )
+		{
+			return false;
+		}
+		player.DonatedCards( card.Id, 1 );
+		player.PlayerClanData.RecordDonations( 1 );
+		player.PlayerInfo.AddXP( settings.GetDonationXP( rarity ) );
+		player.Currency.Supplies += settings.GetDonationSupplies( rarity );
+		data.Set( "Received", received + 1 );
+		ServerAPI_Storage.CommitChanges( request );
+		return true;
 	}
 }

@@ -20,6 +20,16 @@ public static class PlayerCache
 		return player;
 	}
 
+	/// <summary>
+	/// Null for a player not looked at.
+	/// </summary>
+	public static Player Find( string playerId )
+	{
+		Player player;
+		_players.TryGetValue( playerId, out player );
+		return player;
+	}
+
 	public static void Update()
 	{
 		foreach( Player player in _players.Values )

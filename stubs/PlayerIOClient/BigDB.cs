@@ -103,6 +103,7 @@ namespace PlayerIOClient
 			{ "PlayerRating.ByLocationRating", new[] { "Location", "-Rating" } },
 			{ "Clans.ByRating", new[] { "-Rating" } },
 			{ "Clans.ByLocationRating", new[] { "LocationId", "-Rating" } },
+			{ "ClanDonations.ByClan", new[] { "ClanId", "-Time" } },
 		};
 
 		/// <summary>

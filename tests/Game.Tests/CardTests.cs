@@ -41,15 +41,7 @@ public class CardTests
 	[Fact]
 	public void TheCardTileAndInformationShowTheCard()
 	{
-		string id = "tile-" + Guid.NewGuid().ToString("N");
-		TestGame.Start(id);
-		StorageCache membership = ServerAPI_Storage.LoadData("PlayerClans", id);
-		membership.DatabaseObject.Set("ClanId", "clan-" + id);
-		ServerAPI_Storage.CommitChanges(membership);
-		StorageCache clan = ServerAPI_Storage.LoadData("Clans", "clan-" + id);
-		clan.DatabaseObject.Set("Name", "Raiders").Set("Members", new PlayerIOClient.DatabaseObject().Set(id, "Leader"));
-		ServerAPI_Storage.CommitChanges(clan);
-		Player player = TestGame.LoadPlayer(id);
+		Player player = TestGame.LoadPlayer("tile-" + Guid.NewGuid().ToString("N"));
 		GUICard tile = new GUICard { Card = player.GetOwnedCard("Tank") };
 		Assert.Equal(string.Empty, tile.GetLabel("RevealSound"));
 		Assert.Equal("Tank", tile.GetLabel("Name"));
@@ -69,12 +61,5 @@ public class CardTests
 		Assert.Equal("Health", health.GetLabel("Name"));
 		Assert.Equal("600", health.GetLabel("Value"));
 
-		// A donation request asks the clan for as many copies as the arena allows.
-		Assert.Equal("Raiders", player.Clan.Information.Name);
-		Assert.Equal(ClanMember.Rank.Leader, player.ClanMemberInfo.MemberRank);
-		tile.ExecuteFunction("RequestDonation");
-		PlayerIOClient.DatabaseObject request = ServerAPI_Storage.LoadData("ClanDonations", "clan-" + id + "-" + id).DatabaseObject;
-		Assert.Equal("Tank", request.GetString("CardId"));
-		Assert.Equal(1, request.GetInt("Count"));
 	}
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using PlayerIOClient;
 using Xunit;
 
 public class ClanTests
@@ -80,47 +82,146 @@ public class ClanTests
 		Assert.Equal(clan.Information.Name, again.Result.Information.Name);
 	}
 
-	[Fact]
-	public void SearchesFindAllByNameAndWithSpace()
+	static void ScreenFrames(int count = 3)
 	{
-		TestGame.Start("searcher");
-		string prefix = Guid.NewGuid().ToString("N");
-		Clan alpha = Create(NewId("a"), prefix + "Alpha");
-		Clan beta = Create(NewId("b"), prefix + "Beta");
-		ClanServerRequest_SearchBase all = ServerAPI_Clan.SearchForClan("", 1000);
-		ClanServerRequest_SearchBase byName = ServerAPI_Clan.SearchForClan(prefix + "Al", 10);
-		ClanServerRequest_SearchBase nothing = ServerAPI_Clan.SearchForClan(prefix + "Zed", 10);
-		Frames();
-		Assert.True(all.NumResults >= 2);
-		Assert.Equal(1, byName.NumResults);
-		Assert.Same(alpha, byName.GetResult(0));
-		Assert.Equal(ClanServerRequest_Base.LoadState.Complete, nothing.State);
-		Assert.Equal(0, nothing.NumResults);
-
-		// A full clan is not offered to those looking for space.
-		for (int i = 1; i < ServerAPI_Clan.MaxMembers; i++)
+		for (int i = 0; i < count; i++)
 		{
-			beta.Management.Apply(NewId("member"));
+			ServerAPI_Clan.UpdateClans();
+			ClanSearch.Instance.Update();
+			PlayerCache.Update();
 		}
-		Frames(2 * ServerAPI_Clan.MaxMembers);
-		Assert.Equal(ServerAPI_Clan.MaxMembers, beta.Information.NumMembers);
-		beta.Management.Apply(NewId("late"));
-		Frames();
-		Assert.Equal(ServerAPI_Clan.MaxMembers, beta.Information.NumMembers);
-		ClanServerRequest_SearchBase withSpace = ServerAPI_Clan.SearchForClanWithSpace(1000);
-		Frames();
-		Assert.Contains(alpha, Results(withSpace));
-		Assert.DoesNotContain(beta, Results(withSpace));
 	}
 
-	static System.Collections.Generic.List<Clan> Results(ClanServerRequest_SearchBase search)
+	static UIMappings Entry(UIMappings screen, string list, int index)
 	{
-		System.Collections.Generic.List<Clan> results = new System.Collections.Generic.List<Clan>();
-		for (int i = 0; i < search.NumResults; i++)
+		return (UIMappings)screen.GetObject(list, index);
+	}
+
+	[Fact]
+	public void APlayerFindsAndJoinsAClanWhoseLeaderKicksThemAndDisbandsIt()
+	{
+		string prefix = Guid.NewGuid().ToString("N");
+		string leaderId = NewId("chief");
+		Player joiner = TestGame.LoadPlayer(NewId("joiner"));
+		Clan open = Create(leaderId, prefix + "Open");
+		Create(NewId("guard"), prefix + "Closed", false, true);
+		Clan full = Create(NewId("crowd"), prefix + "Full");
+		for (int i = 1; i < ServerAPI_Clan.MaxMembers; i++)
 		{
-			results.Add(search.GetResult(i));
+			full.Management.Apply(NewId("member"));
 		}
-		return results;
+		Frames(2 * ServerAPI_Clan.MaxMembers);
+
+		// By name: an invite-only clan refuses; a full one isn't offered to those looking for space.
+		GUIClanSearch search = GUIClanSearch.Instance;
+		search.SetLabel("Name", prefix + "Cl");
+		search.ExecuteFunction("SearchByName");
+		ScreenFrames();
+		Assert.Equal(1f, search.GetValue("Results"));
+		search.ExecuteFunction("Apply");
+		ScreenFrames();
+		Assert.Null(joiner.Clan);
+		search.ExecuteFunction("SearchWithSpace");
+		ScreenFrames();
+		Assert.Contains(Enumerable.Range(0, (int)search.GetValue("Results")), i => Entry(search, "Results", i).GetLabel("Name") == prefix + "Open");
+		Assert.DoesNotContain(Enumerable.Range(0, (int)search.GetValue("Results")), i => Entry(search, "Results", i).GetLabel("Name") == prefix + "Full");
+		search.SetLabel("Name", prefix + "Op");
+		search.ExecuteFunction("SearchByName");
+		ScreenFrames();
+		search.ExecuteFunction("Apply");
+		ScreenFrames();
+		Assert.Same(open, joiner.Clan);
+		Assert.Equal(prefix + "Open", GUIClanMenu.Instance.GetLabel("Name"));
+		Assert.Equal(2f, GUIClanMembers.Instance.GetValue("Members"));
+
+		// The leader kicks the joiner from the members list, and disbands the clan.
+		Player leader = TestGame.LoadPlayer(leaderId);
+		Assert.Equal(open.Information.Id, leader.Clan.Information.Id);
+		Entry(GUIClanMembers.Instance, "Members", 1).ExecuteFunction("KickPlayer");
+		ScreenFrames();
+		Assert.Equal(1f, GUIClanMenu.Instance.GetValue("Members"));
+		Assert.EndsWith(joiner.Id + " was kicked", GUIClanHistory.Instance.GetLabel("Entries"));
+		GUIClanMenu.Instance.ExecuteFunction("Disband");
+		ScreenFrames();
+		Assert.Null(leader.Clan);
+		Assert.Equal(string.Empty, GUIClanMenu.Instance.GetLabel("Name"));
+	}
+
+	/// <summary>
+	/// A new player who joins the clan now.
+	/// </summary>
+	static Player Join(string clanId, string id)
+	{
+		ServerAPI_Time.SetServerTime(DateTime.UtcNow);
+		Player player = TestGame.LoadPlayer(id);
+		ClanServerRequest_Load clan = ServerAPI_Clan.LoadClan(clanId);
+		Frames();
+		clan.Result.Management.Apply(id);
+		Frames();
+		return player;
+	}
+
+	static void Request(Player player, string cardId)
+	{
+		new GUICard { Card = player.GetOwnedCard(cardId) }.ExecuteFunction("RequestDonation");
+	}
+
+	[Fact]
+	public void CardRequestsWaitForTheirCooldownAndMembersGiveWithinTheLimit()
+	{
+		string giverId = NewId("giver"), firstId = NewId("first"), secondId = NewId("second");
+		TestGame.Start(giverId);
+		Clan clan = Create(giverId, NewId("Donors"));
+		StorageCache record = ServerAPI_Storage.LoadData("ClanDonations", clan.Information.Id + "-" + firstId);
+		try
+		{
+			// Right after joining, no request; an hour on, one; a second waits out the cooldown,
+			// then replaces the first.
+			Player first = Join(clan.Information.Id, firstId);
+			Request(first, "Rocket");
+			Assert.False(ServerAPI_Storage.LoadData("ClanDonations", record.DatabaseObject.Key).DatabaseObject.ExistsInDatabase);
+			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(1));
+			Request(first, "Rocket");
+			Request(first, "MediumTank");
+			Assert.Equal("Rocket", ServerAPI_Storage.LoadData("ClanDonations", record.DatabaseObject.Key).DatabaseObject.GetString("CardId"));
+			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(9));
+			Request(first, "MediumTank");
+			DatabaseObject request = ServerAPI_Storage.LoadData("ClanDonations", record.DatabaseObject.Key).DatabaseObject;
+			Assert.Equal("MediumTank", request.GetString("CardId"));
+			Assert.Equal(1, request.GetInt("Count"));
+			Player second = Join(clan.Information.Id, secondId);
+			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(1));
+			Request(second, "Bazooka");
+
+			// The giver gives one rare card: the card goes, XP and supplies come; a second rare is
+			// past the day's limit, and a filled request takes no more.
+			Player giver = TestGame.LoadPlayer(giverId);
+			giver.AddCards(new Card("MediumTank", 3), CardStatistics.CardSource.Chest);
+			GUIClanDonations donations = GUIClanDonations.Instance;
+			donations.ExecuteFunction("Refresh");
+			Assert.Equal(2f, donations.GetValue("Requests"));
+			int index = Entry(donations, "Requests", 0).GetLabel("PlayerId") == firstId ? 0 : 1;
+			Entry(donations, "Requests", index).ExecuteFunction("Donate");
+			Assert.Equal(3, giver.GetOwnedCard("MediumTank").NumberOfCards);
+			Assert.Equal(10, giver.PlayerInfo.XP);
+			Assert.Equal(550, giver.Currency.Supplies);
+			Assert.Equal(1, giver.PlayerClanData.DonationsGiven);
+			Assert.Equal("1/1", Entry(donations, "Requests", index).GetLabel("Received"));
+			Entry(donations, "Requests", 1 - index).ExecuteFunction("Donate");
+			Assert.Equal(1, giver.GetOwnedCard("Bazooka").NumberOfCards);
+			Entry(donations, "Requests", index).ExecuteFunction("Donate");
+			Assert.Equal(3, giver.GetOwnedCard("MediumTank").NumberOfCards);
+
+			// The card reaches the requester when they look at the requests.
+			first = TestGame.LoadPlayer(firstId);
+			GUIClanDonations.Instance.ExecuteFunction("Refresh");
+			Assert.Equal(2f, GUIClanDonations.Instance.GetValue("Requests"));
+			Assert.Equal(2, first.GetOwnedCard("MediumTank").NumberOfCards);
+		}
+		finally
+		{
+			ServerAPI_Time.SetServerTime(DateTime.UtcNow);
+		}
 	}
 
 	[Fact]

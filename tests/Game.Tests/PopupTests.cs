@@ -11,6 +11,8 @@ public class PopupTests
 
 		// At the front end, a level reached and an arena promotion show their popups once each,
 		// one at a time.
+		GUIHelper.SetUIVisible("PlayerPromote", false);
+		GUIHelper.SetUIVisible("CardPromote", false);
 		player.PlayerInfo.AddXPWithTicker(25);
 		player.PlayerRating.RatingValue = 300;
 		Assert.Contains("UI PlayerPromote shown", Log.During(() => EngineLoop.RunFrame(0.1f)));
