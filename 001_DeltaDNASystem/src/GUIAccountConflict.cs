@@ -37,8 +37,15 @@ public class GUIAccountConflict : UIMappings
 		return player == null || !player.Ready ? string.Empty : player.Id + " " + player.PlayerInfo.DisplayName + " level " + player.PlayerInfo.Level;
 	}
 
+	/// <summary>
+	/// The choices act only while the conflict is the current state.
+	/// </summary>
 	private void ExecuteGUIAccountConflict( int function )
 	{
+		if( GameState.Current != Conflict )
+		{
+			return;
+		}
 		switch( (Function)function )
 		{
 			case Function.KeepFirst:

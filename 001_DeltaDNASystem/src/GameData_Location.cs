@@ -37,9 +37,6 @@ public class GameData_Location : GameData<GameData_Location>
 	}
 
 	/// <summary>
-	/// Hands the default location to the callback; null when the table is empty.
-	/// </summary>
-	/// <summary>
 	/// Finds the country that the game is played from, by the platform's geolocation, and hands
 	/// its location on once found: a country the table doesn't list, or a failure, gives
 	/// "International". A search under way takes the callback too.

@@ -39,7 +39,7 @@ public class GameState
 	}
 
 	/// <summary>
-	/// Deactivates the current state and forgets them all.
+	/// Deactivates the current state; the registered states stay.
 	/// </summary>
 	public static void Shutdown()
 	{
@@ -48,7 +48,6 @@ public class GameState
 			_current.Deactivate();
 		}
 		_current = null;
-		_states.Clear();
 	}
 
 	public virtual void Activate()

@@ -21,8 +21,12 @@ public static class Options
 	{
 	}
 
+	/// <summary>
+	/// The player's graphics quality is applied.
+	/// </summary>
 	public static void SetPlayerData( PlayerOptionsData playerData )
 	{
 		PlayerData = playerData;
+		UnityEngine.QualitySettings.SetQualityLevel( playerData.GraphicsQuality );
 	}
 }

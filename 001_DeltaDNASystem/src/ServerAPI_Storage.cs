@@ -28,14 +28,14 @@ public static class ServerAPI_Storage
 		return new StorageCommitRequest(new DatabaseObject[] { cache.DatabaseObject });
 	}
 
-	/// <summary>
-	/// A null key gives the record a new unique key.
-	/// </summary>
 	public static StorageCommitRequest CommitChanges(StorageCache[] caches)
 	{
 		return new StorageCommitRequest(System.Array.ConvertAll(caches, cache => cache.DatabaseObject));
 	}
 
+	/// <summary>
+	/// A null key gives the record a new unique key.
+	/// </summary>
 	public static StorageCache CreateData(string table, string key, DatabaseObject data)
 	{
 		return new StorageCache(table, key, data);

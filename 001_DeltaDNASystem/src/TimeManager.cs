@@ -11,7 +11,7 @@ public class TimeManager : Singleton<TimeManager>
 	}
 
 	/// <summary>
-	/// Forgets the server's time until it is synced again.
+	/// Sets the game's clock to this machine's clock until the server's time is synced again.
 	/// </summary>
 	public void Reset()
 	{

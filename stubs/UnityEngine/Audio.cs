@@ -1,14 +1,12 @@
-// Stand-in for UnityEngine.AudioSource (Unity engine): a sound player that keeps whether it has
-// been told to play; no sound comes out.
+// Stand-in for UnityEngine.AudioSource (Unity engine): a sound player; no sound comes out, and
+// Play logs that its object's sound plays.
 namespace UnityEngine
 {
 	public class AudioSource : Behaviour
 	{
-		public bool isPlaying;
-
 		public void Play()
 		{
-			isPlaying = true;
+			Debug.Log("Sound " + gameObject.name + " plays");
 		}
 	}
 }

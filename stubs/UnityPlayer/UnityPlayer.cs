@@ -8,7 +8,10 @@
 // text", "show Category", "wait N" (frames), "focus in", "focus out" and "quit". A category may
 // name an entry of a list, as "CrateManager/CrateSlots/0". "drag Category/List/Index x y" is a
 // touch dragged from that entry to the screen point (x, y), as Unity's event system delivers it;
-// "button NAME" is a controller button pressed (Submit, Cancel, Up, Down, Left, Right).
+// "button NAME" is a controller button pressed (Submit, Cancel, Up, Down, Left, Right); "user
+// NAME" is the platform's user changed to NAME. The first scene also holds the main camera, whose
+// image effects follow the quality level, and the start-up music; the application gains focus
+// once the start has reached the front end.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -38,12 +41,13 @@ public static class UnityPlayer
 	{
 		Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), Option(args, "-platform", "WindowsPlayer"));
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
+		LoadFirstScene();
 		GameObject scene = new GameObject("Game");
 		Commanders game = scene.AddComponent<Commanders>();
 		game.ToolsMode = args.Contains("-tools");
 
 		string account = Option(args, "-account", "player");
-		PlayerId.PlayerIdManager.Instance.SignIn(account, account, Application.platform == RuntimePlatform.Android ? PlayerId.AccountType.GooglePlay : PlayerId.AccountType.Steam);
+		SignIn(account);
 		string linked = Option(args, "-linked", null);
 		Frame();
 		if (linked != null)
@@ -54,6 +58,7 @@ public static class UnityPlayer
 		{
 			Frame();
 		}
+		EngineLoop.ApplicationFocus(true);
 
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -90,6 +95,11 @@ public static class UnityPlayer
 				break;
 			case "focus":
 				EngineLoop.ApplicationFocus(words[1] == "in");
+				break;
+			case "user":
+				SignIn(words[1]);
+				scene.GetComponent<Commanders>().PlatformUserChanged();
+				Frame();
 				break;
 			case "press":
 				Mapping(words[1].Substring(0, words[1].LastIndexOf('.'))).ExecuteFunction(words[1].Substring(words[1].LastIndexOf('.') + 1));
@@ -137,6 +147,38 @@ public static class UnityPlayer
 				break;
 		}
 		return true;
+	}
+
+	static void SignIn(string account)
+	{
+		PlayerId.PlayerIdManager.Instance.SignIn(account, account, Application.platform == RuntimePlatform.Android ? PlayerId.AccountType.GooglePlay : PlayerId.AccountType.Steam);
+	}
+
+	/// <summary>
+	/// The first scene's own objects: the main camera with its image effects, off at the two
+	/// lowest quality levels, and the start-up music's source.
+	/// </summary>
+	static void LoadFirstScene()
+	{
+		// Its settings are in place before it is enabled, as a scene's are.
+		GameObject camera = new GameObject("Main Camera");
+		camera.SetActive(false);
+		camera.AddComponent<Camera>();
+		MonoBehaviour[] effects =
+		{
+			camera.AddComponent<UnityStandardAssets.CinematicEffects.Bloom>(), camera.AddComponent<UnityStandardAssets.CinematicEffects.AmbientOcclusion>(),
+			camera.AddComponent<UnityStandardAssets.CinematicEffects.TonemappingColorGrading>(), camera.AddComponent<UnityStandardAssets.CinematicEffects.LensAberrations>()
+		};
+		QualitySettingsBinding.ImageEffectEnabledEntry[] off = Array.ConvertAll(effects, effect => new QualitySettingsBinding.ImageEffectEnabledEntry { EffectName = effect.GetType().ToString(), Enabled = false });
+		camera.AddComponent<QualitySettingsBinding>().ImageEffectsEntries = new[]
+		{
+			new QualitySettingsBinding.ImageEffectsEntry { QualityName = QualitySettings.names[0], ImageEffectSettings = off },
+			new QualitySettingsBinding.ImageEffectsEntry { QualityName = QualitySettings.names[1], ImageEffectSettings = off }
+		};
+		camera.SetActive(true);
+		GameObject music = new GameObject("StartupMusic");
+		music.AddComponent<AudioSource>();
+		music.AddComponent<StartupMusicLauncher>();
 	}
 
 	/// <summary>

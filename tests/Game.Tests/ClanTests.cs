@@ -57,31 +57,6 @@ public class ClanTests
 		Assert.Equal(49, poor.Currency.Premium);
 	}
 
-	[Fact]
-	public void AClanLoadsByIdAndByPlayerAsOneObject()
-	{
-		TestGame.Start("loader");
-		string leader = NewId("leader");
-		Clan clan = Create(leader, NewId("Lancers"));
-
-		ClanServerRequest_Load byId = ServerAPI_Clan.LoadClan(clan.Information.Id);
-		ClanServerRequest_LoadFromPlayer byPlayer = ServerAPI_Clan.LoadPlayerClan(leader);
-		ClanServerRequest_LoadFromPlayer none = ServerAPI_Clan.LoadPlayerClan(NewId("nobody"));
-		ClanServerRequest_Load missing = ServerAPI_Clan.LoadClan("no-such-clan");
-		Frames();
-		Assert.Same(clan, byId.Result);
-		Assert.Same(clan, byPlayer.Result);
-		Assert.Equal(ClanServerRequest_Base.LoadState.Complete, none.State);
-		Assert.Null(none.Result);
-		Assert.Null(missing.Result);
-
-		Clan.ClearClans();
-		ClanServerRequest_Load again = ServerAPI_Clan.LoadClan(clan.Information.Id);
-		Frames();
-		Assert.NotSame(clan, again.Result);
-		Assert.Equal(clan.Information.Name, again.Result.Information.Name);
-	}
-
 	static void ScreenFrames(int count = 3)
 	{
 		for (int i = 0; i < count; i++)

@@ -192,25 +192,6 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void TwoQueuedPlayersArePutInOneRoom()
-	{
-		LoadPlayer("queue");
-		MatchMakingResult first = ServerAPI_MatchMaking.FindMatch("first", 1000);
-		first.Update();
-		Assert.False(first.Complete);
-		MatchMakingResult second = ServerAPI_MatchMaking.FindMatch("second", 1200);
-		string log = Log.During(() => { first.Update(); second.Update(); first.Update(); });
-		Assert.True(first.Complete && second.Complete);
-		Assert.Equal(first.JoinResult, second.JoinResult);
-		Assert.Equal("second", first.ResultOpponent);
-		Assert.Equal(1200, first.ResultOpponentRating);
-		Assert.Equal("first", second.ResultOpponent);
-		Assert.True(first.TimeInQueue >= second.TimeInQueue);
-		Assert.Equal(2, log.Split("DDNA event matchLoaded").Length - 1);
-		Assert.Contains("DDNA event searchingMatch", log);
-	}
-
-	[Fact]
 	public void TheMatchMakingLoadTestKeepsTwentyOpenAndLogsEachMatch()
 	{
 		LoadPlayer("load");

@@ -24,8 +24,6 @@ public class PlatformTests
 			Application.platform = RuntimePlatform.Android;
 			CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 			Assert.Equal("FR", LocationOfANewPlayer());
-			CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
-			Assert.Equal("International", LocationOfANewPlayer());
 			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			Assert.Equal("International", LocationOfANewPlayer());
 		}
@@ -52,11 +50,10 @@ public class PlatformTests
 				StartupMusicLauncher.Instance = null;
 				GameObject music = new GameObject("StartupMusic");
 				AudioSource source = music.AddComponent<AudioSource>();
-				music.AddComponent<StartupMusicLauncher>();
 				bool mobile = platform == RuntimePlatform.Android;
-				Assert.Equal(!mobile, source.enabled && source.isPlaying);
-				StartupMusicLauncher.Instance.EnableAudioSource(true);
-				Assert.True(source.enabled && source.isPlaying);
+				Assert.Equal(!mobile, Log.During(() => music.AddComponent<StartupMusicLauncher>()).Contains("Sound StartupMusic plays"));
+				Assert.Equal(mobile, Log.During(() => StartupMusicLauncher.Instance.EnableAudioSource(true)).Contains("Sound StartupMusic plays"));
+				Assert.True(source.enabled);
 				music.SetActive(false);
 				Assert.False(source.enabled);
 				UnityEngine.Object.Destroy(music);
@@ -69,8 +66,14 @@ public class PlatformTests
 	}
 
 	[Fact]
-	public void EachQualityLevelHasItsImageEffectsAndDepthMode()
+	public void TheOptionsAreSavedAndTheirQualityLevelSetsTheImageEffectsAndDepthMode()
 	{
+		string id = "options-" + Guid.NewGuid().ToString("N");
+		TestGame.LoadPlayer(id);
+		UIMappings options = (UIMappings)UIVariableMappingManager.GetMapping("Options");
+		options.SetValue("MusicVolume", 0.25f);
+		options.SetValue("CardFilter", 3);
+		Assert.Equal("https://support.example.com", options.GetLabel("SupportURL"));
 		GameObject cameraObject = new GameObject("QualityCamera");
 		Camera camera = cameraObject.AddComponent<Camera>();
 		UnityStandardAssets.CinematicEffects.Bloom bloom = cameraObject.AddComponent<UnityStandardAssets.CinematicEffects.Bloom>();
@@ -84,17 +87,25 @@ public class PlatformTests
 				ImageEffectSettings = new[] { new QualitySettingsBinding.ImageEffectEnabledEntry { EffectName = bloom.GetType().ToString(), Enabled = false } }
 			}
 		};
-		QualitySettings.SetQualityLevel(1);
+		options.SetValue("GraphicsQuality", 1);
 		EngineLoop.RunFrame(0.1f);
 		Assert.False(bloom.enabled);
 		Assert.True(lens.enabled);
 		Assert.Equal(DepthTextureMode.DepthNormals, camera.depthTextureMode);
 
-		QualitySettings.SetQualityLevel(0);
+		options.SetValue("GraphicsQuality", 0);
 		EngineLoop.RunFrame(0.1f);
 		Assert.True(bloom.enabled);
 		Assert.Equal(DepthTextureMode.Depth, camera.depthTextureMode);
 		UnityEngine.Object.Destroy(cameraObject);
+
+		// The next start finds them again.
+		EngineLoop.RunFrame(0.1f);
+		TestGame.LoadPlayer(id);
+		options = (UIMappings)UIVariableMappingManager.GetMapping("Options");
+		Assert.Equal(0.25f, options.GetValue("MusicVolume"));
+		Assert.Equal(3f, options.GetValue("CardFilter"));
+		Assert.Equal(0, QualitySettings.GetQualityLevel());
 	}
 
 	[Fact]

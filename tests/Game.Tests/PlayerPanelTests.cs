@@ -123,10 +123,11 @@ public class PlayerPanelTests
 	{
 		screen.SetLabel("Name", name);
 		screen.ExecuteFunction("Create");
-		while (screen.GetState("NameInSubmission") == "Enabled")
+		for (int wait = 0; wait < 1000 && screen.GetState("NameInSubmission") == "Enabled"; wait++)
 		{
 			Thread.Sleep(1);
 		}
+		Assert.Equal("Disabled", screen.GetState("NameInSubmission"));
 		return screen.GetState("NameWasCreated");
 	}
 

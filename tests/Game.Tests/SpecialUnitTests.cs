@@ -66,10 +66,11 @@ public class SpecialUnitTests
 		Battle.Play(room, 1, "Paratroopers", -3, -3);
 		Entity plane = Battle.Find(room, 1, "Paratroopers");
 		string log = "";
-		while (!log.Contains("delivers payload 0"))
+		for (int step = 0; step < 100 && !log.Contains("delivers payload 0"); step++)
 		{
 			log = Log.During(() => Battle.Run(room, 0.1f));
 		}
+		Assert.Contains("delivers payload 0", log);
 		Assert.DoesNotContain("delivers payload 1", log);
 		Assert.Equal(Battle.At(-3, -4), plane.Payload.GetPayloadTarget(0));
 		Assert.Contains("delivers payload 1", Log.During(() => Battle.Run(room, 1)));

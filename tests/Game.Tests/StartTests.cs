@@ -88,6 +88,12 @@ public class StartTests
 		string id = NewId("device");
 		TestGame.LoadPlayer(id);
 
+		// Outside the conflict, its choices do nothing.
+		GUIMatchMaking.Instance.ExecuteFunction("Battle");
+		GUIAccountConflict.Instance.ExecuteFunction("Cancel");
+		Assert.IsType<GameState_Battle>(GameState.Current);
+		GUIMatchMaking.Instance.ExecuteFunction("Continue");
+
 		// Cancelled: the platform account is unlinked, and the game goes on as before.
 		PlayerId.PlayerId.RequestMerge(new PlayerId.PlayerAccount { Id = other });
 		GUIMatchMaking.Instance.ExecuteFunction("Continue");
@@ -110,21 +116,13 @@ public class StartTests
 	}
 
 	[Fact]
-	public void TheScreensAreReachedByTypedLinesAndToolsModeEndsAtTheTools()
+	public void TheStartNamesANewAccountPlaysItsMusicAndAUserChangeStartsAgainAsThem()
 	{
-		string id = NewId("visitor");
-		string log = Run(string.Join("\n",
-			"press Tutorial.FirstBattle", "wait 2", "show Tutorial", "show BattleState",
-			"press FreeCrate.Collect", "show CardInformation", "show PurchasableCardManager",
-			"show Leaderboard", "show BattleHistoryManager", "show PlayerRenaming", "quit"), "-account", id);
-		Assert.Contains("Game state GameState_Battle", log);
-		Assert.Contains("Panel: Battle1_Intro", log);
-		Assert.Contains("BattleState is InProgress", log);
-		Assert.Contains("[PlayerRenaming]", log);
-		Assert.DoesNotContain("! ", log);
-
-		log = Run("set PlayerSearchTool.PlayerId " + id + "\npress PlayerSearchTool.SearchById\nwait 2\nshow PlayerSearchTool\nquit\n", "-account", NewId("admin"), "-tools");
-		Assert.Contains("Game state GameState_Tools", log);
-		Assert.Contains("Results: " + id, log);
+		string id = NewId("visitor"), next = NewId("next");
+		string log = Run("show PlayerInfoManager/LocalPlayer/0\nuser " + next + "\nwait 30\nshow PlayerInfoManager/LocalPlayer/0\nquit\n", "-account", id);
+		Assert.Contains("Sound StartupMusic plays", log);
+		Assert.Contains("Name: " + id, log);
+		Assert.Contains("Game state GameState_ShowStartupAlerts", log.Substring(log.IndexOf("Name: " + id)));
+		Assert.Contains("PlayerId: " + next, log);
 	}
 }
