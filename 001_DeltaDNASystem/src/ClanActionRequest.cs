@@ -7,8 +7,8 @@ using UnityEngine;
 /// An action on a clan. Execute loads the clan's record and the PlayerClans records of the players
 /// whose membership it changes, makes the change on them, and saves them all; Update advances it
 /// until it has Completed, and the players in memory that it moved in or out of the clan follow.
-/// A change that the server refuses (it gives no history entry), a clan
-/// that no longer exists, or a failed load or save ends it in Error.
+/// A change that the server refuses (it gives no history entry), a clan that no longer exists, or
+/// a failed load or save ends it in Error.
 /// </summary>
 public class ClanActionRequest
 {

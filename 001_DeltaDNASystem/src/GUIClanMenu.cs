@@ -24,16 +24,23 @@ public class GUIClanMenu : UIMappings
 		Disband
 	}
 
+	private readonly GUIClan _clan = new GUIClan();
+
 	public GUIClanMenu()
 	{
-		AddLabels( typeof( Labels ), label => Viewed == null ? string.Empty : new GUIClan { ClanObject = Viewed }.GetLabel( ( (Labels)label ).ToString() ) );
+		AddLabels( typeof( Labels ), label =>
+		{
+			_clan.ClanObject = Viewed;
+			return _clan.GetLabel( ( (Labels)label ).ToString() );
+		} );
 		AddValues( typeof( Values ), value => Viewed == null ? 0 : Viewed.Members.Count );
 		AddFunctions( typeof( Function ), function =>
 		{
-			Player player = Singleton<PlayerManager>.Instance.DefaultPlayer;
-			if( Viewed != null && Viewed.Members.GetLeader() != null && Viewed.Members.GetLeader().PlayerId == player.Id )
+			Clan clan = Viewed;
+			ClanMember leader = clan == null ? null : clan.Members.GetLeader();
+			if( leader != null && leader.PlayerId == Singleton<PlayerManager>.Instance.DefaultPlayer.Id )
 			{
-				Viewed.Management.Disband();
+				clan.Management.Disband();
 			}
 		} );
 	}

@@ -4,9 +4,9 @@ using UnityEngine;
 /// <summary>
 /// A battle runs, the local AI playing the other side. When it ends, the player's stars and the
 /// result are reported, the battle and the cards used are counted, a ranked battle's rating is
-/// won or lost, and the battle's replay record, with its deploys, is saved; added to the battle history, it gives
-/// the battle's rewards (crate, supplies, reinforcements). The battle screen showing, on the first
-/// frame, and the result screen opening are told to the tutorial.
+/// won or lost, and the battle's replay record, with its deploys, is saved; added to the battle
+/// history, it gives the battle's rewards (crate, supplies, reinforcements). The battle screen
+/// showing, on the first frame, and the result screen opening are told to the tutorial.
 /// </summary>
 public class GameState_Battle : GameState
 {
