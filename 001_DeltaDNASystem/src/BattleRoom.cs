@@ -94,7 +94,8 @@ public class BattleRoom
 	}
 
 	/// <summary>
-	/// Before a step, the recorded deploys made after as many steps as have run.
+	/// Before a step, the recorded deploys made after as many steps as have run, each side holding
+	/// the command points that it held when the battle deployed it (a tutorial may have given some).
 	/// </summary>
 	private void DeployReplayed()
 	{
@@ -103,6 +104,10 @@ public class BattleRoom
 		{
 			_replayed++;
 			FixedVector2 point = new FixedVector2( FixedFloat.FromFixedValue( deploy.GetLong( "X", 0 ) ), FixedFloat.FromFixedValue( deploy.GetLong( "Y", 0 ) ) );
+			if( deploy.Contains( "Points" ) )
+			{
+				_commandPoints[deploy.GetInt( "Side" )].CommandPoints = FixedFloat.FromFixedValue( deploy.GetLong( "Points", 0 ) );
+			}
 			DeployCard( deploy.GetInt( "Side" ), GameData<GameData_Cards>.Instance.GetCard( deploy.GetString( "Card" ) ), deploy.GetInt( "Level" ), point );
 		}
 	}
@@ -118,7 +123,8 @@ public class BattleRoom
 	}
 
 	/// <summary>
-	/// Refused, with false, when the battle is over or the side can't afford the card. The point
+	/// Refused, with false, when the battle is over or the side can't afford the card (a replay's
+	/// recorded deploy, which the battle accepted, is not refused for its cost). The point
 	/// is clamped into the side's open deploy area, or anywhere on the field for a card that may
 	/// go anywhere. Support cards come in from their side's support location and drop around the
 	/// point.
@@ -126,13 +132,13 @@ public class BattleRoom
 	public bool DeployCard( int side, EntityDefinition card, int level, FixedVector2 point )
 	{
 		int cost = card.CostDefinition != null ? card.CostDefinition.Cost : 0;
-		if( BattleState.Ended || !_commandPoints[side].CanAfford( cost ) )
+		if( BattleState.Ended || !Replay && !_commandPoints[side].CanAfford( cost ) )
 		{
 			Debug.Log( "Side " + side + " can't deploy " + card.Id + " now" );
 			return false;
 		}
 
-		DatabaseObject deploy = new DatabaseObject().Set( "Step", Step ).Set( "Side", side ).Set( "Card", card.Id ).Set( "Level", level );
+		DatabaseObject deploy = new DatabaseObject().Set( "Step", Step ).Set( "Side", side ).Set( "Card", card.Id ).Set( "Level", level ).Set( "Points", _commandPoints[side].CommandPoints.RawValue );
 		Deploys.Set( ( _deployed++ ).ToString(), deploy.Set( "X", point.x.RawValue ).Set( "Y", point.y.RawValue ) );
 
 		FixedVector2 size = card.BaseplateDefinition != null ? card.BaseplateDefinition.Size : FixedVector2.Zero;

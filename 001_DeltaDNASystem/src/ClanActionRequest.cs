@@ -5,7 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// An action on a clan. Execute loads the clan's record and the PlayerClans records of the players
-/// whose membership it changes, makes the change on them, and saves them all; Update advances it
+/// whose membership it changes (or the records of another table that it changes), makes the change
+/// on them, and saves them all; Update advances it
 /// until it has Completed, and the players in memory that it moved in or out of the clan follow.
 /// A change that the server refuses (it gives no history entry), a clan that no longer exists, or
 /// a failed load or save ends it in Error.
@@ -14,6 +15,7 @@ public class ClanActionRequest
 {
 	private readonly Clan _clan;
 	private readonly string[] _players;
+	private readonly string _table;
 	private readonly Func<DatabaseObject, DatabaseObject[], string> _change;
 	private StorageCache[] _records;
 	private StorageCommitRequest _commit;
@@ -27,10 +29,11 @@ public class ClanActionRequest
 	/// change gets the clan's record and the players' records, in the order given; it returns the
 	/// history entry, empty for none, or null when the change is refused.
 	/// </summary>
-	public ClanActionRequest( Clan clan, string[] players, Func<DatabaseObject, DatabaseObject[], string> change )
+	public ClanActionRequest( Clan clan, string[] players, Func<DatabaseObject, DatabaseObject[], string> change, string table = "PlayerClans" )
 	{
 		_clan = clan;
 		_players = players;
+		_table = table;
 		_change = change;
 	}
 
@@ -41,7 +44,7 @@ public class ClanActionRequest
 		_records[0] = ServerAPI_Storage.LoadData( "Clans", _clan.Information.Id );
 		for( int i = 0; i < _players.Length; i++ )
 		{
-			_records[i + 1] = ServerAPI_Storage.LoadData( "PlayerClans", _players[i] );
+			_records[i + 1] = ServerAPI_Storage.LoadData( _table, _players[i] );
 		}
 	}
 
@@ -110,6 +113,8 @@ public class ClanActionRequest
 			}
 			if( !Error )
 			{
+				// The clan holds the saved members before the players look their rank up in it.
+				Clan.FromRecord( _records[0] );
 				UpdatePlayers();
 			}
 			Completed = true;

@@ -158,8 +158,9 @@ public class ClanManagement
 	/// <summary>
 	/// Asks the clan for up to count copies of the card, as the player's ClanDonations record
 	/// in this clan, keyed by the clan and player ids. It is refused until the initial cooldown
-	/// after joining and the cooldown after the last request have run; it replaces the player's
-	/// older request and sets the request time.
+	/// after joining and the cooldown after the last request have run; it sets the request time,
+	/// and once the record has come the player takes in what was given to the older request
+	/// before the new one replaces it.
 	/// </summary>
 	public void CreateDonation( string cardId, int count )
 	{
@@ -172,18 +173,36 @@ public class ClanManagement
 			UnityEngine.Debug.Log( "No card can be requested before " + next );
 			return;
 		}
-		StorageCache request = ServerAPI_Storage.LoadData( "ClanDonations", _clan.Information.Id + "-" + player.Id );
-		request.DatabaseObject.Set( "ClanId", _clan.Information.Id ).Set( "PlayerId", player.Id ).Set( "CardId", cardId );
-		request.DatabaseObject.Set( "Count", count ).Set( "Received", 0 ).Set( "Time", now.Ticks );
-		ServerAPI_Storage.CommitChanges( request );
 		player.PlayerClanData.DonationRequestTime = now;
-		player.PlayerClanData.CurrentDonationCount = 0;
+		Queue( new ClanActionRequest( _clan, new string[] { _clan.Information.Id + "-" + player.Id }, ( record, requests ) =>
+		{
+			TakeDonations( requests[0] );
+			requests[0].Set( "ClanId", _clan.Information.Id ).Set( "PlayerId", player.Id ).Set( "CardId", cardId );
+			requests[0].Set( "Count", count ).Set( "Received", 0 ).Set( "Time", now.Ticks );
+			player.PlayerClanData.CurrentDonationCount = 0;
+			return string.Empty;
+		}, "ClanDonations" ) );
 	}
 
 	/// <summary>
-	/// The player gives one card to another member's open request, within the give limit of the
-	/// card's rarity at their arena: the card goes from their collection, the donation is counted
-	/// and rewarded with XP and supplies, and the request counts it. False when refused.
+	/// The player has the cards given to their own request since they last took them in.
+	/// </summary>
+	public static void TakeDonations( DatabaseObject request )
+	{
+		Player player = Singleton<PlayerManager>.Instance.DefaultPlayer;
+		int received = request.GetInt( "Received", 0 );
+		if( request.GetString( "PlayerId", string.Empty ) == player.Id && received > player.PlayerClanData.CurrentDonationCount )
+		{
+			player.AddCards( new Card( request.GetString( "CardId", string.Empty ), received - player.PlayerClanData.CurrentDonationCount ), CardStatistics.CardSource.Donation );
+			player.PlayerClanData.CurrentDonationCount = received;
+		}
+	}
+
+	/// <summary>
+	/// The player gives one card to another member's open request, within the interval's give
+	/// limit and, to one request, the give limit of the card's rarity at their arena: the card goes
+	/// from their collection, the donation is counted and rewarded with XP and supplies, and the
+	/// request counts it and what each member gave. False when refused.
 	/// </summary>
 	public bool Donate( StorageCache request )
 	{
@@ -197,7 +216,8 @@ public class ClanManagement
 		}
 		RarityDefinition.RarityType rarity = card.CardDefinition.RarityDefinition.Rarity;
 		GameData_Clan settings = GameData<GameData_Clan>.Instance;
-		if( player.PlayerClanData.DonationsGiven >= settings.GetDonationGiveLimit( player.PlayerRating.Arena, rarity ) )
+		int given = data.GetObjectOrEmpty( "Givers" ).GetInt( player.Id, 0 );
+		if( player.PlayerClanData.DonationsGiven >= settings.DonationGiveLimit || given >= settings.GetDonationGiveLimit( player.PlayerRating.Arena, rarity ) )
 		{
 			return false;
 		}
@@ -206,6 +226,7 @@ public class ClanManagement
 		player.PlayerInfo.AddXP( settings.GetDonationXP( rarity ) );
 		player.Currency.Supplies += settings.GetDonationSupplies( rarity );
 		data.Set( "Received", received + 1 );
+		data.GetObjectOrAdd( "Givers" ).Set( player.Id, given + 1 );
 		ServerAPI_Storage.CommitChanges( request );
 		return true;
 	}

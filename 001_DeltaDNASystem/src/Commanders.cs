@@ -92,6 +92,7 @@ public class Commanders : Game
         TimeManager.Instance.Reset();
         PlayerManager.Instance.Reset();
         TutorialManager.Instance.Reset();
+        NetworkErrorHandling.Instance.IsDisplayingError = false;
 
         // These static caches are reached without an instance, so they are cleared here
         // explicitly.

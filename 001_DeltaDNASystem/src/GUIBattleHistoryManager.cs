@@ -27,6 +27,11 @@ public class GUIBattleHistoryManager : UIMappings
 	/// </summary>
 	private class Entry : UIMappings
 	{
+		private enum Labels
+		{
+			Battle
+		}
+
 		private enum Function
 		{
 			Watch

@@ -78,17 +78,11 @@ public class GUIClanDonations : UIMappings
 
 	private void TakeRequests( List<StorageCache> requests )
 	{
-		Player player = Singleton<PlayerManager>.Instance.DefaultPlayer;
 		_requests.Clear();
 		foreach( StorageCache request in requests )
 		{
 			_requests.Add( new Entry( request ) );
-			int received = request.DatabaseObject.GetInt( "Received", 0 );
-			if( request.DatabaseObject.GetString( "PlayerId", string.Empty ) == player.Id && received > player.PlayerClanData.CurrentDonationCount )
-			{
-				player.AddCards( new Card( request.DatabaseObject.GetString( "CardId", string.Empty ), received - player.PlayerClanData.CurrentDonationCount ), CardStatistics.CardSource.Donation );
-				player.PlayerClanData.CurrentDonationCount = received;
-			}
+			ClanManagement.TakeDonations( request.DatabaseObject );
 		}
 	}
 }

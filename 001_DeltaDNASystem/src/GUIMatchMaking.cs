@@ -25,6 +25,11 @@ public class GUIMatchMaking : UIMappings
 		{
 			if( (Function)function == Function.Continue )
 			{
+				// Continue acts only once the battle's result shows.
+				if( !GUIHelper.IsUIVisble( "BattleResult" ) )
+				{
+					return;
+				}
 				// The result's rating and XP count up to their new values as the screen closes.
 				foreach( RewardAnimationManager.RewardType type in System.Enum.GetValues( typeof( RewardAnimationManager.RewardType ) ) )
 				{

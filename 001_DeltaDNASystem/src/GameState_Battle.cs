@@ -24,6 +24,8 @@ public class GameState_Battle : GameState
 		_ended = false;
 		_replay = null;
 		_shown = false;
+		Result = string.Empty;
+		GUIHelper.SetUIVisible( "BattleResult", false );
 		GUIHelper.SetUIVisible( "BattleUI", true );
 	}
 

@@ -30,6 +30,7 @@ public class PlayerClanData
         dbObject.Set("DonationTime", _lastDonationRequestTime.Ticks);
         dbObject.Set("DonationCount", _donationsReceivedSinceRequest);
         dbObject.Set("DonationsGiven", _donationsGivenThisInterval);
+        dbObject.Set("DonationGiveTime", _donationGiveTime.Ticks);
         dbObject.Set("JoinTime", _clanJoinedTime.Ticks);
         dbObject.Set("LastClanId", _lastClanId);
         dbObject.Set("ChatViewed", _chatViewed.Ticks);
@@ -40,6 +41,7 @@ public class PlayerClanData
         _lastDonationRequestTime = new DateTime(dbObject.GetLong("DonationTime", 0));
         _donationsReceivedSinceRequest = dbObject.GetInt("DonationCount", 0);
         _donationsGivenThisInterval = dbObject.GetInt("DonationsGiven", 0);
+        _donationGiveTime = new DateTime(dbObject.GetLong("DonationGiveTime", 0));
         _clanJoinedTime = new DateTime(dbObject.GetLong("JoinTime", 0));
         _lastClanId = dbObject.GetString("LastClanId", String.Empty);
         _chatViewed = new DateTime(dbObject.GetLong("ChatViewed", 0));
@@ -98,7 +100,11 @@ public class PlayerClanData
 
     public int DonationsGiven
     {
-        get { return _donationsGivenThisInterval; }
+        get
+        {
+            UpdateDonationPeriod();
+            return _donationsGivenThisInterval;
+        }
     }
 
     //------------------------------------------------------------//

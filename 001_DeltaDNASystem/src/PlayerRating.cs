@@ -101,8 +101,7 @@ public class PlayerRating
     
     /// <summary>
     /// A null record means rating 0. A missing Location asks for a default location through a
-    /// callback, and the id stays empty until that callback gets a non-null location, which the
-    /// default player's rating record then keeps.
+    /// callback, and the id stays empty until that callback gets a non-null location.
     /// </summary>
     public void LoadRating(PlayerIOClient.DatabaseObject data)
     {
@@ -120,10 +119,11 @@ public class PlayerRating
         if (location != null)
         {
             _locationId = location.Id;
-            // The local leaderboard sorts the rating records on their Location.
+            // The local leaderboard sorts the rating records on their Location and Rating.
             if (_ratingCache != null && _player == Singleton<PlayerManager>.Instance.DefaultPlayer)
             {
                 _ratingCache.DatabaseObject.Set("Location", _locationId);
+                _ratingCache.DatabaseObject.Set("Rating", _rating);
                 ServerAPI_Storage.CommitChanges(_ratingCache);
             }
         }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The players with the highest ratings, best first, everywhere or at a location: the PlayerRating
-/// records ranked, each player not yet loaded.
+/// records ranked, each player not yet loaded but the signed-in one, who is the default player.
 /// </summary>
 public class ServerRequest_Leadboard
 {
@@ -36,8 +36,14 @@ public class ServerRequest_Leadboard
 	{
 		if( _ranking.State == ServerAPI_Storage.State.Loaded && _results.Count == 0 )
 		{
+			Player defaultPlayer = Singleton<PlayerManager>.Instance.DefaultPlayer;
 			foreach( StorageCache rating in _ranking.Results )
 			{
+				if( defaultPlayer != null && rating.DatabaseObject.Key == defaultPlayer.Id )
+				{
+					_results.Add( defaultPlayer );
+					continue;
+				}
 				Player player = new Player();
 				player.Id = rating.DatabaseObject.Key;
 				_results.Add( player );

@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// The platform's store: the products the game offers and buying them. A paid purchase is
-/// recorded in the player's purchases, and every purchase is reported to GameData_IAPs. A paid premium purchase stays open until the game has completed it, and is
-/// reported again by Update until then.
+/// recorded in the player's purchases, and every purchase is reported to GameData_IAPs. A paid
+/// premium purchase stays open until the game has completed it, and is reported again by Update
+/// until then.
 /// </summary>
 public class Store
 {

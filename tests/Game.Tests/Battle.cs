@@ -49,6 +49,26 @@ public static class Battle
 		}
 	}
 
+	/// <summary>
+	/// Once the battle's result is continued, watches the newest battle of the history to its end:
+	/// the replay's result.
+	/// </summary>
+	public static string WatchNewest()
+	{
+		GUIMatchMaking.Instance.ExecuteFunction("Continue");
+		for (int frame = 0; frame < 5 && GUIBattleHistoryManager.Instance.GetValue("Entries") == 0; frame++)
+		{
+			EngineLoop.RunFrame(0.1f);
+		}
+		((UIMappings)GUIBattleHistoryManager.Instance.GetObject("Entries", 0)).ExecuteFunction("Watch");
+		UIMappings controls = (UIMappings)UIVariableMappingManager.GetMapping("ReplayControls");
+		for (int frame = 0; frame < 2500 && controls.GetLabel("Result") == string.Empty; frame++)
+		{
+			EngineLoop.RunFrame(0.1f);
+		}
+		return controls.GetLabel("Result");
+	}
+
 	public static Entity Find(BattleRoom room, int side, string id)
 	{
 		return room.World.GetEntities(side).Find(entity => entity.Definition.Id == id);

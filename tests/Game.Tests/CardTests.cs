@@ -62,4 +62,21 @@ public class CardTests
 		Assert.Equal("600", health.GetLabel("Value"));
 
 	}
+
+	[Fact]
+	public void EveryCardInTheCollectionShowsItsName()
+	{
+		Player player = TestGame.LoadPlayer("collector-" + Guid.NewGuid().ToString("N"));
+		GameData_Cards cards = GameData<GameData_Cards>.Instance;
+		for (int i = 0; i < cards.NumCards; i++)
+		{
+			player.AddCards(cards.GetCard(i).Id, 1, CardStatistics.CardSource.Chest);
+		}
+		GUIPlayerDeck.Instance.SyncCards();
+		Assert.Equal(cards.NumCards, GUIPlayerDeck.Instance.GetValue("Collection"));
+		for (int i = 0; i < cards.NumCards; i++)
+		{
+			Assert.NotEqual(string.Empty, ((GUICard)GUIPlayerDeck.Instance.GetObject("Collection", i)).GetLabel("Name"));
+		}
+	}
 }

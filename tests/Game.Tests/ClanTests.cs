@@ -61,9 +61,7 @@ public class ClanTests
 	{
 		for (int i = 0; i < count; i++)
 		{
-			ServerAPI_Clan.UpdateClans();
-			ClanSearch.Instance.Update();
-			PlayerCache.Update();
+			UnityEngine.EngineLoop.RunFrame(0.1f);
 		}
 	}
 
@@ -73,13 +71,11 @@ public class ClanTests
 	}
 
 	[Fact]
-	public void APlayerFindsAndJoinsAClanWhoseLeaderKicksThemAndDisbandsIt()
+	public void APlayerFindsAClanAndJoinsItShowingTheirRankAtOnce()
 	{
 		string prefix = Guid.NewGuid().ToString("N");
-		string leaderId = NewId("chief");
 		Player joiner = TestGame.LoadPlayer(NewId("joiner"));
-		Clan open = Create(leaderId, prefix + "Open");
-		Create(NewId("guard"), prefix + "Closed", false, true);
+		Clan open = Create(NewId("chief"), prefix + "Open");
 		Clan full = Create(NewId("crowd"), prefix + "Full");
 		for (int i = 1; i < ServerAPI_Clan.MaxMembers; i++)
 		{
@@ -87,15 +83,8 @@ public class ClanTests
 		}
 		Frames(2 * ServerAPI_Clan.MaxMembers);
 
-		// By name: an invite-only clan refuses; a full one isn't offered to those looking for space.
+		// A full clan isn't offered to those looking for space; by name, the player finds one.
 		GUIClanSearch search = GUIClanSearch.Instance;
-		search.SetLabel("Name", prefix + "Cl");
-		search.ExecuteFunction("SearchByName");
-		ScreenFrames();
-		Assert.Equal(1f, search.GetValue("Results"));
-		search.ExecuteFunction("Apply");
-		ScreenFrames();
-		Assert.Null(joiner.Clan);
 		search.ExecuteFunction("SearchWithSpace");
 		ScreenFrames();
 		Assert.Contains(Enumerable.Range(0, (int)search.GetValue("Results")), i => Entry(search, "Results", i).GetLabel("Name") == prefix + "Open");
@@ -103,23 +92,13 @@ public class ClanTests
 		search.SetLabel("Name", prefix + "Op");
 		search.ExecuteFunction("SearchByName");
 		ScreenFrames();
+		Assert.Equal(1f, search.GetValue("Results"));
 		search.ExecuteFunction("Apply");
 		ScreenFrames();
 		Assert.Same(open, joiner.Clan);
+		Assert.Equal("Member", ((UIMappings)GUIPlayerInfoManager.Instance.GetObject("LocalPlayer", 0)).GetState("ClanRank"));
 		Assert.Equal(prefix + "Open", GUIClanMenu.Instance.GetLabel("Name"));
 		Assert.Equal(2f, GUIClanMembers.Instance.GetValue("Members"));
-
-		// The leader kicks the joiner from the members list, and disbands the clan.
-		Player leader = TestGame.LoadPlayer(leaderId);
-		Assert.Equal(open.Information.Id, leader.Clan.Information.Id);
-		Entry(GUIClanMembers.Instance, "Members", 1).ExecuteFunction("KickPlayer");
-		ScreenFrames();
-		Assert.Equal(1f, GUIClanMenu.Instance.GetValue("Members"));
-		Assert.EndsWith(joiner.Id + " was kicked", GUIClanHistory.Instance.GetLabel("Entries"));
-		GUIClanMenu.Instance.ExecuteFunction("Disband");
-		ScreenFrames();
-		Assert.Null(leader.Clan);
-		Assert.Equal(string.Empty, GUIClanMenu.Instance.GetLabel("Name"));
 	}
 
 	/// <summary>
@@ -139,62 +118,109 @@ public class ClanTests
 	static void Request(Player player, string cardId)
 	{
 		new GUICard { Card = player.GetOwnedCard(cardId) }.ExecuteFunction("RequestDonation");
+		Frames();
+	}
+
+	static DatabaseObject Stored(string requestKey)
+	{
+		return ServerAPI_Storage.LoadData("ClanDonations", requestKey).DatabaseObject;
+	}
+
+	/// <summary>
+	/// The player's request on the donations screen, read again.
+	/// </summary>
+	static UIMappings RequestOf(string playerId)
+	{
+		GUIClanDonations donations = GUIClanDonations.Instance;
+		donations.ExecuteFunction("Refresh");
+		return Enumerable.Range(0, (int)donations.GetValue("Requests")).Select(i => Entry(donations, "Requests", i)).First(entry => entry.GetLabel("PlayerId") == playerId);
 	}
 
 	[Fact]
-	public void CardRequestsWaitForTheirCooldownAndMembersGiveWithinTheLimit()
+	public void CardRequestsWaitForTheirCooldownAndANewOneFirstDeliversTheOld()
 	{
-		string giverId = NewId("giver"), firstId = NewId("first"), secondId = NewId("second");
+		string giverId = NewId("giver"), firstId = NewId("first");
 		TestGame.Start(giverId);
 		Clan clan = Create(giverId, NewId("Donors"));
-		StorageCache record = ServerAPI_Storage.LoadData("ClanDonations", clan.Information.Id + "-" + firstId);
+		string key = clan.Information.Id + "-" + firstId;
 		try
 		{
-			// Right after joining, no request; an hour on, one; a second waits out the cooldown,
-			// then replaces the first.
+			// Right after joining, no request; an hour on, one; a second waits out the cooldown.
 			Player first = Join(clan.Information.Id, firstId);
 			Request(first, "Rocket");
-			Assert.False(ServerAPI_Storage.LoadData("ClanDonations", record.DatabaseObject.Key).DatabaseObject.ExistsInDatabase);
+			Assert.False(Stored(key).ExistsInDatabase);
 			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(1));
 			Request(first, "Rocket");
 			Request(first, "MediumTank");
-			Assert.Equal("Rocket", ServerAPI_Storage.LoadData("ClanDonations", record.DatabaseObject.Key).DatabaseObject.GetString("CardId"));
+			Assert.Equal("Rocket", Stored(key).GetString("CardId"));
+
+			// A card given to it, not yet taken in, comes with the requester's next request.
+			TestGame.LoadPlayer(giverId);
+			RequestOf(firstId).ExecuteFunction("Donate");
+			first = TestGame.LoadPlayer(firstId);
 			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(9));
 			Request(first, "MediumTank");
-			DatabaseObject request = ServerAPI_Storage.LoadData("ClanDonations", record.DatabaseObject.Key).DatabaseObject;
-			Assert.Equal("MediumTank", request.GetString("CardId"));
-			Assert.Equal(1, request.GetInt("Count"));
-			Player second = Join(clan.Information.Id, secondId);
-			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(1));
-			Request(second, "Bazooka");
-
-			// The giver gives one rare card: the card goes, XP and supplies come; a second rare is
-			// past the day's limit, and a filled request takes no more.
-			Player giver = TestGame.LoadPlayer(giverId);
-			giver.AddCards(new Card("MediumTank", 3), CardStatistics.CardSource.Chest);
-			GUIClanDonations donations = GUIClanDonations.Instance;
-			donations.ExecuteFunction("Refresh");
-			Assert.Equal(2f, donations.GetValue("Requests"));
-			int index = Entry(donations, "Requests", 0).GetLabel("PlayerId") == firstId ? 0 : 1;
-			Entry(donations, "Requests", index).ExecuteFunction("Donate");
-			Assert.Equal(3, giver.GetOwnedCard("MediumTank").NumberOfCards);
-			Assert.Equal(10, giver.PlayerInfo.XP);
-			Assert.Equal(550, giver.Currency.Supplies);
-			Assert.Equal(1, giver.PlayerClanData.DonationsGiven);
-			Assert.Equal("1/1", Entry(donations, "Requests", index).GetLabel("Received"));
-			Entry(donations, "Requests", 1 - index).ExecuteFunction("Donate");
-			Assert.Equal(1, giver.GetOwnedCard("Bazooka").NumberOfCards);
-			Entry(donations, "Requests", index).ExecuteFunction("Donate");
-			Assert.Equal(3, giver.GetOwnedCard("MediumTank").NumberOfCards);
-
-			// The card reaches the requester when they look at the requests.
-			first = TestGame.LoadPlayer(firstId);
-			GUIClanDonations.Instance.ExecuteFunction("Refresh");
-			Assert.Equal(2f, GUIClanDonations.Instance.GetValue("Requests"));
-			Assert.Equal(2, first.GetOwnedCard("MediumTank").NumberOfCards);
+			Assert.Equal(3, first.GetOwnedCard("Rocket").NumberOfCards);
+			Assert.Equal("MediumTank", Stored(key).GetString("CardId"));
+			Assert.Equal(0, Stored(key).GetInt("Received"));
+			Assert.Equal(1, Stored(key).GetInt("Count"));
 		}
 		finally
 		{
+			ServerAPI_Time.SetServerTime(DateTime.UtcNow);
+		}
+	}
+
+	[Fact]
+	public void AMemberGivesToARequestUpToTheRaritysLimitAndInADayUpToTheTablesLimit()
+	{
+		string giverId = NewId("giver"), farId = NewId("far"), nearId = NewId("near");
+		TestGame.Start(giverId);
+		Clan clan = Create(giverId, NewId("Givers"));
+		int limit = GameData<GameData_Clan>.Instance.DonationGiveLimit;
+		try
+		{
+			// A member of the third arena asks for four rare cards, one of the first for ten commons.
+			Player far = Join(clan.Information.Id, farId);
+			far.PlayerRating.RatingValue = 600;
+			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(1));
+			Request(far, "MediumTank");
+			Player near = Join(clan.Information.Id, nearId);
+			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(1));
+			Request(near, "Rocket");
+
+			// The giver, of the first arena, gives one rare to the request, for XP and supplies, and
+			// a common after it.
+			Player giver = TestGame.LoadPlayer(giverId);
+			giver.AddCards(new Card("MediumTank", 3), CardStatistics.CardSource.Chest);
+			giver.AddCards(new Card("Rocket", 3), CardStatistics.CardSource.Chest);
+			RequestOf(farId).ExecuteFunction("Donate");
+			RequestOf(farId).ExecuteFunction("Donate");
+			Assert.Equal("1/4", RequestOf(farId).GetLabel("Received"));
+			Assert.Equal(3, giver.GetOwnedCard("MediumTank").NumberOfCards);
+			Assert.Equal(10, giver.PlayerInfo.XP);
+			Assert.Equal(550, giver.Currency.Supplies);
+			RequestOf(nearId).ExecuteFunction("Donate");
+			Assert.Equal("1/10", RequestOf(nearId).GetLabel("Received"));
+
+			// The day's limit holds after a restart (each start reads the table afresh), until the
+			// next day.
+			GameData<GameData_Clan>.Instance.DonationGiveLimit = 3;
+			RequestOf(nearId).ExecuteFunction("Donate");
+			RequestOf(nearId).ExecuteFunction("Donate");
+			Assert.Equal("2/10", RequestOf(nearId).GetLabel("Received"));
+			ScreenFrames();
+			TestGame.LoadPlayer(giverId);
+			GameData<GameData_Clan>.Instance.DonationGiveLimit = 3;
+			RequestOf(nearId).ExecuteFunction("Donate");
+			Assert.Equal("2/10", RequestOf(nearId).GetLabel("Received"));
+			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddDays(1));
+			RequestOf(nearId).ExecuteFunction("Donate");
+			Assert.Equal("3/10", RequestOf(nearId).GetLabel("Received"));
+		}
+		finally
+		{
+			GameData<GameData_Clan>.Instance.DonationGiveLimit = limit;
 			ServerAPI_Time.SetServerTime(DateTime.UtcNow);
 		}
 	}

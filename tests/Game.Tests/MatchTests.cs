@@ -87,11 +87,9 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void DraggedCardsCycleTheHandTheRatingTicksUpAndTheReplayEndsAlike()
+	public void DraggedCardsCycleTheHand()
 	{
-		Player player = LoadPlayer("dragger");
-		player.PlayerRating.RatingValue = 100;
-		string dataVersion = Singleton<GameDataManager>.Instance.DataVersion;
+		LoadPlayer("dragger");
 		GUIMatchMaking.Instance.ExecuteFunction("Battle");
 		LocalAI.Enabled = false;
 		BattleRoom room = Singleton<BattleManager>.Instance.CurrentGame;
@@ -101,55 +99,81 @@ public class MatchTests
 		cardObject.AddComponent<UIVariableObject>().VariableIndex = 0;
 		GUIDraggableBattleCard card = cardObject.AddComponent<GUIDraggableBattleCard>();
 		EngineLoop.RunFrame(0);
-
-		// Too short a drag plays nothing; a played card's slot takes the next card, which the
-		// command points left can't pay for yet.
-		Card first = hand.GetCard(0);
-		Card next = hand.NextCard;
-		Drag(card, 0.2f, -2, 3);
-		Assert.Same(first, hand.GetCard(0));
-		Drag(card, 0.3f, -2, 3);
-		Assert.Same(next, hand.GetCard(0));
-		Assert.Contains("can't deploy", Log.During(() => Drag(card, 0.3f, -2, 3)));
-		Assert.Same(next, hand.GetCard(0));
-
-		// The played card comes back after the four that waited.
-		int plays = 1;
-		for (int frame = 0; frame < 2500 && !room.BattleState.Ended; frame++)
+		try
 		{
-			if (room.LocalPlayerCommandPoints.CanAfford(hand.GetCard(0).CardDefinition.CostDefinition.Cost))
+			// Too short a drag plays nothing; a played card's slot takes the next card, which the
+			// command points left can't pay for yet.
+			Card first = hand.GetCard(0);
+			Card next = hand.NextCard;
+			Drag(card, 0.2f, -2, 3);
+			Assert.Same(first, hand.GetCard(0));
+			Drag(card, 0.3f, -2, 3);
+			Assert.Same(next, hand.GetCard(0));
+			Assert.Contains("can't deploy", Log.During(() => Drag(card, 0.3f, -2, 3)));
+			Assert.Same(next, hand.GetCard(0));
+
+			// The played card comes back after the four that waited.
+			for (int plays = 1, frame = 0; frame < 2500 && plays < 5; frame++)
 			{
-				Drag(card, 0.3f, -2, 3);
-				Assert.True(++plays != 5 || hand.GetCard(0) == first);
+				if (room.LocalPlayerCommandPoints.CanAfford(hand.GetCard(0).CardDefinition.CostDefinition.Cost))
+				{
+					Drag(card, 0.3f, -2, 3);
+					plays++;
+				}
+				EngineLoop.RunFrame(0.1f);
 			}
-			EngineLoop.RunFrame(0.1f);
+			Assert.Same(first, hand.GetCard(0));
 		}
-		EngineLoop.RunFrame(0.1f);
-		string result = GUIMatchMaking.Instance.GetLabel("Result");
-		Assert.StartsWith("win ", result);
+		finally
+		{
+			LocalAI.Enabled = true;
+			UnityEngine.Object.Destroy(cardObject);
+		}
+	}
+
+	[Fact]
+	public void TheRatingTicksUpOnceTheResultIsContinued()
+	{
+		Player player = LoadPlayer("ticker");
+		player.PlayerRating.RatingValue = 100;
+		Fight(false);
 		UIMappings panel = (UIMappings)GUIPlayerInfoManager.Instance.GetObject("LocalPlayer", 0);
 		Assert.Equal("100", panel.GetLabel("Rating"));
 		GUIMatchMaking.Instance.ExecuteFunction("Continue");
 		EngineLoop.RunFrame(0.5f);
 		Assert.Equal("130", panel.GetLabel("Rating"));
-		LocalAI.Enabled = true;
-		UnityEngine.Object.Destroy(cardObject);
+	}
 
-		// The history's entry replays the deploys to the same result; Back leaves it.
-		for (int frame = 0; frame < 5 && GUIBattleHistoryManager.Instance.GetValue("Entries") == 0; frame++)
-		{
-			EngineLoop.RunFrame(0.1f);
-		}
-		((UIMappings)GUIBattleHistoryManager.Instance.GetObject("Entries", 0)).ExecuteFunction("Watch");
+	[Fact]
+	public void ContinueActsOnlyOnTheResultAndTheNextBattleShowsNone()
+	{
+		LoadPlayer("continuer");
+		Fight(false);
+		GUIMatchMaking.Instance.ExecuteFunction("Continue");
+		GUIMatchMaking.Instance.ExecuteFunction("Battle");
+		Assert.Equal(string.Empty, GUIMatchMaking.Instance.GetLabel("Result"));
+		Assert.False(GUIHelper.IsUIVisble("BattleResult"));
+		GUIMatchMaking.Instance.ExecuteFunction("Continue");
+		Assert.IsType<GameState_Battle>(GameState.Current);
+	}
+
+	[Fact]
+	public void TheHistorysReplayOfABattleEndsAlike()
+	{
+		LoadPlayer("replayer");
+		Fight(false);
+		Assert.Equal(GUIMatchMaking.Instance.GetLabel("Result"), Battle.WatchNewest());
 		Assert.True(Singleton<BattleManager>.Instance.CurrentGame.Replay);
-		UIMappings controls = (UIMappings)UIVariableMappingManager.GetMapping("ReplayControls");
-		for (int frame = 0; frame < 2500 && controls.GetLabel("Result") == string.Empty; frame++)
-		{
-			EngineLoop.RunFrame(0.1f);
-		}
-		Assert.Equal(result, controls.GetLabel("Result"));
-		controls.ExecuteFunction("Back");
+		((UIMappings)UIVariableMappingManager.GetMapping("ReplayControls")).ExecuteFunction("Back");
 		Assert.IsType<GameState_FrontEnd>(GameState.Current);
+	}
+
+	[Fact]
+	public void ABattleLeavesTheDataVersionAlone()
+	{
+		LoadPlayer("versioned");
+		string dataVersion = Singleton<GameDataManager>.Instance.DataVersion;
+		GUIMatchMaking.Instance.ExecuteFunction("Battle");
 		Assert.Equal(dataVersion, Singleton<GameDataManager>.Instance.DataVersion);
 	}
 
@@ -175,6 +199,8 @@ public class MatchTests
 		{
 			ai.PlayerCommandPointMultiplier = FixedFloat.One;
 			ai.AIHealthScaleMultiplier = FixedFloat.One;
+			BattleCommandPoints.LocalPlayerCommandPointMutliplier = FixedFloat.One;
+			BattleCommandPoints.EnemyPlayerCommandPointMutliplier = FixedFloat.One;
 		}
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using PlayerIOClient;
 using Xunit;
 
@@ -114,5 +115,43 @@ public class ProfileTests
 		player.PlayerRating.RatingValue = 100;
 		Assert.Equal(1, player.PlayerRating.Arena);
 		Assert.Equal(350, player.PlayerStats.HighestRating);
+	}
+
+	[Fact]
+	public void ANewPlayerIsRankedAtRatingZeroAndAPlayerResetStartsAgainAtIt()
+	{
+		string id = NewId();
+		Player player = TestGame.LoadPlayer(id);
+		StorageCacheListResult ranked = ServerAPI_Storage.LoadRange("PlayerRating", "ByRating", new object[0], 0, 0, int.MaxValue);
+		Assert.Contains(ranked.Results, rating => rating.DatabaseObject.Key == id);
+		player.PlayerRating.RatingValue = 450;
+		player.PlayerRating.SaveUpdatedRatingValue();
+
+		// A profile from before the current tutorials, stopped after the first battle, is reset.
+		StorageCache profile = ServerAPI_Storage.LoadData("PlayerDecks", id);
+		profile.DatabaseObject.Set("Tutorial", new DatabaseObject().Set("Battle1", true));
+		ServerAPI_Storage.CommitChanges(profile);
+		TestGame.LoadPlayer(id);
+		Assert.Equal(0, TestGame.LoadPlayer(id).PlayerRating.RatingValue);
+	}
+
+	[Fact]
+	public void OptionsSetAfterTheLeaderboardListsThePlayerAreSaved()
+	{
+		string id = NewId();
+		Player player = TestGame.LoadPlayer(id);
+		player.PlayerRating.RatingValue = 800000;
+		player.PlayerRating.SaveUpdatedRatingValue();
+		GUILeaderboard.Instance.ExecuteFunction("RefreshGlobalPlayers");
+		for (int frame = 0; frame < 5; frame++)
+		{
+			UnityEngine.EngineLoop.RunFrame(0.1f);
+		}
+		PlayerLeaderboard board = Singleton<Leaderboard>.Instance.GlobalPlayerLeaderboard;
+		Assert.Contains(player, Enumerable.Range(0, board.GetNumResults()).Select(board.GetResult));
+
+		((UIMappings)UIVariableMappingManager.GetMapping("Options")).SetValue("MusicVolume", 0.25f);
+		UnityEngine.EngineLoop.RunFrame(0.1f);
+		Assert.Equal(0.25f, TestGame.LoadPlayer(id).OptionsData.MusicVolume);
 	}
 }

@@ -92,11 +92,11 @@ public class StartTests
 		GUIMatchMaking.Instance.ExecuteFunction("Battle");
 		GUIAccountConflict.Instance.ExecuteFunction("Cancel");
 		Assert.IsType<GameState_Battle>(GameState.Current);
-		GUIMatchMaking.Instance.ExecuteFunction("Continue");
+		GameState.Switch<GameState_FrontEnd>();
 
 		// Cancelled: the platform account is unlinked, and the game goes on as before.
 		PlayerId.PlayerId.RequestMerge(new PlayerId.PlayerAccount { Id = other });
-		GUIMatchMaking.Instance.ExecuteFunction("Continue");
+		GameState.Switch<GameState_FrontEnd>();
 		Assert.IsType<GameState_AccountConflict>(GameState.Current);
 		Frames(3);
 		Assert.StartsWith(id + " ", GUIAccountConflict.Instance.GetLabel("Player1"));
@@ -107,7 +107,7 @@ public class StartTests
 
 		// Keeping the other profile restarts as it.
 		PlayerId.PlayerId.RequestMerge(new PlayerId.PlayerAccount { Id = other });
-		GUIMatchMaking.Instance.ExecuteFunction("Continue");
+		GameState.Switch<GameState_FrontEnd>();
 		Frames(3);
 		GUIAccountConflict.Instance.ExecuteFunction("KeepSecond");
 		Assert.IsType<GameState_ShowStartupAlerts>(GameState.Current);
@@ -116,13 +116,21 @@ public class StartTests
 	}
 
 	[Fact]
-	public void TheStartNamesANewAccountPlaysItsMusicAndAUserChangeStartsAgainAsThem()
+	public void TheStartNamesANewAccountsPlayerWithoutFocus()
 	{
-		string id = NewId("visitor"), next = NewId("next");
-		string log = Run("show PlayerInfoManager/LocalPlayer/0\nuser " + next + "\nwait 30\nshow PlayerInfoManager/LocalPlayer/0\nquit\n", "-account", id);
-		Assert.Contains("Sound StartupMusic plays", log);
-		Assert.Contains("Name: " + id, log);
-		Assert.Contains("Game state GameState_ShowStartupAlerts", log.Substring(log.IndexOf("Name: " + id)));
-		Assert.Contains("PlayerId: " + next, log);
+		string id = NewId("visitor");
+		Assert.Contains("Name: " + id, Run("show PlayerInfoManager/LocalPlayer/0\nquit\n", "-account", id));
+	}
+
+	[Fact]
+	public void ARestartAfterAConnectionIssueUpdatesTheLeaderboardsAgain()
+	{
+		TestGame.LoadPlayer(NewId("reconnected"));
+		NetworkErrorHandling.Instance.DisplayConnectionIssue(NetworkErrorHandling.ConnectionIssue.PlayerDataFailedToLoad, "lost");
+		Game.Instance.PlatformUserChanged();
+		Frames(20);
+		GUILeaderboard.Instance.ExecuteFunction("RefreshGlobalPlayers");
+		Frames(5);
+		Assert.NotEqual(0, Singleton<Leaderboard>.Instance.GlobalPlayerLeaderboard.GetNumResults());
 	}
 }

@@ -4,8 +4,8 @@ using UnityEngine;
 /// Starts the game as the program does: the first scene's object with Commanders, the platform's
 /// user signed in, and frames run until the start reaches the front end (or the tools) and the
 /// profile's first save is done. A start loads the first scene afresh, which ends the game
-/// started before as quitting does, and a battle still current is shut down first. The new account's first tutorial is reset, so that a test
-/// plays the game past it.
+/// started before as quitting does, and a battle still current is shut down first. The new
+/// account's first tutorial is reset, so that a test plays the game past it.
 /// </summary>
 public static class TestGame
 {

@@ -166,4 +166,32 @@ public class TutorialTests
 		Assert.Equal("Battle1", tutorials.Current.Id);
 		tutorials.Reset();
 	}
+
+	[Fact]
+	public void TutorialOnesWinWatchedFromTheHistoryDeploysEveryCardAndEndsAlike()
+	{
+		NewPlayer();
+		Singleton<TutorialManager>.Instance.StartTutorial();
+		Press("FirstBattle");
+		GameState.Current.Update(0.1f);
+		BattleRoom room = Singleton<BattleManager>.Instance.CurrentGame;
+		for (int frame = 0; frame < 2500 && !room.BattleState.Ended; frame++)
+		{
+			Press("TutorialCharacterHidden");
+			Card card = room.LocalPlayerBattleCards.GetCard(1);
+			if (room.LocalPlayerCommandPoints.CanAfford(card.CardDefinition.CostDefinition.Cost))
+			{
+				room.LocalPlayerBattleCards.SelectedCard = card;
+				Singleton<BattleInputManager>.Instance.SpawnSelectedAtScreenPos(new Vector2(-2, 3));
+			}
+			GameState.Current.Update(0.1f);
+		}
+		GameState.Current.Update(0.1f);
+		string result = GUIMatchMaking.Instance.GetLabel("Result");
+		Assert.StartsWith("win ", result);
+		string replay = null;
+		Assert.DoesNotContain("can't deploy", Log.During(() => replay = Battle.WatchNewest()));
+		Assert.Equal(result, replay);
+		Singleton<TutorialManager>.Instance.Reset();
+	}
 }
