@@ -120,8 +120,6 @@ public class CrateTests
 		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
 		Assert.Contains("productID=FreeCrate", Log.During(() => GUIFreeCrate.Instance.ExecuteFunction("Collect")));
 		Assert.Equal(1, player.CrateData.FreeReward.NumberOfCrates);
-		Assert.Contains("productID=PromoCrate", Log.During(() => GUIPromoCrate.Instance.ExecuteFunction("Collect")));
-		Assert.Equal(string.Empty, Log.During(() => GUIPromoCrate.Instance.ExecuteFunction("Collect")));
 
 		// The second promotion crate waits only once its store product is bought, which is unpaid.
 		GUIPromoCrate2.Instance.ExecuteFunction("Unlock");

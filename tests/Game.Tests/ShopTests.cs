@@ -43,9 +43,16 @@ public class ShopTests
 
 		// A price changed in memory is refused, and costs nothing.
 		SuppliesIAP iap = GameData<GameData_IAPs>.Instance.GetSupplyIAP(0);
+		int cost = iap.PremiumCost;
 		iap.PremiumCost = 1;
-		supplies.ExecuteFunction("Purchase");
-		iap.PremiumCost = 60;
+		try
+		{
+			supplies.ExecuteFunction("Purchase");
+		}
+		finally
+		{
+			iap.PremiumCost = cost;
+		}
 		Assert.Equal(40, player.Currency.Premium);
 		Assert.Equal(1480, player.Currency.Supplies);
 	}
