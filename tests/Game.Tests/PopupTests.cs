@@ -13,6 +13,7 @@ public class PopupTests
 		// one at a time.
 		GUIHelper.SetUIVisible("PlayerPromote", false);
 		GUIHelper.SetUIVisible("CardPromote", false);
+		GUIHelper.SetUIVisible("TheaterPromote", false);
 		player.PlayerInfo.AddXPWithTicker(25);
 		player.PlayerRating.RatingValue = 300;
 		Assert.Contains("UI PlayerPromote shown", Log.During(() => EngineLoop.RunFrame(0.1f)));
