@@ -178,7 +178,7 @@ public class ClanManagement
 		{
 			TakeDonations( requests[0] );
 			requests[0].Set( "ClanId", _clan.Information.Id ).Set( "PlayerId", player.Id ).Set( "CardId", cardId );
-			requests[0].Set( "Count", count ).Set( "Received", 0 ).Set( "Time", now.Ticks );
+			requests[0].Set( "Count", count ).Set( "Received", 0 ).Set( "Time", now.Ticks ).Remove( "Givers" );
 			player.PlayerClanData.CurrentDonationCount = 0;
 			return string.Empty;
 		}, "ClanDonations" ) );

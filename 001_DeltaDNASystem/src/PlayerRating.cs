@@ -119,8 +119,9 @@ public class PlayerRating
         if (location != null)
         {
             _locationId = location.Id;
-            // The local leaderboard sorts the rating records on their Location and Rating.
-            if (_ratingCache != null && _player == Singleton<PlayerManager>.Instance.DefaultPlayer)
+            // The local leaderboard sorts the rating records on their Location and Rating. In
+            // tools mode the operator's own profile is not saved.
+            if (_ratingCache != null && _player == Singleton<PlayerManager>.Instance.DefaultPlayer && !Game.Instance.ToolsMode)
             {
                 _ratingCache.DatabaseObject.Set("Location", _locationId);
                 _ratingCache.DatabaseObject.Set("Rating", _rating);

@@ -163,7 +163,11 @@ public class ClanTests
 			Assert.Equal(3, first.GetOwnedCard("Rocket").NumberOfCards);
 			Assert.Equal("MediumTank", Stored(key).GetString("CardId"));
 			Assert.Equal(0, Stored(key).GetInt("Received"));
-			Assert.Equal(1, Stored(key).GetInt("Count"));
+
+			// The new request counts its givers afresh.
+			TestGame.LoadPlayer(giverId);
+			RequestOf(firstId).ExecuteFunction("Donate");
+			Assert.Equal("1/1", RequestOf(firstId).GetLabel("Received"));
 		}
 		finally
 		{
