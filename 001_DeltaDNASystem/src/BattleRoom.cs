@@ -104,11 +104,12 @@ public class BattleRoom
 		{
 			_replayed++;
 			FixedVector2 point = new FixedVector2( FixedFloat.FromFixedValue( deploy.GetLong( "X", 0 ) ), FixedFloat.FromFixedValue( deploy.GetLong( "Y", 0 ) ) );
+			int side = deploy.GetInt( "Side" );
 			if( deploy.Contains( "Points" ) )
 			{
-				_commandPoints[deploy.GetInt( "Side" )].CommandPoints = FixedFloat.FromFixedValue( deploy.GetLong( "Points", 0 ) );
+				_commandPoints[side].CommandPoints = FixedFloat.FromFixedValue( deploy.GetLong( "Points", 0 ) );
 			}
-			DeployCard( deploy.GetInt( "Side" ), GameData<GameData_Cards>.Instance.GetCard( deploy.GetString( "Card" ) ), deploy.GetInt( "Level" ), point );
+			DeployCard( side, GameData<GameData_Cards>.Instance.GetCard( deploy.GetString( "Card" ) ), deploy.GetInt( "Level" ), point );
 		}
 	}
 

@@ -29,19 +29,27 @@ public class TutorialTests
 	{
 		for (int frame = 0; frame < 100; frame++)
 		{
-			Card card = room.LocalPlayerBattleCards.GetCard(1);
-			if (room.LocalPlayerCommandPoints.CanAfford(card.CardDefinition.CostDefinition.Cost))
-			{
-				room.LocalPlayerBattleCards.SelectedCard = card;
-				Singleton<BattleInputManager>.Instance.SpawnSelectedAtScreenPos(new Vector2(-2, 3));
-			}
-			GameState.Current.Update(0.1f);
+			PlayAFrame(room);
 		}
 		Singleton<ArenaLogicManager>.Instance.ArenaLogic.GetCrownTower(losingSide, losingSide).Entity.Health.TakeDamage(FixedFloat.FromIntValue(100000));
 		for (int frame = 0; frame < 5; frame++)
 		{
 			GameState.Current.Update(0.1f);
 		}
+	}
+
+	/// <summary>
+	/// A frame of battle, the player putting down a card if they can afford it.
+	/// </summary>
+	static void PlayAFrame(BattleRoom room)
+	{
+		Card card = room.LocalPlayerBattleCards.GetCard(1);
+		if (room.LocalPlayerCommandPoints.CanAfford(card.CardDefinition.CostDefinition.Cost))
+		{
+			room.LocalPlayerBattleCards.SelectedCard = card;
+			Singleton<BattleInputManager>.Instance.SpawnSelectedAtScreenPos(new Vector2(-2, 3));
+		}
+		GameState.Current.Update(0.1f);
 	}
 
 	static string Steps(string log)
@@ -178,13 +186,7 @@ public class TutorialTests
 		for (int frame = 0; frame < 2500 && !room.BattleState.Ended; frame++)
 		{
 			Press("TutorialCharacterHidden");
-			Card card = room.LocalPlayerBattleCards.GetCard(1);
-			if (room.LocalPlayerCommandPoints.CanAfford(card.CardDefinition.CostDefinition.Cost))
-			{
-				room.LocalPlayerBattleCards.SelectedCard = card;
-				Singleton<BattleInputManager>.Instance.SpawnSelectedAtScreenPos(new Vector2(-2, 3));
-			}
-			GameState.Current.Update(0.1f);
+			PlayAFrame(room);
 		}
 		GameState.Current.Update(0.1f);
 		string result = GUIMatchMaking.Instance.GetLabel("Result");
