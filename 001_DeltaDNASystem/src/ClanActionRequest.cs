@@ -6,10 +6,9 @@ using UnityEngine;
 /// <summary>
 /// An action on a clan. Execute loads the clan's record and the PlayerClans records of the players
 /// whose membership it changes (or the records of another table that it changes), makes the change
-/// on them, and saves them all; Update advances it
-/// until it has Completed, and the players in memory that it moved in or out of the clan follow.
-/// A change that the server refuses (it gives no history entry), a clan that no longer exists, or
-/// a failed load or save ends it in Error.
+/// on them, and saves them all; Update advances it until it has Completed, and the players in
+/// memory that it moved in or out of the clan follow. A change that the server refuses (it gives no
+/// history entry), a clan that no longer exists, or a failed load or save ends it in Error.
 /// </summary>
 public class ClanActionRequest
 {

@@ -157,16 +157,21 @@ public class ClanManagement
 
 	/// <summary>
 	/// Asks the clan for up to count copies of the card, as the player's ClanDonations record
-	/// in this clan, keyed by the clan and player ids. It is refused until the initial cooldown
-	/// after joining and the cooldown after the last request have run; it sets the request time,
-	/// and once the record has come the player takes in what was given to the older request
-	/// before the new one replaces it.
+	/// in this clan, keyed by the clan and player ids. It is refused for no cards, and until the
+	/// initial cooldown after joining and the cooldown after the last request have run; it sets the
+	/// request time, and once the record has come the player takes in what was given to the older
+	/// request before the new one replaces it.
 	/// </summary>
 	public void CreateDonation( string cardId, int count )
 	{
 		Player player = Singleton<PlayerManager>.Instance.DefaultPlayer;
 		GameData_Clan settings = GameData<GameData_Clan>.Instance;
 		DateTime now = ServerAPI_Time.Now;
+		if( count < 1 )
+		{
+			UnityEngine.Debug.Log( "No " + cardId + " can be requested at this arena" );
+			return;
+		}
 		DateTime next = new DateTime( Math.Max( ( player.PlayerClanData.ClanJoinedTime + settings.InitialDonationCooldown ).Ticks, ( player.PlayerClanData.DonationRequestTime + settings.DonationRequestCooldown ).Ticks ) );
 		if( now < next )
 		{
@@ -223,6 +228,7 @@ public class ClanManagement
 		}
 		player.DonatedCards( card.Id, 1 );
 		player.PlayerClanData.RecordDonations( 1 );
+		player.PlayerStats.TotalDonations += 1;
 		player.PlayerInfo.AddXP( settings.GetDonationXP( rarity ) );
 		player.Currency.Supplies += settings.GetDonationSupplies( rarity );
 		data.Set( "Received", received + 1 );

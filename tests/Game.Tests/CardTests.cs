@@ -76,7 +76,9 @@ public class CardTests
 		Assert.Equal(cards.NumCards, GUIPlayerDeck.Instance.GetValue("Collection"));
 		for (int i = 0; i < cards.NumCards; i++)
 		{
-			Assert.NotEqual(string.Empty, ((GUICard)GUIPlayerDeck.Instance.GetObject("Collection", i)).GetLabel("Name"));
+			GUICard card = (GUICard)GUIPlayerDeck.Instance.GetObject("Collection", i);
+			Assert.NotEqual(string.Empty, card.GetLabel("Name"));
+			Assert.NotEqual(string.Empty, card.GetLabel("Description"));
 		}
 	}
 }

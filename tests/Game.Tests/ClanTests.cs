@@ -145,11 +145,13 @@ public class ClanTests
 		string key = clan.Information.Id + "-" + firstId;
 		try
 		{
-			// Right after joining, no request; an hour on, one; a second waits out the cooldown.
+			// Right after joining, no request; an hour on, none for an epic that the first arena
+			// can't receive, then one; a second waits out the cooldown.
 			Player first = Join(clan.Information.Id, firstId);
 			Request(first, "Rocket");
 			Assert.False(Stored(key).ExistsInDatabase);
 			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(1));
+			Request(first, "AirStrike");
 			Request(first, "Rocket");
 			Request(first, "MediumTank");
 			Assert.Equal("Rocket", Stored(key).GetString("CardId"));
@@ -175,6 +177,12 @@ public class ClanTests
 		}
 	}
 
+	static string TotalDonations()
+	{
+		GUIPlayerInfo panel = (GUIPlayerInfo)GUIPlayerInfoManager.Instance.GetObject("LocalPlayer", 0);
+		return ((GUIPlayerStats)panel.GetObject("PlayerStats", 0)).GetLabel("TotalDonations");
+	}
+
 	[Fact]
 	public void AMemberGivesToARequestUpToTheRaritysLimitAndInADayUpToTheTablesLimit()
 	{
@@ -193,19 +201,20 @@ public class ClanTests
 			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddHours(1));
 			Request(near, "Rocket");
 
-			// The giver, of the first arena, gives one rare to the request, for XP and supplies, and
-			// a common after it.
+			// The giver, of the first arena, gives a common, then one rare to the other request, for
+			// XP and supplies, each counted on their panel.
 			Player giver = TestGame.LoadPlayer(giverId);
 			giver.AddCards(new Card("MediumTank", 3), CardStatistics.CardSource.Chest);
 			giver.AddCards(new Card("Rocket", 3), CardStatistics.CardSource.Chest);
+			RequestOf(nearId).ExecuteFunction("Donate");
+			Assert.Equal("1/10", RequestOf(nearId).GetLabel("Received"));
 			RequestOf(farId).ExecuteFunction("Donate");
 			RequestOf(farId).ExecuteFunction("Donate");
 			Assert.Equal("1/4", RequestOf(farId).GetLabel("Received"));
 			Assert.Equal(3, giver.GetOwnedCard("MediumTank").NumberOfCards);
-			Assert.Equal(10, giver.PlayerInfo.XP);
-			Assert.Equal(550, giver.Currency.Supplies);
-			RequestOf(nearId).ExecuteFunction("Donate");
-			Assert.Equal("1/10", RequestOf(nearId).GetLabel("Received"));
+			Assert.Equal(11, giver.PlayerInfo.XP);
+			Assert.Equal(555, giver.Currency.Supplies);
+			Assert.Equal("2", TotalDonations());
 
 			// The day's limit holds after a restart (each start reads the table afresh), until the
 			// next day.
@@ -221,6 +230,7 @@ public class ClanTests
 			ServerAPI_Time.SetServerTime(DateTime.UtcNow.AddDays(1));
 			RequestOf(nearId).ExecuteFunction("Donate");
 			Assert.Equal("3/10", RequestOf(nearId).GetLabel("Received"));
+			Assert.Equal("4", TotalDonations());
 		}
 		finally
 		{

@@ -152,7 +152,6 @@ public class MatchTests
 		GUIMatchMaking.Instance.ExecuteFunction("Continue");
 		GUIMatchMaking.Instance.ExecuteFunction("Battle");
 		Assert.Equal(string.Empty, GUIMatchMaking.Instance.GetLabel("Result"));
-		Assert.False(GUIHelper.IsUIVisble("BattleResult"));
 		GUIMatchMaking.Instance.ExecuteFunction("Continue");
 		Assert.IsType<GameState_Battle>(GameState.Current);
 	}

@@ -122,8 +122,10 @@ public class TutorialTests
 		Assert.Equal("1.081", Steps(log));
 		Assert.Equal("EndOfBattleDefeat", GUITutorial.Instance.OverlayPanel);
 		BattleRoom lost = Singleton<BattleManager>.Instance.CurrentGame;
+		Assert.True(GUIHelper.IsUIVisble("BattleResult"));
 		Press("TutorialCharacterHidden");
 		Assert.NotSame(lost, Singleton<BattleManager>.Instance.CurrentGame);
+		Assert.False(GUIHelper.IsUIVisble("BattleResult"));
 		Assert.Equal("Battle1", tutorials.Current.Id);
 		Fight(Singleton<BattleManager>.Instance.CurrentGame, 1);
 		Assert.Null(tutorials.Current);
