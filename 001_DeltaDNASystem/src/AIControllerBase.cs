@@ -167,7 +167,7 @@ public class AIControllerBase
         if (_entity.SecondaryShooter != null &&
             !_entity.SecondaryTargeting.Definition.LinkedToPrimaryFire)
         {
-            if (_entity.Model.SecondaryTurretNode.HasNode)
+            if (_entity.Model != null && _entity.Model.SecondaryTurretNode.HasNode)
             {
                 _entity.Model.SecondaryTurretNode.TurnLocalTowards(FixedFloat.Zero, elapsedTime, _entity.SecondaryShooter.Definition.TurretRotationSpeed);
             }

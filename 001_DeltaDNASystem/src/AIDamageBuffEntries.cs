@@ -71,7 +71,10 @@ public class AIDamageBuffEntries : AIControllerBase
             }
             else if(_setup)
             {
-                _entity.Model.AnimationState.SetDead(true);
+                if (_entity.Model != null)
+                {
+                    _entity.Model.AnimationState.SetDead(true);
+                }
                 _entity.AIAgent.MarkForDeath();
             }
         }
@@ -92,7 +95,10 @@ public class AIDamageBuffEntries : AIControllerBase
             {
                 _entity.BuffPlugin.Enable(true);
             }
-            _entity.Model.AnimationState.SetMoving(true);
+            if (_entity.Model != null)
+            {
+                _entity.Model.AnimationState.SetMoving(true);
+            }
         }
     }
 

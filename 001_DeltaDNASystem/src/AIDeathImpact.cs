@@ -23,7 +23,7 @@ public class AIDeathImpact : AIControllerBase
             }
 
             // For example, a spawn delay of 0.5 gives removal 1.5 after the first Update.
-            FixedFloat removeTime = _entity.Shooter.Definition.ProjectileSpawnDelay + FixedFloat.One;
+            FixedFloat removeTime = (_entity.Shooter != null ? _entity.Shooter.Definition.ProjectileSpawnDelay : FixedFloat.Zero) + FixedFloat.One;
             _fired = true;
 
             GameSimulation.Instance.TimedEventManager.AddTimedEvent(removeTime, MarkForDeath);

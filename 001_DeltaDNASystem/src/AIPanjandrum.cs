@@ -107,7 +107,10 @@ public class AIPanjandrum : AIControllerBase
             {
                 // The animator ramps from 0 to 1 over startup: StartupDelay 2 with 0.5 left gives
                 // 0.75.
-                _entity.Model.AnimationState.AnimatorSpeed = 1f - (float)(_startUpDelay / _entity.Definition.PanjandrumDefinition.StartupDelay);
+                if (_entity.Model != null)
+                {
+                    _entity.Model.AnimationState.AnimatorSpeed = 1f - (float)(_startUpDelay / _entity.Definition.PanjandrumDefinition.StartupDelay);
+                }
             }
         }
         else

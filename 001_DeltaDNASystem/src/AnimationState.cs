@@ -277,9 +277,9 @@ public class AnimationState
                 // before Dead so the death transition already sees the variation.
                 if (_dead)
                     SetAnimatorInt(AnimationParameter.DeathVariation, UnityEngine.Random.Range(0, 2));
-
-                SetAnimatorBool(AnimationParameter.Dead, _dead);
             }
+
+            SetAnimatorBool(AnimationParameter.Dead, _dead);
 
             if (ParticleStateController != null && _dead)
             {
@@ -328,11 +328,11 @@ public class AnimationState
 
         if (Animator != null && _hasDeathAnim)
         {
-            // If Dead never reached the animator, set it now and report one more playing frame so
-            // the death clip can start.
+            // If Dead never reached the animator, for example while camo hid the model, set it now
+            // and report one more playing frame so the death clip can start.
             if (!Animator.GetBool(_animatorParameterHashes[(int)AnimationParameter.Dead]))
             {
-                SetAnimatorBool(AnimationParameter.Dead, true);
+                Animator.SetBool(_animatorParameterHashes[(int)AnimationParameter.Dead], true);
                 return true;
             }
 

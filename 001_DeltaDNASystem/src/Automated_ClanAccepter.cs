@@ -20,7 +20,7 @@ public class Automated_ClanAccepter
     {
         _clan.Update();
 
-        if(_request.Completed == true)
+        if(_request != null && _request.Completed == true)
         {
             if (_request.Error == true)
             {

@@ -103,6 +103,12 @@ public class CardManager : Singleton<CardManager>
 		//If there are no cards of this rarity, default to a lower rarity
 		if (cardsOfType == 0)
 		{
+			// Below Common nothing is left to pick.
+			if (type == RarityDefinition.RarityType.Common)
+			{
+				return null;
+			}
+
 			// Retries one rarity value lower, keeping the same list and probability.
 			return GetRandomCard(availableCards, (RarityDefinition.RarityType)((int)type - 1), probabilityOfLowestCard);
 		}

@@ -501,10 +501,10 @@ public class Commanders : Game
         UIVariableMappingManager.RegisterInterfaceMapping("ContextMessage", UIContextMessage.Instance = new UIContextMessage());
         UIVariableMappingManager.RegisterInterfaceMapping("CrateManager", GUICrateManager.Instance = new GUICrateManager());
         UIVariableMappingManager.RegisterInterfaceMapping("CardDiscoveryManager", GUICardDiscoveryManager.Instance = new GUICardDiscoveryManager());
-        UIVariableMappingManager.RegisterInterfaceMapping("PlayerInfoManager", GUIPlayerInfoManager.Instance = new GUIPlayerInfoManager());
+        GUIPlayerInfoManager.RegisterUIMappings();
         UIVariableMappingManager.RegisterInterfaceMapping("IAPManager", GUIIAPManager.Instance = new GUIIAPManager());
         UIVariableMappingManager.RegisterInterfaceMapping("PurchasableCardManager", GUIPurchasableCardManager.Instance = new GUIPurchasableCardManager());
-        UIVariableMappingManager.RegisterInterfaceMapping("CardInformation", GUICardInformation.Instance = new GUICardInformation());
+        GUICardInformation.RegisterUIMappings();
         UIVariableMappingManager.RegisterInterfaceMapping("ClanMenu", GUIClanMenu.Instance = new GUIClanMenu());
         UIVariableMappingManager.RegisterInterfaceMapping("ClanMembers", GUIClanMembers.Instance = new GUIClanMembers());
         UIVariableMappingManager.RegisterInterfaceMapping("ClanCreation", GUIClanCreation.Instance = new GUIClanCreation());

@@ -198,18 +198,18 @@ public class ExclusionRegion : EntityPlugin< ExclusionRegionDefinition >
                 if( d1 < d2 )
                 {
                     collisionDistance = d1;
-                    return true;
+                    return collisionDistance <= maxDistance;
                 }
                 else
                 {
                     collisionDistance = d2;
-                    return true;
+                    return collisionDistance <= maxDistance;
                 }
             }
             else if( d2 >= FixedFloat.Zero )
             {
                 collisionDistance = d2;
-                return true;
+                return collisionDistance <= maxDistance;
             }
             else
             {

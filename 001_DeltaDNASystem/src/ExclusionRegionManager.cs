@@ -166,6 +166,7 @@ public static class ExclusionRegionManager
             {
                 normal = FixedVector2.RotationVector( region1.entity.Rotation );
             }
+            normal.Normalize();
 
             if( range < region1.Definition.MaxDimension )
             {

@@ -9,8 +9,8 @@ public class GUICardInformation : UIMappings
     #region Members
 
     /// <summary>
-    /// GUICard calls SelectCard through this without a null check. It must be assigned before card
-    /// info or purchase functions run.
+    /// GUICard calls SelectCard through this without a null check. RegisterUIMappings assigns it,
+    /// so it must run before card info or purchase functions.
     /// </summary>
     public static GUICardInformation Instance = null;
 
@@ -48,7 +48,7 @@ public class GUICardInformation : UIMappings
     {
         GUICardInformation CardMappings = new GUICardInformation();
         CardMappings.RegisterMappings(MappingCategory);
-        CardMappings = null;
+        Instance = CardMappings;
     }
 
     public GUICardInformation()

@@ -48,12 +48,12 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
 			ExecuteEvent("Deselected");
 			DrEventSystem.Instance.SetSelectedGameObject(null);
 		}
-		if (HighlightedObject == gameObject)
+		if (HighlightedObject == this)
 		{
 			OnLeave();
 			HighlightedObject = null;
 		}
-		if (PressedObject == gameObject)
+		if (PressedObject == this)
 		{
 			SetPressedObject(null);
 		}

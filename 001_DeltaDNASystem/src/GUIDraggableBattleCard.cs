@@ -17,6 +17,8 @@ public class GUIDraggableBattleCard : MonoBehaviour, IDragHandler, IEndDragHandl
     
     public virtual void OnBeginDrag(PointerEventData eventData)
 	{
+		// A drag begun while the card can't be played never lasts long enough to play it.
+		_dragStartTime = float.MaxValue;
 		if (_guiActionCallback != null && _guiActionCallback.CanBeTriggered == true)
 		{
             _dragStartTime = eventData.clickTime;

@@ -22,6 +22,7 @@ public class GUIPlayerInfoManager : UIMappings
 	{
 		GUIPlayerInfoManager mapping = new GUIPlayerInfoManager();
 		mapping.RegisterMappings(MappingCategory);
+		Instance = mapping;
 	}
 
 	public GUIPlayerInfoManager()
@@ -112,9 +113,9 @@ public class GUIPlayerInfoManager : UIMappings
 		switch ((States)state)
 		{
 		case States.NeedToChangePlayerName:
-			// The local player must be set. The default-alias flag and the localised default name
-			// must both match.
-			if(_localPlayer.PlayerObject.PlayerInfo.UseDefaultAlias && _localPlayer.PlayerObject.PlayerInfo.DisplayName == GUIString.GetString(_sPlayer_DefaultName))
+			// Disabled until the local player is set. The default-alias flag and the localised
+			// default name must both match.
+			if(_localPlayer.PlayerObject != null && _localPlayer.PlayerObject.PlayerInfo.UseDefaultAlias && _localPlayer.PlayerObject.PlayerInfo.DisplayName == GUIString.GetString(_sPlayer_DefaultName))
 			{
 				retVal = "Enabled";
 			}

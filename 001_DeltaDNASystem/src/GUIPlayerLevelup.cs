@@ -10,6 +10,7 @@ public class GUIPlayerLevelup : UIMappings
 	private static readonly int _sPreviousLevelId = StringUID.GenerateUID("PlayerLevelup_PreviousLevel");
 	private List<GUICardStat> _warshipStats = new List<GUICardStat>();
 	private List<GUICardStat> _towerStats = new List<GUICardStat>();
+	private int _statsLevel = 0;
 
 	#region public Methods
 	public static void RegisterUIMappings()
@@ -35,9 +36,10 @@ public class GUIPlayerLevelup : UIMappings
 
 	private Single GetListValue(Int32 id)
 	{
-		// The lists are built lazily on the first count query. A tower with no displayed stats
-		// leaves the list empty, so Setup runs again on every query.
-		if(_towerStats.Count == 0)
+		// The lists are built lazily on the first count query, and again once the player's level
+		// has changed. A tower with no displayed stats leaves the list empty, so Setup runs again
+		// on every query.
+		if(_towerStats.Count == 0 || _statsLevel != Singleton<PlayerManager>.Instance.DefaultPlayer.PlayerInfo.Level)
 		{
 			Setup();
 		}
@@ -101,6 +103,7 @@ public class GUIPlayerLevelup : UIMappings
 	private void Setup()
 	{
 		Player player = Singleton<PlayerManager>.Instance.DefaultPlayer;
+		_statsLevel = player.PlayerInfo.Level;
 
 		// Setup warship stats
 		EntityDefinition warship = GameData<GameData_Towers>.Instance.GetTower("CrownTower");

@@ -143,6 +143,11 @@ public class GameData_IAPs : GameData<GameData_IAPs>
 			if (!string.IsNullOrEmpty(GameData<GameData_IAPs>.Instance._premiumIAPS[i].StoreIdentifier)) 
 				productIdsToLoad.Add(GameData<GameData_IAPs>.Instance._premiumIAPS[i].StoreIdentifier);
 		}
+		for (int i = 0; i < GameData<GameData_IAPs>.Instance._crateIAPS.Count; ++i)
+		{
+			if (!string.IsNullOrEmpty(GameData<GameData_IAPs>.Instance._crateIAPS[i].StoreIdentifier)) 
+				productIdsToLoad.Add(GameData<GameData_IAPs>.Instance._crateIAPS[i].StoreIdentifier);
+		}
 		for (int i = 0; i < GameData<GameData_IAPs>.Instance._promoCrateUnlockIAPs.Count; ++i)
 		{
 			if (!string.IsNullOrEmpty(GameData<GameData_IAPs>.Instance._promoCrateUnlockIAPs[i].StoreIdentifier)) 

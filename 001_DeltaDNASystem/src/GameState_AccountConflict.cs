@@ -37,10 +37,14 @@ public class GameState_AccountConflict : GameState
 
 	private void OnMergeAccountRequested(PlayerAccount account1, PlayerAccount account2)
 	{
-		// The pending accounts are overwritten by every request, even in the middle of a
-		// resolution. The state only becomes pending from None or Complete.
-		_pendingAccount1 = account1;
-		_pendingAccount2 = account2;
+		// The pending accounts are replaced by each request until their players are loaded for
+		// the user, so an answer merges the accounts shown. The state only becomes pending from
+		// None or Complete.
+		if (_state == State.None || _state == State.Complete || _state == State.AccountMergePending)
+		{
+			_pendingAccount1 = account1;
+			_pendingAccount2 = account2;
+		}
 
 		if (_state == State.None || _state == State.Complete)
 		{

@@ -314,6 +314,7 @@ public class SceneProfilerLogic_ScreenEffect : SceneProfilerLogic_Base
 public class SceneProfilerLogic_Shadows : SceneProfilerLogic_Base
 {
     private Light[] _allLights = new Light[0];
+    private LightShadows[] _previousSettings = new LightShadows[0];
 
     public SceneProfilerLogic_Shadows( SceneProfilerEntry entry ) : base( entry )
     {
@@ -322,7 +323,13 @@ public class SceneProfilerLogic_Shadows : SceneProfilerLogic_Base
 
     public override void PreTest()
     {
-        // Applies ShadowSetting to every captured light; the previous setting is not stored.
+        // Applies ShadowSetting to every captured light; each light's previous setting is stored
+        // for PostTest.
+        _previousSettings = new LightShadows[_allLights.Length];
+        for ( int i = 0; i < _allLights.Length; ++i )
+        {
+            _previousSettings[i] = _allLights[i].shadows;
+        }
         SetShadowType( _entry.ShadowSetting );
     }
 
@@ -340,7 +347,10 @@ public class SceneProfilerLogic_Shadows : SceneProfilerLogic_Base
 
     public override void PostTest()
     {
-        SetShadowType( _entry.ShadowSetting );
+        for ( int i = 0; i < _previousSettings.Length; ++i )
+        {
+            _allLights[i].shadows = _previousSettings[i];
+        }
     }
 
     private LightShadows CurrentSetting()

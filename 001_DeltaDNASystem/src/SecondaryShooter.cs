@@ -188,9 +188,9 @@ public class SecondaryShooter : EntityPlugin<SecondaryShooterDefinition>
 		FixedFloat turnAngle = FixedFloat.Zero;
 		FixedVector2 deltaPosition = FixedVector2.FromVector3( position ) - entity.Position2d;
 		
-		if( _entity.Model != null && _entity.Model.TurretNode.HasNode )
+		if( _entity.Model != null && _entity.Model.SecondaryTurretNode.HasNode )
 		{
-			_entity.Model.TurretNode.TurnTowards( deltaPosition, elapsedTime, _entity.SecondaryShooter.Definition.TurretRotationSpeed, out turnAngle );
+			_entity.Model.SecondaryTurretNode.TurnTowards( deltaPosition, elapsedTime, _entity.SecondaryShooter.Definition.TurretRotationSpeed, out turnAngle );
 		}
 		else if( _entity.Movement != null )
 		{

@@ -40,6 +40,10 @@ public class ToolProcess_SetRating : ToolProcess_Base
             _playerRatingCache.DatabaseObject.Set("Rating", _rating);
             _commitRequest = ServerAPI_Storage.CommitChanges(_playerRatingCache);
         }
+        else if (_playerRatingCache.State == ServerAPI_Storage.State.Error)
+        {
+            _state = ToolProcessState.Error;
+        }
     }
 
     public override void Execute()

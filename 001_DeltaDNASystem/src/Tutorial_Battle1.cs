@@ -258,6 +258,7 @@ public class Tutorial_Battle1 : TutorialDefinition
                     ClearWorldArrows();
 
                     _textState = TextState.Battle1_EndOfBattle;
+                    DisplayTutorialOverlayPanel(_textState.ToString());
 
                     GUITutorialHighlight.EnableHighlight(GUITutorialHighlight.States.ControlBannerHome);
                     DeltaDNASystem.TutorialEvent.Send(this, "1.09");

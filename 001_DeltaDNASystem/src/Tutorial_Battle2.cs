@@ -193,6 +193,7 @@ public class Tutorial_Battle2 : TutorialDefinition
 					}
 
                 	_textState = TextState.Battle2_EndOfBattle;
+                	DisplayTutorialOverlayPanel(_textState.ToString());
                     DeltaDNASystem.TutorialEvent.Send(this, "4.05");
                     GUITutorialHighlight.EnableHighlight(GUITutorialHighlight.States.ControlBannerHome);
 					}

@@ -63,5 +63,30 @@ public class AnimationStateTests
 		Assert.True(state.IsPlayingDeath());
 		animator.currentStates[0].normalizedTime = 1;
 		Assert.False(state.IsPlayingDeath());
+
+		// A model without an animator still plays its material death.
+		GameObject plainModel = new GameObject("Plain");
+		MaterialStateAnimationController plainMaterial = plainModel.AddComponent<MaterialStateAnimationController>();
+		plainMaterial.AnimationRoot = plainModel;
+		plainMaterial.StateAnimations = material.StateAnimations;
+		AnimationState plain = new AnimationState();
+		plain.MaterialController = plainMaterial;
+		plain.SetDead(true);
+		plain.UpdateTime(0.1f);
+		Assert.Equal(MaterialStateAnimationController.MaterialState.Death, plainMaterial.CurrentState);
+
+		// A unit that dies hidden in camo still ends its death.
+		GameObject hiddenModel = new GameObject("Hidden");
+		Animator hiddenAnimator = hiddenModel.AddComponent<Animator>();
+		hiddenAnimator.parameters = animator.parameters;
+		hiddenAnimator.states.Add("Base Layer.Death01");
+		AnimationState hidden = new AnimationState();
+		hidden.Instance = hiddenModel;
+		hidden.Animator = hiddenAnimator;
+		hidden.SetCamo(true, 1);
+		hidden.SetDead(true);
+		Assert.True(hidden.IsPlayingDeath());
+		hiddenAnimator.currentStates[0] = new AnimatorStateInfo { fullPathHash = Animator.StringToHash("Base Layer.Death01"), normalizedTime = 1 };
+		Assert.False(hidden.IsPlayingDeath());
 	}
 }

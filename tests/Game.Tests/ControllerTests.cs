@@ -83,6 +83,14 @@ public class ControllerTests
 			events.Update(0.05f);
 		}
 		Assert.Equal(200f, contentRect.anchoredPosition.y);
+
+		// A highlighted and pressed node lets go of both once it is switched off.
+		GUIControllerNode.SetHighlightedObject(c);
+		GUIControllerNode.SetPressedObject(c);
+		log = Log.During(() => c.gameObject.SetActive(false));
+		Assert.Null(GUIControllerNode.HighlightedObject);
+		Assert.Null(GUIControllerNode.PressedObject);
+		Assert.Contains("UIAction=Unpressed", log);
 		Object.Destroy(hub);
 	}
 }

@@ -145,6 +145,8 @@ public class PlatformTests
 		shadows.Logic.PreTest();
 		Assert.Equal(LightShadows.Soft, light.shadows);
 		Assert.Equal("Shadows to Soft", shadows.Logic.GetDescription());
+		shadows.Logic.PostTest();
+		Assert.Equal(LightShadows.None, light.shadows);
 
 		// Frame times: 4 frames in 0.1 s average 25 ms, 40 fps.
 		shadows.NumFrames = 4;

@@ -27,6 +27,8 @@ public class PlayerPanelTests
 		player.PlayerInfo.AddXP(25);
 		ClanServerRequest_Create clan = ServerAPI_Clan.CreateClan(player.Id, "Foxes", "", 3, 0, true, false, "");
 		Frames();
+		// Before any local player is set, no name change is asked for.
+		Assert.Equal("Disabled", new GUIPlayerInfoManager().GetState("NeedToChangePlayerName"));
 		GUIPlayerInfoManager panels = GUIPlayerInfoManager.Instance;
 		panels.SetLocalPlayer(player);
 		panels.SetEnemyAI(GameData<GameData_LocalAI>.Instance.GetOpponent("Tutorial1"));
@@ -109,6 +111,13 @@ public class PlayerPanelTests
 		Assert.True(levelup.GetValue("TowerInfo") > 0);
 		Assert.True(levelup.GetValue("WarshipInfo") > 0);
 		Assert.NotNull(levelup.GetObject("TowerInfo", 0));
+
+		// A second level up shows the new level's stats.
+		string health = ((UIMappings)levelup.GetObject("TowerInfo", 0)).GetLabel("Value");
+		player.PlayerInfo.AddXP(50);
+		Assert.Equal("Level 3", levelup.GetLabel("CurrentLevel"));
+		Assert.True(levelup.GetValue("TowerInfo") > 0);
+		Assert.NotEqual(health, ((UIMappings)levelup.GetObject("TowerInfo", 0)).GetLabel("Value"));
 
 		GUIPlayerInfo panel = new GUIPlayerInfo();
 		panel.SetPlayer(player);

@@ -63,6 +63,8 @@ public class ShopTests
 		Player player = TestGame.LoadPlayer("store-" + Guid.NewGuid().ToString("N"));
 		Singleton<DeltaDNASystem.DeltaDNALogin>.Instance.DelayedInit();
 		GUIIAP premium = GUIIAPManager.Instance.GetIAP(GameData<GameData_IAPs>.Instance.GetPremiumIAP(0));
+		// The store has been asked for the crate products as well.
+		Assert.True(Store.Instance.GetProductIndex("crate.gold") >= 0);
 
 		premium.ExecuteFunction("Purchase");
 		Assert.True(GUIHelper.IsUIVisble("StorePurchaseError"));

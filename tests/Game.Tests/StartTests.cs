@@ -105,10 +105,11 @@ public class StartTests
 		Assert.IsType<GameState_FrontEnd>(GameState.Current);
 		Assert.Empty(PlayerId.PlayerIdManager.Instance.CurrentAccount.UserAccounts);
 
-		// Keeping the other profile restarts as it.
+		// Keeping the other profile restarts as it, even after a later request came in.
 		PlayerId.PlayerId.RequestMerge(new PlayerId.PlayerAccount { Id = other });
 		GameState.Switch<GameState_FrontEnd>();
 		Frames(3);
+		PlayerId.PlayerId.RequestMerge(new PlayerId.PlayerAccount { Id = NewId("late") });
 		GUIAccountConflict.Instance.ExecuteFunction("KeepSecond");
 		Assert.IsType<GameState_ShowStartupAlerts>(GameState.Current);
 		Frames(20);

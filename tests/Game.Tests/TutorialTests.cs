@@ -99,6 +99,7 @@ public class TutorialTests
 			Fight(room, 1);
 		});
 		Assert.Equal("1.08 1.09", Steps(log));
+		Assert.Equal("Battle1_EndOfBattle", GUITutorial.Instance.OverlayPanel);
 		Assert.True(player.TutorialData.GetTutorialData("Battle1").IsCompleted);
 		Assert.Null(tutorials.Current);
 		Assert.Equal("Tutorial1", player.CrateData.CrateSlots[0].Definition.Id);
@@ -149,8 +150,11 @@ public class TutorialTests
 			});
 			Assert.StartsWith(new[] { "", "", "4.0 4.01", "7.0 7.01 7.02", "11.0 11.01", "14.0 14.01" }[battle], Steps(log));
 			Assert.True(player.TutorialData.GetTutorialData("Battle" + battle).IsCompleted);
+			Assert.Equal("Battle" + battle + "_EndOfBattle", GUITutorial.Instance.OverlayPanel);
 			Assert.Equal("Tutorial" + battle, LocalAI.Opponent.Id);
 		}
+		// The last one hands back the replay and settings screens' back buttons.
+		Assert.Equal("Disabled", ((UIMappings)UIVariableMappingManager.GetMapping("TutorialHighlight")).GetState("ReplayBack"));
 	}
 
 	[Fact]

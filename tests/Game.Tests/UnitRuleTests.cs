@@ -53,6 +53,14 @@ public class UnitRuleTests
 		FixedFloat ratio = infantryMoved / tankMoved;
 		Assert.True(ratio > FixedFloat.FromFloat(2.9f) && ratio < FixedFloat.FromFloat(3.1f));
 		Assert.True((tank.Position2d - infantry.Position2d).magnitude > FixedFloat.FromFloat(0.4f));
+
+		// A unit firing from 0.1 inside a building's edge is pushed out at four times that, however
+		// far the building's centre lies.
+		Battle.Place(room, 0, "Barracks", -5, 1);
+		Entity edge = Battle.Place(room, 0, "Infantry", -3.8f, 1);
+		Battle.Place(room, 1, "SupplyDepot", -3.8f, 3.5f);
+		Battle.Run(room, 0.1f);
+		Assert.Equal(0.04f, (float)(edge.Position2d - Battle.At(-3.8f, 1)).magnitude, 2);
 	}
 
 	[Fact]
