@@ -51,6 +51,7 @@ public class AIWarship : AIControllerBase
             }
 
             StartComingOnline();
+            return;
         }
         else if (!_online)
         {

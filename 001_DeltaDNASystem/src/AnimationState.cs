@@ -514,6 +514,9 @@ public class AnimationState
         set
         {
             _animator = value;
+            // A new animator's death layers are looked up afresh.
+            _hasDeathAnim = false;
+            _layerHasDeathAnim = null;
 
             if (_animatorParameterHashes == null)
             {

@@ -81,6 +81,8 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
 		// Nodes that don't highlight when selected lose their hover highlight once selected.
 		if (HighlightWhenSelected == false && HighlightedObject == this)
 		{
+			// Already the selected object, so SetHighlightedObject would skip OnLeave.
+			OnLeave();
 			SetHighlightedObject(null);
 		}
 		base.OnSelect(eventData);
@@ -181,7 +183,11 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
                     Mathf.Clamp01(blend);
                 }
                 // Adding to the previous scheduled time, not to now, keeps repeats from drifting
-                // with frame timing.
+                // with frame timing. An earlier press's schedule restarts from this press.
+                if (_nextButtonActionTime < _lastRepeatInitialTime)
+                {
+                    _nextButtonActionTime = _lastRepeatInitialTime;
+                }
                 _nextButtonActionTime += System.TimeSpan.FromSeconds(Mathf.Lerp(_lastRepeatableAction.RepeatMax, _lastRepeatableAction.RepeatMin, blend));
             }
         }

@@ -52,11 +52,10 @@ public class GUIDisplay : EntityPlugin< GUIDisplayDefinition >
         {
             _uiMappings = new GUIDisplayMappings( this );
             _displayInstance = HUDText.Create( _uiMappings );
-            
-            BattleManager.Instance.CurrentGame.Simulation.FrameUpdate += UpdateDisplayPosition;
 
             if( _displayInstance != null )
             {
+                BattleManager.Instance.CurrentGame.Simulation.FrameUpdate += UpdateDisplayPosition;
                 UpdateDisplayPosition();
                 _displayInstance.SetActive( _visible );
             }

@@ -52,6 +52,10 @@ public class GUIPlayerInfo : UIMappings
 		{
 			_clan.ClanObject = player.Clan;
 		}
+		else
+		{
+			_clan.ClanObject = null;
+		}
 		_playerCurrency.SetPlayer(player);
 		_playerStats.SetPlayer(_player);
 		_playerPurchaseData.SetPlayer(player);

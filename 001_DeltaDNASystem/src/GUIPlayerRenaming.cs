@@ -76,7 +76,7 @@ public class GUIPlayerRenaming : UIMappings
 					{
 						TriggerWasCreatedNotification(_nameWasCreatedStates[3]); // Name has profanity
 					}
-					else if(_newName == "Rookie" || _newName == "rookie")
+					else if(string.Equals(_newName, "Rookie", StringComparison.OrdinalIgnoreCase))
 					{
 						TriggerWasCreatedNotification(_nameWasCreatedStates[4]); // Name is rookie
 					}

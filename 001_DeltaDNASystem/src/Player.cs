@@ -798,13 +798,17 @@ public class Player
 	}
 
 	/// <summary>
-	/// With no clan, _clanMember keeps its previous value.
+	/// With no clan, there is no member entry either.
 	/// </summary>
 	public void RefreshClanMemberInfo()
 	{
 		if( _clan != null )
 		{
 			_clanMember = _clan.Members.GetMember( this.Id );
+		}
+		else
+		{
+			_clanMember = null;
 		}
 	}
 

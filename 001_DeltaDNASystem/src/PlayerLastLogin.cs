@@ -79,11 +79,11 @@ public class PlayerLastLogin
 
     public void LoadLastLogin(PlayerIOClient.DatabaseObject data)
     {
-        // A null record leaves _isFirstSession false. Only a record whose LastLogin is zero or
-        // missing marks the first session.
+        // A null record, or one whose LastLogin is zero or missing, marks the first session.
         if (data == null) 
         {
             _lastLogin = new DateTime();
+            _isFirstSession = true;
         }
         else
         {

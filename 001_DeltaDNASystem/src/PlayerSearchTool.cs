@@ -120,6 +120,11 @@ public class PlayerSearchRequest
                 _playerIds.Add(playerId);
             }
         }
+        // Mappings that all lack a PlayerId leave nothing to drain either.
+        if (_playerIds.Count == 0)
+        {
+            _completed = true;
+        }
     }
 
     private void PlayerError(PlayerIOError error)

@@ -365,7 +365,7 @@ public class SecondaryShooter : EntityPlugin<SecondaryShooterDefinition>
 				// Damage waits for the projectile's travel time, e.g. 12 units at speed 6 gives 2.
 				// At speed zero no projectile spawns and damage is immediate.
 				delay = direction.magnitude / Definition.ProjectileSpeed;
-				if(_entity.SecondaryDamage.Definition.ImpactType == DamageDefinition.DamageImpactType.Single)
+				if(_entity.SecondaryDamage.Definition.ImpactType == DamageDefinition.DamageImpactType.Single && target != null)
 				{
 					FixedVector3 velocity = FixedVector3.yAxis;
 					Singleton<ProjectileManager>.Instance.SpawnProjectile( _definition.Projectile, _entity.Model.GetSecondaryFireNode(), target.WorldPosition, velocity, delay );

@@ -351,7 +351,7 @@ public class Shooter : EntityPlugin<ShooterDefinition>
 				// The impact waits for travel time, distance divided by speed. At speed zero no
 				// projectile spawns and damage is immediate.
 				delay = direction.magnitude / Definition.ProjectileSpeed;
-				if(_entity.Damage.Definition.ImpactType == DamageDefinition.DamageImpactType.Single)
+				if(_entity.Damage.Definition.ImpactType == DamageDefinition.DamageImpactType.Single && target != null)
 				{
 					FixedVector3 velocity = FixedVector3.yAxis;
 					Singleton<ProjectileManager>.Instance.SpawnProjectile( _definition.Projectile, _entity.Model.GetFireNode(), target.WorldPosition, velocity, delay );

@@ -72,11 +72,11 @@ public class ToolProcess_Backup : ToolProcess_Base
             ToolProcess_Base process = Singleton<ToolManager>.Instance.ProcessList.GetProcess( i );
             if ( !(process is ToolProcess_Backup) )    // do not add backup descriptions to itself
             {
-                combinedProcesses += process.GetUIDescription();
-                if ( i < numToolProcesses - 1 )
+                if ( combinedProcesses.Length > 0 )
                 {
                     combinedProcesses += ", ";
                 }
+                combinedProcesses += process.GetUIDescription();
             }
         }
         return combinedProcesses;

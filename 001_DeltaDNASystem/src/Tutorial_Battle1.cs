@@ -27,7 +27,7 @@ public class Tutorial_Battle1 : TutorialDefinition
 
     /// <summary>
     /// Set once a unit is placed during the deploy step, so a later CardDeselected can no longer
-    /// send the player back to the select step.
+    /// send the player back to the select step. Each battle of the tutorial starts it again.
     /// </summary>
     private bool LightTankSpawned = false;
 
@@ -95,6 +95,7 @@ public class Tutorial_Battle1 : TutorialDefinition
 
                 _textState = TextState.Battle1_Intro;
                 DisplayTutorialPanel(_textState.ToString());
+                LightTankSpawned = false;
 
                 DeltaDNASystem.TutorialEvent.Send(this, "1.01");
                 break;
@@ -334,6 +335,8 @@ public class Tutorial_Battle1 : TutorialDefinition
         ClearWorldArrows();
 
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.LaneArrows);
+        GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.HideCPBarFullFlash);
+        GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.HideHUDText);
 
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.TryAgain);
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.ControlBannerHome);

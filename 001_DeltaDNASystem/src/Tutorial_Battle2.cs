@@ -264,6 +264,7 @@ public class Tutorial_Battle2 : TutorialDefinition
 
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.ReplayBack);
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.SettingsBack);
+        GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.TheaterInfoBack);
 
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.NextCardHighlight);
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.BattleCardHighlight);

@@ -220,6 +220,7 @@ public class Tutorial_Battle5 : TutorialDefinition
         GUITutorialHighlight.ClearTabHighlight(GUITutorialHighlight.TabHighlight.Tab_BattleHome);
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.ReplayBack);
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.SettingsBack);
+        GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.TheaterInfoBack);
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.HideCPBarFullFlash);
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.BeginBattle);
         GUITutorialHighlight.DisableHighlight(GUITutorialHighlight.States.ControlBannerHome);

@@ -6,7 +6,7 @@ public class ValueTicker
 	/// <summary>
 	/// Begin and end can only be changed before Launch.
 	/// </summary>
-	public float BeginValue { get { return _beginValue; } set { if (_currentState == State.Waiting) _beginValue = value; }	}
+	public float BeginValue { get { return _beginValue; } set { if (_currentState == State.Waiting) _beginValue = _currentValue = value; }	}
 	public float EndValue { get { return _endValue; } set { if (_currentState == State.Waiting) _endValue = value; }	}
 
 	public ValueTicker(float beginValue, float endValue, float duration)

@@ -88,5 +88,9 @@ public class AnimationStateTests
 		Assert.True(hidden.IsPlayingDeath());
 		hiddenAnimator.currentStates[0] = new AnimatorStateInfo { fullPathHash = Animator.StringToHash("Base Layer.Death01"), normalizedTime = 1 };
 		Assert.False(hidden.IsPlayingDeath());
+
+		// An animator without death states, given in its place, plays no death.
+		hidden.Animator = new GameObject("Swapped").AddComponent<Animator>();
+		Assert.False(hidden.IsPlayingDeath());
 	}
 }

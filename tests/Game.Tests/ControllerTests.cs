@@ -84,6 +84,22 @@ public class ControllerTests
 		}
 		Assert.Equal(200f, contentRect.anchoredPosition.y);
 
+		// With no repeat delay, a held button still waits its repeat time after the press.
+		far.EventResponders = new[] { new GUIActionCallback { ActionId = "Submit", Repeat = true, RepeatMin = 0.05f, RepeatMax = 0.05f } };
+		log = Log.During(() =>
+		{
+			events.SendButton(DrControllerEventData.Button.Submit, DrControllerEventData.ButtonState.Down);
+			events.SendButton(DrControllerEventData.Button.Submit, DrControllerEventData.ButtonState.Held);
+		});
+		Assert.Equal(1, Count(log, "UIAction=Submit"));
+
+		// A hovered node that doesn't highlight when selected loses the highlight once selected.
+		a.HighlightNode = new GameObject("Glow");
+		GUIControllerNode.SetHighlightedObject(a);
+		Assert.True(a.HighlightNode.activeSelf);
+		events.SetSelectedGameObject(a.gameObject);
+		Assert.False(a.HighlightNode.activeSelf);
+
 		// A highlighted and pressed node lets go of both once it is switched off.
 		GUIControllerNode.SetHighlightedObject(c);
 		GUIControllerNode.SetPressedObject(c);

@@ -131,6 +131,7 @@ public class TutorialTests
 		Fight(Singleton<BattleManager>.Instance.CurrentGame, 1);
 		Assert.Null(tutorials.Current);
 
+		UIMappings highlights = (UIMappings)UIVariableMappingManager.GetMapping("TutorialHighlight");
 		for (int battle = 2; battle <= 5; battle++)
 		{
 			log = Log.During(() =>
@@ -146,15 +147,17 @@ public class TutorialTests
 						Press("TutorialCharacterHidden");
 					}
 				}
+				Press("TheaterInfoVisible");
 				Fight(Singleton<BattleManager>.Instance.CurrentGame, 1);
 			});
 			Assert.StartsWith(new[] { "", "", "4.0 4.01", "7.0 7.01 7.02", "11.0 11.01", "14.0 14.01" }[battle], Steps(log));
 			Assert.True(player.TutorialData.GetTutorialData("Battle" + battle).IsCompleted);
 			Assert.Equal("Battle" + battle + "_EndOfBattle", GUITutorial.Instance.OverlayPanel);
 			Assert.Equal("Tutorial" + battle, LocalAI.Opponent.Id);
+			Assert.Equal("Disabled", highlights.GetState("TheaterInfoBack"));
 		}
 		// The last one hands back the replay and settings screens' back buttons.
-		Assert.Equal("Disabled", ((UIMappings)UIVariableMappingManager.GetMapping("TutorialHighlight")).GetState("ReplayBack"));
+		Assert.Equal("Disabled", highlights.GetState("ReplayBack"));
 	}
 
 	[Fact]

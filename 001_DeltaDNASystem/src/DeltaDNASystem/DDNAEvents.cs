@@ -60,7 +60,7 @@ namespace DeltaDNASystem
                 eventBuilder.AddParam("clientVersion", DDNA.Instance.ClientVersion);
                 if (defaultPlayer != null && defaultPlayer.Ready)
                 {
-                    eventBuilder.AddParam("sessionHours", defaultPlayer.PlayerStats.TotalMinutes);
+                    eventBuilder.AddParam("sessionHours", defaultPlayer.PlayerStats.TotalMinutes / 60);
                     eventBuilder.AddParam("uniqueDays", defaultPlayer.PlayerStats.TotalUniqueDaysPlayed);
                     eventBuilder.AddParam("retentionDays", PlayerMetrics.CalculateRetentionDays());
                     eventBuilder.AddParam("userSupplyBalance", defaultPlayer.Currency.Supplies);
