@@ -113,11 +113,11 @@ public class PlayerPanelTests
 		Assert.NotNull(levelup.GetObject("TowerInfo", 0));
 
 		// A second level up shows the new level's stats.
-		string health = ((UIMappings)levelup.GetObject("TowerInfo", 0)).GetLabel("Value");
+		string firstStat = ((UIMappings)levelup.GetObject("TowerInfo", 0)).GetLabel("Value");
 		player.PlayerInfo.AddXP(50);
 		Assert.Equal("Level 3", levelup.GetLabel("CurrentLevel"));
 		Assert.True(levelup.GetValue("TowerInfo") > 0);
-		Assert.NotEqual(health, ((UIMappings)levelup.GetObject("TowerInfo", 0)).GetLabel("Value"));
+		Assert.NotEqual(firstStat, ((UIMappings)levelup.GetObject("TowerInfo", 0)).GetLabel("Value"));
 
 		GUIPlayerInfo panel = new GUIPlayerInfo();
 		panel.SetPlayer(player);
