@@ -71,10 +71,10 @@ public class AITrapRange : AIControllerBase
 
         List<Entity> enemies = battle.World.GetEnemies(_entity.Side);
 
-        FixedFloat dSqr = FixedFloat.Zero;
+        FixedFloat distance = FixedFloat.Zero;
         // Both bounds are inclusive, and air and sea support never trigger the trap.
-        FixedFloat dMinSqr = _entity.Shooter.Definition.RangeMin;
-        FixedFloat dMaxSqr = _entity.Shooter.Definition.Range;
+        FixedFloat minRange = _entity.Shooter.Definition.RangeMin;
+        FixedFloat maxRange = _entity.Shooter.Definition.Range;
         foreach (Entity enemy in enemies)
         {
             if (enemy.CardType == CardType.AirSupport || enemy.CardType == CardType.SeaSupport)
@@ -85,9 +85,9 @@ public class AITrapRange : AIControllerBase
 
             // Target bounds
             // Distance between entities
-            dSqr = Targeting.DistanceBetweenEntities(_entity, enemy);
+            distance = Targeting.DistanceBetweenEntities(_entity, enemy);
 
-            if (dSqr <= dMaxSqr && dSqr >= dMinSqr)
+            if (distance <= maxRange && distance >= minRange)
                 return true;
         }
         return false;

@@ -116,7 +116,6 @@ public class AIWarship : AIControllerBase
     private bool CheckOnline(FixedFloat elapsedTime)
     {
         _timeTilOnline -= elapsedTime;
-        FixedFloat _ = FixedFloat.Zero;
         // The unit aims along x toward x = 0; at x = 5 it faces -x.
         FixedVector2 towards = new FixedVector2(-_entity.Position2d.x, FixedFloat.Zero);
         if (_timeTilOnline > FixedFloat.Zero)

@@ -388,14 +388,14 @@ public class AnimationState
 		}
 	}
 	
-	public void		SetTutorialHighlight(bool targeted)
+	public void		SetTutorialHighlight(bool highlighted)
 	{
 		if(_attachedState != null)
-			_attachedState.SetTutorialHighlight(targeted);
+			_attachedState.SetTutorialHighlight(highlighted);
 
-		if(targeted != _tutorialHighlight)
+		if(highlighted != _tutorialHighlight)
 		{
-			_tutorialHighlight = targeted;
+			_tutorialHighlight = highlighted;
 			SetAnimatorBool(AnimationParameter.TutorialHighlight, _tutorialHighlight);
 		}
 	}

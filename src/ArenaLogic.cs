@@ -293,17 +293,17 @@ public class ArenaLogic {
         }
 
         if (output.max.x > output.min.x && output.max.y > output.min.y) {
-           FixedVector2 bestCentrerPoint2 = FixedVector2.Zero;
+           FixedVector2 bestCentreOffset = FixedVector2.Zero;
             minSquareDistance               = FixedFloat.Maximum;
             for (int i = 0; i < listOfRects.Count; i++) {
-                FixedVector2 testbestCentrePoint = listOfRects[i].GetClosestCentrePoint(output);
-                FixedFloat squareDistance   = (testbestCentrePoint - output.Centre).sqrMagnitude;
+                FixedVector2 testBestCentrePoint = listOfRects[i].GetClosestCentrePoint(output);
+                FixedFloat squareDistance   = (testBestCentrePoint - output.Centre).sqrMagnitude;
                 if (squareDistance < minSquareDistance) {
-                    bestCentrerPoint2 = testbestCentrePoint - output.Centre;
+                    bestCentreOffset = testBestCentrePoint - output.Centre;
                     minSquareDistance   = squareDistance;
                 }
             }
-            BestPoint += bestCentrerPoint2;
+            BestPoint += bestCentreOffset;
         }
 
 

@@ -34,7 +34,7 @@ public class AutomatedTest_Clan : AutomatedTest
     private Automated_ClanSearcher          _searcher           = null;
     private Automated_ClanSearcher          _searcherByName     = null;
     private Automated_ClanJoiner            _joiner             = null;
-    private Automated_ClanJoiner            _appier             = null;
+    private Automated_ClanJoiner            _applier             = null;
     private Automated_ClanKicker            _kicker             = null;
     private Automated_ClanEditor            _informationSetter  = null;
     private Automated_ClanAccepter          _accepter           = null;
@@ -132,14 +132,14 @@ public class AutomatedTest_Clan : AutomatedTest
 
                 case ClanTestState.Applying:
                 {
-                    if (_appier == null) 
+                    if (_applier == null) 
                     {
-                        _appier = new Automated_ClanJoiner(_creator.ClanResult, "clanTestPlayer");
+                        _applier = new Automated_ClanJoiner(_creator.ClanResult, "clanTestPlayer");
                     } 
                     else 
                     {
-                        _appier.Update();
-                        if(_appier.Complete == true)
+                        _applier.Update();
+                        if(_applier.Complete == true)
                         {
                             IncrementState();
                         }
@@ -303,7 +303,7 @@ public class AutomatedTest_Clan : AutomatedTest
                     _searcher = null;
                     _searcherByName = null;
                     _joiner = null;
-                    _appier = null;
+                    _applier = null;
                     _kicker = null;
                     _informationSetter = null;
                     _accepter = null;

@@ -38,7 +38,7 @@ public class Card
 	{
 		cardData.Set("Id", Id);
 		// Saves the stored _level, not the friendly-match-capped Level.
-		cardData.Set("Level", (int)(_level));
+		cardData.Set("Level", _level);
 		cardData.Set("Count", NumberOfCards);
 		Statistics.Save(cardData.GetObjectOrAdd("Statistics"));
 	}
@@ -59,7 +59,7 @@ public class Card
 
 		if (_numberOfCards > totalCapacity)
 		{
-			overflow = ((int)_numberOfCards) - totalCapacity;
+			overflow = _numberOfCards - totalCapacity;
 			_numberOfCards = totalCapacity;
 		}
 

@@ -131,8 +131,8 @@ public class Commanders : Game
             }
             else if(DrPlatform.CurrentPlatform == DrPlatform.DrPlatformType.PS4)
             {
-                UserAccount xboxAccount = PlayerIdManager.Instance.CurrentAccount.GetUserAccount(AccountType.PSN);
-                PlayerManager.Instance.DefaultPlayer.PlayerInfo.SetDisplayName(xboxAccount.Alias);
+                UserAccount psnAccount = PlayerIdManager.Instance.CurrentAccount.GetUserAccount(AccountType.PSN);
+                PlayerManager.Instance.DefaultPlayer.PlayerInfo.SetDisplayName(psnAccount.Alias);
             }
             else if(DrPlatform.IsCurrentPlatform(DrPlatform.DrPlatformType.Steam))
             {

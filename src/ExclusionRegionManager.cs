@@ -61,7 +61,6 @@ public static class ExclusionRegionManager
             ExclusionRegion exclusion = _activeExclusionRegions[ i ];
             if( exclusion.ResolvedForces != FixedVector2.Zero )
             {
-                exclusion = _activeExclusionRegions[ i ];
                 if( exclusion.entity.Panjandrum == null && exclusion.entity.Movement != null && exclusion.entity.Movement.Jumping == false && exclusion.entity.Baseplate == null )
                 {
                     exclusion.entity.Position2d += exclusion.ResolvedForces * elapsedTime;

@@ -34,7 +34,7 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
 	public static GUIControllerNode HighlightedObject = null;
 	public static GUIControllerNode PressedObject = null;
 
-	private static List<Selectable> SerarchList = new List<Selectable>();
+	private static List<Selectable> SearchList = new List<Selectable>();
 
 	/// <summary>
 	/// Static references to this node are cleared here so they never point at a disabled object.
@@ -290,18 +290,18 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
     }
 
     /// <summary>
-    /// SerarchList is a static guard shared by every node and every direction. Neighbour lookups
+    /// SearchList is a static guard shared by every node and every direction. Neighbour lookups
     /// can call back into this override through other nodes, and a node already in the list returns
     /// null, so a ring of inactive links cannot recurse forever. Every path that adds this node
     /// must remove it again before returning.
     /// </summary>
     public override Selectable FindSelectableOnLeft()
     {
-        if (SerarchList.Contains(this))
+        if (SearchList.Contains(this))
         {
             return null;
         }
-        SerarchList.Add(this);
+        SearchList.Add(this);
 
 		Selectable sel = base.FindSelectableOnLeft();
 
@@ -329,18 +329,18 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
             }
 		}
 
-        SerarchList.Remove(this);
+        SearchList.Remove(this);
 
         return sel;
     }
 
     public override Selectable FindSelectableOnRight()
     {
-        if (SerarchList.Contains(this))
+        if (SearchList.Contains(this))
         {
             return null;
         }
-        SerarchList.Add(this);
+        SearchList.Add(this);
 
         Selectable sel = base.FindSelectableOnRight();
 		
@@ -365,19 +365,19 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
             }
 		}
 
-        SerarchList.Remove(this);
+        SearchList.Remove(this);
 
         return sel;
     }
 
     public override Selectable FindSelectableOnUp()
     {
-        if (SerarchList.Contains(this))
+        if (SearchList.Contains(this))
         {
             return null;
         }
 
-        SerarchList.Add(this);
+        SearchList.Add(this);
 
 		Selectable sel = base.FindSelectableOnUp();
 
@@ -398,7 +398,7 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
 					// The row walks below call neighbour lookups on many nodes. Clearing lets them
 					// run even if those nodes are still marked by an outer search, so the later
 					// Remove finds nothing.
-					SerarchList.Clear();
+					SearchList.Clear();
 
 					float x = NavigatingFrom.transform.position.x;
 					Selectable closest = sel;
@@ -486,19 +486,19 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
 			sel = GetMostLeftElementInDynamicSpawner(sel);
 		}
 
-		SerarchList.Remove(this);
+		SearchList.Remove(this);
 
 		return sel;
     }
 
     public override Selectable FindSelectableOnDown()
     {
-        if (SerarchList.Contains(this))
+        if (SearchList.Contains(this))
         {
             return null;
         }
 
-        SerarchList.Add(this);
+        SearchList.Add(this);
 
 		Selectable sel = base.FindSelectableOnDown();
         int breakout = 0;
@@ -513,7 +513,7 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
                 // Same nearest-x choice as moving up, without the later downward check.
                 if (NavigatingFrom != null)
                 {
-                    SerarchList.Clear();
+                    SearchList.Clear();
 
                     float x = NavigatingFrom.transform.position.x;
                     Selectable closest = sel;
@@ -583,7 +583,7 @@ public class GUIControllerNode : Selectable, ISubmitHandler, IPointerClickHandle
 			sel = GetMostLeftElementInDynamicSpawner(sel);
 		}
 
-		SerarchList.Remove(this);
+		SearchList.Remove(this);
 
 		return sel;
     }

@@ -194,7 +194,7 @@ public class GUIPlayerInfo : UIMappings
 				_player.Clan.Management.Promote(_player.Id, rankString);
 				
 				//Demote ourselves to Co Leader if we hand over the leadership
-				if((int)Singleton<PlayerManager>.Instance.DefaultPlayer.ClanMemberInfo.MemberRank == (int)ClanMember.Rank.Leader && _player.ClanMemberInfo.MemberRank == ClanMember.Rank.CoLeader)
+				if(Singleton<PlayerManager>.Instance.DefaultPlayer.ClanMemberInfo.MemberRank == ClanMember.Rank.Leader && _player.ClanMemberInfo.MemberRank == ClanMember.Rank.CoLeader)
 				{
 					rankString = ClanMember.Rank.CoLeader.ToString();
 					_player.Clan.Management.Promote(Singleton<PlayerManager>.Instance.DefaultPlayer.Id, rankString);
@@ -513,11 +513,9 @@ public class GUIPlayerInfo : UIMappings
 		Boolean canDemote = false;
 		if(_player != null && _player.ClanMemberInfo != null)
 		{
-			// Value 3 is Member, the last of the four ranks, so only higher ranks pass and a
-			// demotion never leaves 0..3.
-			Int32 memberCount = 3;
-
-			if(ClanPermissions.CanModifyRanks(_player) && (int)_player.ClanMemberInfo.MemberRank < memberCount)
+			// Member is the last of the four ranks, so only higher ranks pass and a demotion never
+			// leaves the enum.
+			if(ClanPermissions.CanModifyRanks(_player) && _player.ClanMemberInfo.MemberRank < ClanMember.Rank.Member)
 			{
 				canDemote = true;
 			}

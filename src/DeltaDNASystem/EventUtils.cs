@@ -14,9 +14,8 @@ namespace DeltaDNASystem
 		public static string DrPlatformToDDNAPlatform(DrPlatform.DrPlatformType platform)
 		{
 			string result = string.Empty;
-			DrPlatform.DrPlatformType drPlatformType = platform;
 
-			switch (drPlatformType)
+			switch (platform)
 			{
 				case DrPlatform.DrPlatformType.PS4:
 					result = "PS4";
@@ -133,14 +132,14 @@ namespace DeltaDNASystem
 
 		public static void CompressOwnedCards(Player player, out string resultCards, out string resultLevels)
 		{
-			int numDeckCards = player.NumOwnedCards;
+			int numOwnedCards = player.NumOwnedCards;
 
-			if (_sOwnedEntries == null || _sOwnedEntries.Length != numDeckCards)
+			if (_sOwnedEntries == null || _sOwnedEntries.Length != numOwnedCards)
 			{
-				_sOwnedEntries = new CardEntry[numDeckCards];
+				_sOwnedEntries = new CardEntry[numOwnedCards];
 			}
 
-			for (int i = 0; i < numDeckCards; i++)
+			for (int i = 0; i < numOwnedCards; i++)
 			{
 				Card card = player.GetOwnedCard(i);
 				_sOwnedEntries[i].id = card.CardDefinition.AnalyticsId;
