@@ -140,9 +140,7 @@ public class Card
 
 			// UpgradeLevels[Level] holds the requirement for the next upgrade. The Level check
 			// comes first so the index stays in range.
-			bool canUpgrade = Level < rarityDef.UpgradeLevels.Length && NumberOfCards >= rarityDef.UpgradeLevels[Level].CardsRequired;
-			
-			return canUpgrade;
+			return Level < rarityDef.UpgradeLevels.Length && NumberOfCards >= rarityDef.UpgradeLevels[Level].CardsRequired;
 		}
 	}
 

@@ -150,7 +150,7 @@ public class GUIPlayerRenaming : UIMappings
 			Singleton<PlayerManager>.Instance.DefaultPlayer.PlayerInfo.SetDisplayName(_newName, false);
 			// The local display name is set first. The request is then built with no callbacks,
 			// and the notification fires at once.
-			_updateInfosRequest = new PlayerId.PlayerRequest_UpdateDefaultInfos(Singleton<PlayerManager>.Instance.DefaultPlayer.Id, _newName, (string)null, (PlayerIOClient.Callback<PlayerIOClient.DatabaseObject>)null, (PlayerIOClient.Callback)null);
+			_updateInfosRequest = new PlayerId.PlayerRequest_UpdateDefaultInfos(Singleton<PlayerManager>.Instance.DefaultPlayer.Id, _newName, null, null, null);
 			TriggerWasCreatedNotification(_nameWasCreatedStates[1]); // Alias was created
 		}
 	}

@@ -96,14 +96,14 @@ public class GameData_Clan : GameData<GameData_Clan>
 			SetParsingLevel(i);
 			_donationGiveLimits[i] = new int[4];
 			_donationReceiveLimits[i] = new int[4];
-			_donationGiveLimits[i][0] = GetInt("CommonGive");
-			_donationGiveLimits[i][1] = GetInt("RareGive");
-			_donationGiveLimits[i][2] = GetInt("EpicGive");
-			_donationGiveLimits[i][3] = 0; // legendary are excluded from donations
-			_donationReceiveLimits[i][0] = GetInt("CommonReceive");
-			_donationReceiveLimits[i][1] = GetInt("RareReceive");
-			_donationReceiveLimits[i][2] = GetInt("EpicReceive");
-			_donationReceiveLimits[i][3] = 0; // legendary are excluded from donations
+			_donationGiveLimits[i][(int)RarityDefinition.RarityType.Common] = GetInt("CommonGive");
+			_donationGiveLimits[i][(int)RarityDefinition.RarityType.Rare] = GetInt("RareGive");
+			_donationGiveLimits[i][(int)RarityDefinition.RarityType.Epic] = GetInt("EpicGive");
+			_donationGiveLimits[i][(int)RarityDefinition.RarityType.Legendary] = 0; // legendary are excluded from donations
+			_donationReceiveLimits[i][(int)RarityDefinition.RarityType.Common] = GetInt("CommonReceive");
+			_donationReceiveLimits[i][(int)RarityDefinition.RarityType.Rare] = GetInt("RareReceive");
+			_donationReceiveLimits[i][(int)RarityDefinition.RarityType.Epic] = GetInt("EpicReceive");
+			_donationReceiveLimits[i][(int)RarityDefinition.RarityType.Legendary] = 0; // legendary are excluded from donations
 		}
 	}
 

@@ -226,7 +226,7 @@ public class Player
         ServerAPI_Storage.DeleteData("PlayerRating", Id);
         _playerRating.LoadRating(null);
 
-        Load( (DatabaseObject)null );
+        Load( null );
 
         // A temporary name is replaced by the first linked account's alias. If the name is still
         // empty, the player Id is used.
@@ -738,7 +738,7 @@ public class Player
 
 		_ownedCards.Clear();
 		// Every entry is expected to be a DatabaseObject holding one card.
-		foreach(System.Collections.Generic.KeyValuePair<string, object> pair in cardsData)
+		foreach(KeyValuePair<string, object> pair in cardsData)
 		{
 			DatabaseObject data = pair.Value as DatabaseObject;
 			Card card = new Card(data);
@@ -755,7 +755,7 @@ public class Player
 
 		_decks.Clear();
 		_currentDeck = null;
-		foreach(System.Collections.Generic.KeyValuePair<string, object> pair in decksData)
+		foreach(KeyValuePair<string, object> pair in decksData)
 		{
 			DatabaseObject deckData = pair.Value as DatabaseObject;
 			_decks.Add( new Deck(_ownedCards, deckData) );

@@ -28,7 +28,7 @@ public class PlayerBattleHistory : Singleton<PlayerBattleHistory>
 
 	public void AppendHistory( string newHistoryItem )
 	{
-		if( !System.String.IsNullOrEmpty( newHistoryItem ) )
+		if( !string.IsNullOrEmpty( newHistoryItem ) )
 		{
 			_newEntry = ServerAPI_Storage.LoadData("ReplayData", newHistoryItem);
 		}

@@ -165,8 +165,6 @@ public class PlayerClanData
     {
         TimeSpan difference = time - GameData<GameData_Clan>.Instance.DonationGiveEpoch;
         long remainder = difference.Ticks % GameData<GameData_Clan>.Instance.DonationGiveDuration.Ticks;
-        long result = (difference.Ticks - remainder) / GameData<GameData_Clan>.Instance.DonationGiveDuration.Ticks;
-
-        return result;
+        return (difference.Ticks - remainder) / GameData<GameData_Clan>.Instance.DonationGiveDuration.Ticks;
     }
 }

@@ -12,7 +12,7 @@ public class PurchasableCardManager : Singleton<PurchasableCardManager>
     public PlayerPurchasableCardData PlayerData;
 
     /// <summary>
-    /// GenerateNextVisiableCards stores the new epoch, so a change triggers exactly one
+    /// GenerateNextVisibleCards stores the new epoch, so a change triggers exactly one
     /// regeneration.
     /// </summary>
     public void Update()
@@ -20,7 +20,7 @@ public class PurchasableCardManager : Singleton<PurchasableCardManager>
         int epoch = GameData<GameData_PurchasableCardEpochs>.Instance.GetCurrentEpoch();
         if (epoch != PlayerData.CurrentEpoch)
         {
-            GenerateNextVisiableCards();
+            GenerateNextVisibleCards();
             Singleton<PlayerManager>.Instance.DefaultPlayer.RequestSave();
         }
     }
@@ -52,7 +52,7 @@ public class PurchasableCardManager : Singleton<PurchasableCardManager>
         }
     }
 
-    private void GenerateNextVisiableCards()
+    private void GenerateNextVisibleCards()
     {
         // Add next set
         PlayerData.CurrentEpoch = GameData<GameData_PurchasableCardEpochs>.Instance.GetCurrentEpoch();

@@ -50,9 +50,7 @@ public class PurchaseableCard : Card
     {
         PurchasableCardDefinition definition =
             GameData<GameData_PurchasableCardDefinitions>.Instance.GetDefinition(CardDefinition.RarityDefinition.Rarity);
-        int cost = definition.CardCost(_numberPurchased);
-
-        return cost;
+        return definition.CardCost(_numberPurchased);
     }
 
     /// <summary>

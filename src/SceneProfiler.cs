@@ -97,8 +97,7 @@ public abstract class SceneProfilerLogic_Base
         {
             // With 0.5 total over 30 frames this gives about 0.0167 per frame. With zero frames
             // the double division yields NaN or infinity rather than throwing.
-            double time = _entry.TotalTime / (double)_entry.NumFrames;
-            return time;
+            return _entry.TotalTime / _entry.NumFrames;
         }
     }
 
@@ -107,8 +106,7 @@ public abstract class SceneProfilerLogic_Base
         get
         {
             // Inverse of the average: 0.0167 per frame gives 60 FPS.
-            double fps = 1.0 / AverageFrameTime;
-            return fps;
+            return 1.0 / AverageFrameTime;
         }
     }
 
@@ -168,8 +166,7 @@ public class SceneProfilerLogic_GameObject : SceneProfilerLogic_Base
 
     public override string GetDescription()
     {
-        string name = GetFullName( _entry.TestObject );
-        return name;
+        return GetFullName( _entry.TestObject );
     }
 
     public override void PostTest()
@@ -271,8 +268,7 @@ public class SceneProfilerLogic_ScreenEffect : SceneProfilerLogic_Base
 
     public override string GetDescription()
     {
-        string description = _entry.FullscreenEffect.ToString();
-        return description;
+        return _entry.FullscreenEffect.ToString();
     }
 
     public override void PostTest()
@@ -341,8 +337,7 @@ public class SceneProfilerLogic_Shadows : SceneProfilerLogic_Base
 
     public override string GetDescription()
     {
-        string description = string.Format( "Shadows to {0}", _entry.ShadowSetting.ToString() );
-        return description;
+        return string.Format( "Shadows to {0}", _entry.ShadowSetting.ToString() );
     }
 
     public override void PostTest()
