@@ -23,42 +23,42 @@ public static class SecondaryShooterDefinitionParser
 	/// </summary>
 	public static SecondaryShooterDefinition Parse(GameDataLoader loader)
 	{
-		SecondaryShooterDefinition _definition = null;
+		SecondaryShooterDefinition definition = null;
 		
 		if (loader.HasValue(TimeBetweenAttacks))
 		{
-			_definition = new SecondaryShooterDefinition();
-			_definition.TimeBetweenAttacks = loader.GetFixedFloat( TimeBetweenAttacks );
-			_definition.Range = loader.GetFixedFloat( Range );
-			_definition.RangeMin = loader.GetFixedFloat( RangeMin );
-			_definition.ProjectileSpeed = loader.GetFixedFloat( ProjectileSpeed );
-			_definition.SetupTime = loader.GetFixedFloat( SetupTime );
+			definition = new SecondaryShooterDefinition();
+			definition.TimeBetweenAttacks = loader.GetFixedFloat( TimeBetweenAttacks );
+			definition.Range = loader.GetFixedFloat( Range );
+			definition.RangeMin = loader.GetFixedFloat( RangeMin );
+			definition.ProjectileSpeed = loader.GetFixedFloat( ProjectileSpeed );
+			definition.SetupTime = loader.GetFixedFloat( SetupTime );
 			ProjectileManager.ProjectileType projectileType = loader.GetEnum<ProjectileManager.ProjectileType>( ProjectileType, ProjectileManager.ProjectileType.Projectile );
 			FixedVector2 projectileParams = loader.GetFixedVector2( ProjectileParams ); 
 			// Projectile type defaults to Projectile. The handle is resolved once here and kept as
 			// an int.
-			_definition.Projectile = Singleton<ProjectileManager>.Instance.GetProjectileHandle( loader.GetString( Projectile ), projectileType, projectileParams );
-			_definition.ProjectileSpawnDelay = loader.GetFixedFloat( ProjectileSpawnDelay );
+			definition.Projectile = Singleton<ProjectileManager>.Instance.GetProjectileHandle( loader.GetString( Projectile ), projectileType, projectileParams );
+			definition.ProjectileSpawnDelay = loader.GetFixedFloat( ProjectileSpawnDelay );
 			
 			// The data holds degrees and the definition holds radians, e.g. 180 gives about 3.14.
 			// A zero cone angle disables the facing check when firing.
-			_definition.TurretRotationSpeed = loader.GetFixedFloat( TurretRotationSpeed ) * FixedFloat.Deg2Rad;
-			_definition.FireAngleCone = loader.GetFixedFloat( FireConeAngle ) * FixedFloat.Deg2Rad;
+			definition.TurretRotationSpeed = loader.GetFixedFloat( TurretRotationSpeed ) * FixedFloat.Deg2Rad;
+			definition.FireAngleCone = loader.GetFixedFloat( FireConeAngle ) * FixedFloat.Deg2Rad;
 			
 			string fireSound = loader.GetString( FireSound );
 			// An empty name leaves the sound null, and the shooter checks for null before playing.
 			if(string.IsNullOrEmpty(fireSound) == false)
 			{
-				_definition.FireSound = GameData<GameData_SoundDefinitions>.Instance.GetDefinition(fireSound);
+				definition.FireSound = GameData<GameData_SoundDefinitions>.Instance.GetDefinition(fireSound);
 			}
 			
 			string firingLoopSFX = loader.GetString( FiringLoopSFX );
 			if(string.IsNullOrEmpty(firingLoopSFX) == false)
 			{
-				_definition.LoopFiringSound = LoopingSoundDefinition.Parse(firingLoopSFX);
+				definition.LoopFiringSound = LoopingSoundDefinition.Parse(firingLoopSFX);
 			}
 		}
 
-		return _definition;
+		return definition;
 	}
 }

@@ -10,17 +10,17 @@ public static class SecondaryTargetingDefinitionParser
 	/// </summary>
 	public static SecondaryTargetingDefinition Parse( GameDataLoader loader )
 	{
-		SecondaryTargetingDefinition _definition = null;
+		SecondaryTargetingDefinition definition = null;
 		
 		if ( loader.HasValue( PreferedTarget ) )
 		{
-			_definition = new SecondaryTargetingDefinition();
-			_definition.PreferedTarget = loader.GetEnum<TargetingDefinition.TargetType>( PreferedTarget, TargetingDefinition.TargetType.Buildings );
-			_definition.AgroRange = loader.GetFixedFloat( AgroRange );
+			definition = new SecondaryTargetingDefinition();
+			definition.PreferedTarget = loader.GetEnum<TargetingDefinition.TargetType>( PreferedTarget, TargetingDefinition.TargetType.Buildings );
+			definition.AgroRange = loader.GetFixedFloat( AgroRange );
 			
-			_definition.LinkedToPrimaryFire = loader.GetBool(LinkedToPrimary);
+			definition.LinkedToPrimaryFire = loader.GetBool(LinkedToPrimary);
 		}
 		
-		return _definition;
+		return definition;
 	}
 }

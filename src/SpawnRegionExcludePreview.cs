@@ -123,7 +123,7 @@ public class SpawnRegionExcludePreview
 				BattleRoom room = Singleton<BattleManager>.Instance.CurrentGame;
 				int enemySide = room.LocalPlayerSide;
 				// Gives the other side: 0 becomes 1 and 1 becomes 0.
-				enemySide = enemySide = (enemySide + 1) % 2;
+				enemySide = (enemySide + 1) % 2;
 
 				_tower1 = Singleton<ArenaLogicManager>.Instance.ArenaLogic.GetTower(enemySide, "Tower1");
 				_tower2 = Singleton<ArenaLogicManager>.Instance.ArenaLogic.GetTower(enemySide, "Tower2");

@@ -47,10 +47,10 @@ public class ToolProcess_Backup : ToolProcess_Base
         {
             // Runs once, because after this _backupObject is set and the branch above takes over.
             // The device name is stored as the game name.
-            string gameName = SystemInfo.deviceName;
+            string author = SystemInfo.deviceName;
             string description = GetDescription();
             string comment = GetComment();
-            _backupObject = Player.Backup(_playerToBackup, gameName, description, comment);
+            _backupObject = Player.Backup(_playerToBackup, author, description, comment);
         }
     }
 
