@@ -26,9 +26,9 @@ namespace PlayerIOClient
 		protected abstract BigDB CreateBigDB();
 		public BigDB BigDB { get { return bigDB ?? (bigDB = CreateBigDB()); } }
 
-		ErrorLog errorlog;
+		ErrorLog errorLog;
 		protected abstract ErrorLog CreateErrorLog();
-		public ErrorLog ErrorLog { get { return errorlog ?? (errorlog = CreateErrorLog()); } }
+		public ErrorLog ErrorLog { get { return errorLog ?? (errorLog = CreateErrorLog()); } }
 
 		Notifications notifications;
 		protected abstract Notifications CreateNotifications();
