@@ -34,7 +34,7 @@ public class AutomatedTest_Clan : AutomatedTest
     private Automated_ClanSearcher          _searcher           = null;
     private Automated_ClanSearcher          _searcherByName     = null;
     private Automated_ClanJoiner            _joiner             = null;
-    private Automated_ClanJoiner            _applier             = null;
+    private Automated_ClanJoiner            _applier            = null;
     private Automated_ClanKicker            _kicker             = null;
     private Automated_ClanEditor            _informationSetter  = null;
     private Automated_ClanAccepter          _accepter           = null;
